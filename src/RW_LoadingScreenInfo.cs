@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class RW_LoadingScreenInfo {
+    public string TextureName;
+
+    public string DescriptionText;
+}

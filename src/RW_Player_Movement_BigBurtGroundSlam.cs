@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Slam mode: drives the player straight down, freezes AI on impact and damages everything in range
+/// when the animation's "GroundSlam" event fires.
+/// </summary>
+public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
+    public RW_Player_BigBurt player;
+    public float movementSpeed = 6f;
+    public MovementController movement = new MovementController();
+    private RaycastHit hitInfo;
+    private float findObjectRange = 20f;
+
+    public RW_Player_Movement_BigBurtGroundSlam() {
+    }
+
+    public override void Start() {
+        this.player = (RW_PlayerManager.Player as RW_Player_BigBurt);
+        this.movement.direction = Vector3.down;
+        this.Reset();
+        this.player.animationManager.ToGroundSlamPose();
+        RW_PlayerManager.EnableEffect(EffectFlag.DeathTouch);
+        BurtoutInformation burtoutInfo = RW_GameData.GameData.BurtoutInfo;
+        // Slam radius comes from the current rank's data, replacing the default of 20.
+        BurtoutInformation.RankData rankData = burtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
+        this.findObjectRange = rankData.ModifierFloatValue("SlamDamageRadius");
+    }
+
+    public override void Reset() {
+        this.movement.lastCollisionFlags = CollisionFlags.None;
+    }
+
+    public override void Update() {
+        // hitInfo is never assigned here, so its point stays the origin; the trigger is within 4
+        // units of that.
+        float num = Vector3.Distance(this.hitInfo.point, this.player.transform.position);
+        if (num <= 4f && !this.player.animationManager.IsInGroundSlam) {
+            this.player.animationManager.ToGroundSlam();
+            RW_AI_Base.MovementFrozen = true;
+        }
+        // Not scaled by deltaTime: 6 units per frame regardless of frame rate.
+        this.movement.lastCollisionFlags = this.player.characterController.Move(this.movement.direction * this.movementSpeed);
+        // The IsInGroundSlam check makes ground contact start the slam animation only once.
+        if (this.movement.lastCollisionFlags == CollisionFlags.Below && !this.player.animationManager.IsInGroundSlam) {
+            this.player.animationManager.ToGroundSlam();
+            RW_AI_Base.MovementFrozen = true;
+        }
+    }
+
+    public override void Stopped() {
+        RW_AI_Base.MovementFrozen = false;
+        // Undoes the AI freeze and death touch enabled on entry, whichever way the slam ends.
+        RW_PlayerManager.DisableEffect(EffectFlag.DeathTouch);
+    }
+
+    public override void OnAIKilled(GameObject gameObject, DeathReason reason) {
+    }
+
+    public override void OnHitObject(ControllerColliderHit hit) {
+    }
+
+    public override void OnDamage() {
+    }
+
+    public override void OnDeath() {
+    }
+
+    private void OnHitSomething(GameObject go) {
+        RW_AI_CollisionHandling componentInChildren = go.GetComponentInChildren<RW_AI_CollisionHandling>();
+        RW_DestructionForwardMarker component = go.GetComponent<RW_DestructionForwardMarker>();
+        if (componentInChildren != null) {
+            componentInChildren.HandlePlayerCausedDeath(DeathReason.BigBurtSlam);
+        } else if (component != null) {
+            component.forwardObject.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
+        } else {
+            go.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+    private void CheckOverlapHits(ref List<GameObject> alreadyHit) {
+        Collider[] array = Physics.OverlapSphere(this.player.transform.position, this.findObjectRange);
+        foreach (Collider collider in array) {
+
+            // alreadyHit keeps objects already damaged via the activation manager from being hit
+            // twice by the sphere pass.
+            if (alreadyHit.Contains(collider.gameObject)) {
+                continue;
+            }
+            this.OnHitSomething(collider.gameObject);
+            alreadyHit.Add(collider.gameObject);
+        }
+    }
+
+    private void CheckHits() {
+        List<GameObject> list = new List<GameObject>();
+        // The x range is a coarse filter; the distance check below gives a true circle.
+        List<RW_Activation_Object> aiinRange = RW_Activation_Manager.GetAIInRange(this.player.transform.position.x - this.findObjectRange, this.player.transform.position.x + this.findObjectRange);
+        foreach (RW_Activation_Object rw_Activation_Object in aiinRange) {
+            Vector3 vector = this.player.transform.position - rw_Activation_Object.ActivationPosition;
+            if (vector.magnitude <= this.findObjectRange) {
+                this.OnHitSomething(rw_Activation_Object.ActivationObject);
+                list.Add(rw_Activation_Object.ActivationObject);
+            }
+        }
+        this.CheckOverlapHits(ref list);
+    }
+
+    public override void OnAnimationEvent(string eventName) {
+        if (eventName != null) {
+            if (eventName == "GroundSlam") {
+                BurtoutInformation burtoutInfo = RW_GameData.GameData.BurtoutInfo;
+                BurtoutInformation.RankData rankData = burtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
+                RW_FXPool.Instance.ActivateFX(rankData.SlamFXName, this.player.transform.position, Quaternion.identity, this.player.transform);
+                this.CheckHits();
+                return;
+            }
+            if (eventName == "GroundSlamFinished") {
+                // Control returns to normal movement only after the slam animation ends.
+                this.player.ResetToBasicMovement();
+                return;
+            }
+        }
+    }
+
+    public override bool CanTransform() {
+        return false;
+    }
+}

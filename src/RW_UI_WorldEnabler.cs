@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class RW_UI_WorldEnabler : MonoBehaviour
+{
+	public UISprite LockSprite;
+	public int WorldId;
+	
+	private void TransitioningOn()
+	{
+		UpdateLockedState();	
+	}
+	
+	public void OnWorldUnlocked()
+	{
+		UpdateLockedState();
+	}
+	
+	private void UpdateLockedState()
+	{
+		RW_AppStartup appStartup = RW_AppStartup.AppStartup;
+		PersistentPlayerSettings settings = appStartup.Settings;
+
+		int world, level;
+		settings.GetHighestUnlockedLevel(out world, out level);
+		// Locked only while the highest unlocked world is below this one, so reaching WorldId
+		// unlocks it.
+		if(world < WorldId)
+		{
+			if(LockSprite != null)
+				LockSprite.enabled = true;
+		}
+		else
+		{
+			if(LockSprite != null)
+				LockSprite.enabled = false;
+		}
+	}
+}
