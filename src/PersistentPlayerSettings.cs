@@ -112,7 +112,7 @@ public class PersistentPlayerSettings
 	{
 		get
 		{
-            return (Boost)P31Prefs.GetInt("BoostEquipped", (int)Boost.CoinOptions);
+            return (Boost)P31Prefs.GetInt("BoostEquipped", (int)Boost.GroundPound);
 		}
 		set
 		{
@@ -612,7 +612,7 @@ public class PersistentPlayerSettings
         AvailableCoins = 150;
         // shouldn't leave this oddly set to something you don't own
         P31Prefs.SetString("CostumeUnlocks", string.Empty);
-        P31Prefs.SetInt("BoostEquipped", (int)(Boost.CoinOptions));
+        P31Prefs.SetInt("BoostEquipped", (int)(Boost.GroundPound));
         P31Prefs.SetString("SelectedPlayer", "PlayerBurt");
 
         // this ensures bookie unlock reset - remember P31Prefs removes the need for a game restart and will still holdover ANY in memory settings

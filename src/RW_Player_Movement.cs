@@ -166,7 +166,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
     }
 
     public virtual void HandleInput() {
-        if (RW_TutorialDialog.CurrentDialog != null && RW_TutorialDialog.CurrentDialog.pauseType != PauseType.ActivityPause) {
+        if (RW_TutorialDialog.CurrentDialog != null && RW_TutorialDialog.CurrentDialog.pauseType != RW_TutorialDialog.PauseType.None) {
             return;
         }
         if (RW_WorldLoad.IsPaused) {
@@ -176,7 +176,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         if (Application.platform != RuntimePlatform.IPhonePlayer) {
             if (Input.GetMouseButton(0)) {
                 Vector2 vector = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-                InputZones[] touchExclusionZones = this.player.TouchExclusionZones;
+                InputZones[] touchExclusionZones = this.player.TouchExclusionZones.ToArray();
                 for (int i = 0; i < touchExclusionZones.Length; i++) {
                     InputZones inputZones = touchExclusionZones[i];
                     if (inputZones.Contains(vector)) {
@@ -200,7 +200,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             // Touch y is flipped to top-origin before the exclusion zone test, unlike the mouse
             // path.
             vector2.y = (float)Screen.currentResolution.height - vector2.y;
-            InputZones[] touchExclusionZones2 = this.player.TouchExclusionZones;
+            InputZones[] touchExclusionZones2 = this.player.TouchExclusionZones.ToArray();
             for (int j = 0; j < touchExclusionZones2.Length; j++) {
                 InputZones inputZones2 = touchExclusionZones2[j];
                 if (inputZones2.Contains(vector2)) {
@@ -347,7 +347,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             }
             foreach (RW_Activation_Object rw_Activation_Object in objectsInRange) {
                 if (!(rw_Activation_Object == null)) {
-                    list.Add(rw_Activation_Object.gameObject);
+                    list.Add(rw_Activation_Object.ActivationObject);
                 }
             }
             foreach (GameObject gameObject in list) {

@@ -1,26 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Contract for anything that can be bought from the locked-item dialog; the dialog reads these
-/// once in SetupDialog and calls UnlockItem when the player confirms.
-/// </summary>
-public interface IUnlockItemInterface
-{
-    string ItemName {get;}
-    string Description {get;}
-    string UnlockDescription {get;}
-    int UnlockCost {get;}
-    bool CanUnlock {get;}
-    UIAtlas LogoSpriteAtlas {get;}
-    string LogoSpriteName {get;}
-    /// <summary>
-    /// Returns whether the unlock went through; the dialog only uses this to choose the success or
-    /// failure sound.
-    /// </summary>
-    bool UnlockItem();
-}
-
-/// <summary>
 /// Dialog that shows a locked item's name, description and coin cost, and offers to buy it when the
 /// data allows.
 /// </summary>

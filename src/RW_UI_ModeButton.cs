@@ -29,7 +29,7 @@ public class RW_UI_ModeButton : MonoBehaviour {
 			unlocked = true;
 		}
 		
-		if (!unlocked && LevelMode != RW_LevelMode.Classic) {
+		if (!unlocked && LevelMode != RW_LevelMode.Normal) {
 			MyButton.enabled = false;
 			MyButton.GetComponent<UIButtonMessage>().enabled = false;
 			LockedIcon.SetActive(true);
