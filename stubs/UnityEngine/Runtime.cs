@@ -868,6 +868,8 @@ namespace UnityEngine
 			Input.Reset();
 			Resources.Reset();
 			Random.Reset();
+			Physics.Reset();
+			AudioListener.Reset();
 			PlayerPrefs.Reload();
 			Application.scenesPath = scenesFolder;
 			Engine.LoadScene(scene, false);
