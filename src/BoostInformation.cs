@@ -82,6 +82,7 @@ public class BoostInformation
 		public RankData[] rankData;
 	}
 
+	public BoostData EnemyNuke;
 	public BoostData MomToss;
 	public BoostData HigherJumping;
 	public BoostData GroundPound;

@@ -133,6 +133,8 @@ public class RW_GameData : ScriptableObject
     {
         switch (boost)
         {
+            case Boost.EnemyNuke:
+                return BoostInfo.EnemyNuke;
             case Boost.MomToss:
                 return BoostInfo.MomToss;
             case Boost.HigherJumping:
