@@ -41,8 +41,12 @@ public class RW_AppStartup : MonoBehaviour
 
 	public void SwitchLevel(RW_LevelInformation level, RW_LevelMode mode, bool restart)
 	{
+		CancelInvoke("OpenLevelComplete");
 		CurrentLevelMode = mode;
-		if (restart)
+		// Set first: the level stats clear the artifact flags only inside a level.
+		CurrentLevel = level;
+		// The level-complete screen has banked the level's coins already.
+		if (restart && Application.loadedLevelName != "LevelComplete")
 		{
 			RW_Stats.Stats.OnLevelRestart(level);
 			RW_ChallengeManager.Instance.LevelRestart();
@@ -51,12 +55,36 @@ public class RW_AppStartup : MonoBehaviour
 		{
 			RW_Stats.Stats.OnLevelStart(level);
 		}
-		CurrentLevel = level;
 		RW_UI_LoadingScreen.LoadLevel(level.InternalName, level.MoviePlaysAtEnd ? "" : level.IntroMovie);
+	}
+
+	/// <summary>
+	/// The level's end, when the finale's statue falls: the player stops in the end idle, the
+	/// missions save their progress and report, and once the idle has played the level-complete
+	/// screen opens, after the level's movie when that plays at the end.
+	/// </summary>
+	public void SwitchToLevelComplete()
+	{
+		if (IsInvoking("OpenLevelComplete"))
+		{
+			return;
+		}
+		RW_Player_Movement_Idle idle = new RW_Player_Movement_Idle { IsEndGame = true, ResetAfterDelay = false };
+		RW_PlayerManager.Player.nextMovement = idle;
+		RW_ChallengeManager.Instance.LevelComplete();
+		Invoke("OpenLevelComplete", idle.ResetDelay);
+	}
+
+	void OpenLevelComplete()
+	{
+		RW_UI_LoadingScreen.LoadLevel("LevelComplete", CurrentLevel.MoviePlaysAtEnd ? CurrentLevel.IntroMovie : "");
 	}
 
 	public void SwitchToMainMenu()
 	{
+		CancelInvoke("OpenLevelComplete");
+		// Leaving a level stops its missions counting (the level's end has done so already).
+		RW_ChallengeManager.Instance.LevelRestart();
 		LastLevel = CurrentLevel;
 		CurrentLevel = null;
 		RW_UI_LoadingScreen.LoadLevel("MainUI");

@@ -27,4 +27,12 @@ public class RW_BigBurt_NukeBoost : MonoBehaviour {
 		this.playingFX = false;
 	}
 	
+	/// <summary>
+	/// The animator's events (the kill's "EnemyHit") go on to the player's nuke movement.
+	/// </summary>
+	public void OnAnimationEvent(string eventName)
+	{
+		RW_PlayerManager.Player.OnAnimationEvent(eventName);
+	}
+	
 }

@@ -53,6 +53,12 @@ public class RW_EndLevelStatue : MonoBehaviour {
 		{
 			UpdateMesh(index);
 		}
+		
+		// The statue in its final state ends the level.
+		if (LastMesh == StateObjects.Length - 1)
+		{
+			RW_AppStartup.AppStartup.SwitchToLevelComplete();
+		}
 	}
 	
 	void UpdateMesh(int index)

@@ -82,6 +82,7 @@ public class RW_HUDMessages : MonoBehaviour
 
 	public void OnDeathRequested(GameObject sender)
 	{
+		resurrectButtonLabel.text = RW_GameData.GameData.BaseResurrectCost + RW_Utility.CoinKeyCode;
 		deathScreenRoot.SetActive(true);
 		pauseScreenRoot.SetActive(false);
 		hudRoot.SetActive(false);
@@ -195,6 +196,8 @@ public class RW_HUDMessages : MonoBehaviour
 		RW_WorldLoad.IsPaused = true;
 		RW_Sharing.SaveScreenshotToPhotoAlbum();
 		OnPauseRequested(gameObject);
+		// Releases the hold taken above; the pause screen's own pause keeps the world stopped.
+		RW_WorldLoad.IsPaused = false;
 	}
 
 

@@ -348,6 +348,15 @@ public class RW_Player : MonoBehaviour, IAnimationEventReceiver
 
     public bool ResurrectPlayer()
     {
+        // Resurrecting costs the game data's coins from the player's savings; without enough the
+        // player stays dead.
+        PersistentPlayerSettings settings = RW_AppStartup.AppStartup.Settings;
+        if (settings.AvailableCoins < RW_GameData.GameData.BaseResurrectCost)
+        {
+            return false;
+        }
+        settings.AvailableCoins -= RW_GameData.GameData.BaseResurrectCost;
+
         RW_Powerup resurrectData = RW_GameData.GameData.GetPowerup(PowerupType.PT_Resurrect);
         RW_PlayerManager.ApplyGameEffect(resurrectData.Ranks[0].PlayerPrefabName);
         return true;

@@ -578,6 +578,7 @@ public class RW_PlayerManager : MonoBehaviour
     public void OnDestroy()
     {
         _player = null;
+        RW_Stats.Stats.PointCollected -= PointCollected;
 
         if (Instance == this)
         {

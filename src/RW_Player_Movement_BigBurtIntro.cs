@@ -25,6 +25,7 @@ public class RW_Player_Movement_BigBurtIntro : RW_Player_Movement_Base {
 
     public override void Stopped() {
         RW_AI_Base.MovementFrozen = false;
+        RW_PlayerManager.BigBurtTransformDone();
     }
 
     public override void OnAIKilled(GameObject gameObject, DeathReason reason) {

@@ -45,6 +45,11 @@ public class RW_Player_Movement_BigBurtOut : RW_Player_Movement_Base {
     }
 
     public override void OnAnimationEvent(string eventName) {
+        if (eventName == "ShowBurtoutFXOut") {
+            RW_PlayerManager.ShowBurtoutFXOut();
+        } else if (eventName == "TransformIntoBurt") {
+            RW_PlayerManager.TransformIntoBurt();
+        }
     }
 
     public override bool CanTransform() {

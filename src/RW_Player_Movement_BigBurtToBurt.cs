@@ -24,6 +24,7 @@ public class RW_Player_Movement_BigBurtToBurt : RW_Player_Movement_Base {
 
     public override void Stopped() {
         RW_AI_Base.MovementFrozen = false;
+        RW_PlayerManager.BurtTransformDone();
     }
 
     public override void OnAIKilled(GameObject gameObject, DeathReason reason) {

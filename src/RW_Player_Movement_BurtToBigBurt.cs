@@ -46,6 +46,11 @@ public class RW_Player_Movement_BurtToBigBurt : RW_Player_Movement_Base {
     }
 
     public override void OnAnimationEvent(string eventName) {
+        if (eventName == "ShowBurtoutFXIn") {
+            RW_PlayerManager.ShowBurtoutFXIn();
+        } else if (eventName == "TransformIntoBigBurt") {
+            RW_PlayerManager.TransformIntoBigBurt();
+        }
     }
 
     public override bool CanTransform() {

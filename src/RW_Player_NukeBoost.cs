@@ -94,14 +94,14 @@ public class RW_Player_NukeBoost : RW_Player_Movement_Base
 
 		// Getting interim objects
 		this.originalMesh = RW_PlayerManager.Player.GetComponentInChildren<SkinnedMeshRenderer>();
-		this.TransformTargetPlayer = new GameObject();
+		this.TransformTargetPlayer = RW_ResourceLoader.Instance.InstantiateResource("BigBurt_NukeBoost", this.startPosition, RW_PlayerManager.Player.transform.rotation);
 		this.TransformTargetPlayer.transform.parent = RW_PlayerManager.Player.transform;
 		this.replacementMesh = TransformTargetPlayer.GetComponentInChildren<SkinnedMeshRenderer>();
 		this.TransformedAnimator = this.TransformTargetPlayer.GetComponent<Animator>();
 		this.TransformedBigBurtScript = this.TransformTargetPlayer.GetComponent<RW_BigBurt_NukeBoost>();
 		this.replacementMesh.enabled = false;
 		
-		this.TransformParticleGameObject = new GameObject();
+		this.TransformParticleGameObject = RW_ResourceLoader.Instance.InstantiateResource("NukeTransformParticle", this.startPosition, Quaternion.identity);
 		this.TransformParticleGameObject.transform.parent = RW_PlayerManager.Player.transform;
 		this.TransformationParticle = this.TransformParticleGameObject.GetComponentInChildren<ParticleSystem>();
 		this.TransformationParticle.Stop();
@@ -237,8 +237,9 @@ public class RW_Player_NukeBoost : RW_Player_Movement_Base
 		this.TransformedAnimator.SetFloat("EnemyDirection", directionToMove);
 		
 		// This compares squared distance with the length of one step, not its square, so arrival
-		// is detected at a slightly different range than TravelBack uses.
-		if(directionToTarget.sqrMagnitude < velocity.magnitude)
+		// is detected at a slightly different range than TravelBack uses. The step's length is
+		// taken from the speed, as a point reached (almost) exactly gives no direction to step in.
+		if(directionToTarget.sqrMagnitude < this.travelSpeed * Time.deltaTime)
 		{
 			this.TransformedAnimator.SetFloat("EnemyDirection", 0.0f);
 			this.TransformedAnimator.SetFloat("KillAnimation", this.nukeDestructionAnimations[this.nukeDestructionIndex]);

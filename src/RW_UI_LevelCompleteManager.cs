@@ -81,6 +81,7 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
             RW_Testflight.PassedCheckpoint("Finished - " + currentLevelInfo.VisibleName);
 
             RW_Stats.Stats.OnLevelFinished(currentLevelInfo);
+            GiveArtifactCoins();
 
             // Unlockables are collected before Settings.OnLevelFinished runs, presumably so that
             // items are still reported as unviewed at this point.
@@ -217,7 +218,7 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
         State = LevelCompleteState.ShowChallenges;
         //Get the challenge widget only (not the complete challenges), and trigger it
         var csm = ChallengeWidget.GetComponentInChildren<RW_UI_ChallengeWidgetManager>();
-        csm.Trigger();
+        csm.ShowChallengesComplete();
     }
 
     /// <summary>
@@ -348,39 +349,37 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// Pays the artifact bonus for real at teardown; the artifact screen only adds it to the label
-    /// for display.
+    /// Pays the artifact bonus into the wallet; the artifact screen only adds it to the label for
+    /// display.
     /// </summary>
     void GiveArtifactCoins()
     {
         bool artifact1 = RW_Stats.Stats.LevelStats.HasCollectedArtifact(ArtifactId.Artifact_1);
         if (artifact1 == true)
         {
-            RW_Stats.Stats.LevelStats.GiveCoins(RW_Artifact.CoinBonus);
+            RW_AppStartup.AppStartup.Settings.AvailableCoins += RW_Artifact.CoinBonus;
         }
 
         bool artifact2 = RW_Stats.Stats.LevelStats.HasCollectedArtifact(ArtifactId.Artifact_2);
         if (artifact2 == true)
         {
-            RW_Stats.Stats.LevelStats.GiveCoins(RW_Artifact.CoinBonus);
+            RW_AppStartup.AppStartup.Settings.AvailableCoins += RW_Artifact.CoinBonus;
         }
 
         bool artifact3 = RW_Stats.Stats.LevelStats.HasCollectedArtifact(ArtifactId.Artifact_3);
         if (artifact3 == true)
         {
-            RW_Stats.Stats.LevelStats.GiveCoins(RW_Artifact.CoinBonus);
+            RW_AppStartup.AppStartup.Settings.AvailableCoins += RW_Artifact.CoinBonus;
         }
     }
 
     /// <summary>
     /// Credit is given here so it also applies when the player leaves early; settings are saved
-    /// again because coins and rank change at this point.
+    /// again because rank changes at this point.
     /// </summary>
     void OnDestroy()
     {
         GiveCreditForUnviewedChallenges();
-
-        GiveArtifactCoins();
 
         //Save rank/challenge progression
         RW_AppStartup.AppStartup.Settings.RankLevel = FinalRankLevel;

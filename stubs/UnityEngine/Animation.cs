@@ -1,5 +1,5 @@
-// Stand-in for Unity's animation (legacy Animation, AnimationState, AnimationClip, AnimationEvent; Animator):
-// clips play by name over their length and fire their events; no poses are computed.
+// Stand-in for Unity's animation (legacy Animation, AnimationState, AnimationClip, AnimationEvent; Animator and
+// its controller): clips and controller states play over their length and fire their events; no poses are computed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -107,7 +107,7 @@ namespace UnityEngine
 		{
 			foreach (AnimationEvent e in clip.events ?? new AnimationEvent[0])
 				if ((e.time > from || (includeFrom && e.time == from)) && e.time <= to)
-					owner.Fire(e);
+					Animation.Fire(owner, e);
 		}
 	}
 
@@ -161,7 +161,25 @@ namespace UnityEngine
 			return states.ToList().GetEnumerator();
 		}
 
-		public bool isPlaying { get { return states.Any(s => s.enabled); } }
+		public bool isPlaying
+		{
+			get
+			{
+				Wake();
+				return states.Any(s => s.enabled);
+			}
+		}
+
+		/// <summary>Asked on the frame its object came alive (before the per-frame step has seen it), the
+		/// default clip has already started, as Unity starts it before the scripts' first Update.</summary>
+		void Wake()
+		{
+			if (seenFrame >= Time.frameCount - 1 || !enabled || !go.activeInHierarchy)
+				return;
+			seenFrame = Time.frameCount - 1;
+			if (playAutomatically && clip != null && !states.Any(s => s.enabled))
+				Play();
+		}
 
 		public bool IsPlaying(string name)
 		{
@@ -233,10 +251,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the event's function on the object's scripts with the argument each one takes.</summary>
-		internal void Fire(AnimationEvent e)
+		internal static void Fire(Component owner, AnimationEvent e)
 		{
 			bool found = false;
-			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+			foreach (MonoBehaviour m in owner.gameObject.GetComponents<MonoBehaviour>())
 			{
 				var method = Engine.Find(m.GetType(), e.functionName);
 				if (method == null)
@@ -248,7 +266,7 @@ namespace UnityEngine
 				Engine.Call(m, e.functionName, arg, out bool _);
 			}
 			if (!found)
-				Debug.LogError("AnimationEvent '" + e.functionName + "' on " + name + " has no receiver!");
+				Debug.LogError("AnimationEvent '" + e.functionName + "' on " + owner.name + " has no receiver!");
 		}
 
 		static void Step()
@@ -283,21 +301,84 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Keeps its parameters and a current state (no state machine); the state's time runs in seconds,
-	/// its normalized time taking one second as the length.</summary>
+	/// <summary>A transition out of a controller state: taken once the bool parameter (if any) has the
+	/// value and the state's normalized time has reached exitTime (0: at once).</summary>
+	[Serializable]
+	public class AnimatorTransition
+	{
+		public string destination;
+		public string parameter;
+		public bool value = true;
+		public float exitTime;
+	}
+
+	/// <summary>A state of a controller: its clip's length in seconds, the clip's events and the transitions out.</summary>
+	[Serializable]
+	public class AnimatorState
+	{
+		public string name;
+		public float length = 1f;
+		public AnimationEvent[] events;
+		public AnimatorTransition[] transitions;
+	}
+
+	/// <summary>An animator controller asset: its states, the first one the entry state.</summary>
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimatorState[] states;
+	}
+
+	/// <summary>Keeps its parameters and a current state, whose time runs in seconds (normalized by the state's
+	/// length, one second without a controller); with a controller it enters the first state, fires the
+	/// state's events as its time passes them and takes the first transition whose conditions hold.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		string state;
 		float stateTime;
 
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
 		static Animator()
 		{
 			Engine.perFrame.Add(() =>
 			{
 				foreach (Animator a in SceneParts.Active<Animator>().Where(a => a.enabled))
-					a.stateTime += Time.deltaTime;
+					a.Step(Time.deltaTime);
 			});
+		}
+
+		AnimatorState Current
+		{
+			get
+			{
+				AnimatorState[] states = runtimeAnimatorController != null ? runtimeAnimatorController.states : null;
+				if (states == null || states.Length == 0)
+					return null;
+				if (state == null)
+					Play(states[0].name);
+				return states.FirstOrDefault(s => s.name == state);
+			}
+		}
+
+		void Step(float dt)
+		{
+			AnimatorState s = Current;
+			string entered = state;
+			float from = stateTime;
+			stateTime += dt;
+			if (s == null)
+				return;
+			foreach (AnimationEvent e in s.events ?? new AnimationEvent[0])
+				if ((e.time > from || (from == 0f && e.time == 0f)) && e.time <= stateTime && state == entered)
+					Animation.Fire(this, e);
+			if (state != entered)
+				return;
+			float normalized = stateTime / s.length;
+			AnimatorTransition next = (s.transitions ?? new AnimatorTransition[0]).FirstOrDefault(t =>
+				normalized >= t.exitTime && (string.IsNullOrEmpty(t.parameter) || GetBool(t.parameter) == t.value));
+			if (next != null)
+				Play(next.destination);
 		}
 
 		T Get<T>(string name)
@@ -318,7 +399,8 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			return new AnimatorStateInfo { name = state, normalizedTime = stateTime };
+			AnimatorState s = Current;
+			return new AnimatorStateInfo { name = state, normalizedTime = stateTime / (s != null && s.length > 0f ? s.length : 1f) };
 		}
 	}
 

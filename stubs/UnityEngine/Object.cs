@@ -12,10 +12,17 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objectName;
 
+		/// <summary>A component's name is its GameObject's name.</summary>
 		public string name
 		{
-			get { return objectName ?? ""; }
-			set { objectName = value; }
+			get { return this is Component c && c.go != null ? c.go.name : objectName ?? ""; }
+			set
+			{
+				if (this is Component c && c.go != null)
+					c.go.name = value;
+				else
+					objectName = value;
+			}
 		}
 
 		public HideFlags hideFlags { get; set; }

@@ -112,7 +112,9 @@ namespace UnityEngine
 			{
 				if (c is MonoBehaviour && !c.destroyed)
 				{
-					Call(c, name, value, out bool found);
+					// A receiver that returns an IEnumerator runs as a coroutine.
+					if (Call(c, name, value, out bool found) is IEnumerator routine)
+						((MonoBehaviour)c).StartCoroutine(routine);
 					received |= found;
 				}
 			}
@@ -122,7 +124,7 @@ namespace UnityEngine
 		/// <summary>Awake and OnEnable for a component that has just come alive.</summary>
 		internal static void Awaken(Component c)
 		{
-			if (!(c is MonoBehaviour m) || m.destroyed)
+			if (!(c is MonoBehaviour m) || m.destroyed || !m.gameObject.activeInHierarchy)
 				return;
 			if (!m.awoken)
 			{
@@ -281,6 +283,10 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour m in live)
 				Run(m, "LateUpdate");
+			GUILayout.BeginPass();
+			foreach (MonoBehaviour m in live)
+				Run(m, "OnGUI");
+			GUILayout.EndPass();
 			foreach (var entry in destroyQueue.Where(e => e.Value <= Time.time).ToList())
 			{
 				destroyQueue.Remove(entry);
@@ -634,6 +640,9 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, JsonElement> values;
+		// The file the values were read from: they are saved back there, even when the data path
+		// has changed since (a new save folder takes effect at the next Reload).
+		static string loadedFrom;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
@@ -642,9 +651,12 @@ namespace UnityEngine
 			get
 			{
 				if (values == null)
-					values = File.Exists(FilePath)
-						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
+				{
+					loadedFrom = FilePath;
+					values = File.Exists(loadedFrom)
+						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(loadedFrom))
 						: new Dictionary<string, JsonElement>();
+				}
 				return values;
 			}
 		}
@@ -667,8 +679,9 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+			string text = JsonSerializer.Serialize(Values);
+			Directory.CreateDirectory(Path.GetDirectoryName(loadedFrom));
+			File.WriteAllText(loadedFrom, text);
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
@@ -864,15 +877,49 @@ namespace UnityEngine
 		public static void Start(string scenesFolder, string scene)
 		{
 			Engine.Reset();
+			ResetGameStatics();
 			Time.Reset();
 			Input.Reset();
 			Resources.Reset();
 			Random.Reset();
 			Physics.Reset();
 			AudioListener.Reset();
+			GUILayout.Reset();
 			PlayerPrefs.Reload();
+			Directory.CreateDirectory(Application.persistentDataPath); // a device's data folder always exists
 			Application.scenesPath = scenesFolder;
 			Engine.LoadScene(scene, false);
+		}
+
+		static List<KeyValuePair<FieldInfo, Func<object>>> gameStatics;
+
+		/// <summary>A new start is a new process: the static fields of the game assembly (the
+		/// scripts and plug-ins) take their first values again, and collections are made anew.</summary>
+		static void ResetGameStatics()
+		{
+			Assembly game = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "Assembly-CSharp");
+			if (game == null)
+				return;
+			if (gameStatics == null)
+			{
+				gameStatics = new List<KeyValuePair<FieldInfo, Func<object>>>();
+				const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+				foreach (Type type in game.GetTypes().Where(t => !t.ContainsGenericParameters))
+				{
+					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (FieldInfo field in type.GetFields(flags).Where(f => !f.IsLiteral && !f.IsInitOnly))
+						gameStatics.Add(new KeyValuePair<FieldInfo, Func<object>>(field, FirstValue(field.GetValue(null))));
+				}
+			}
+			foreach (var entry in gameStatics)
+				entry.Key.SetValue(null, entry.Value());
+		}
+
+		static Func<object> FirstValue(object value)
+		{
+			if (value is ICollection collection && collection.Count == 0 && value.GetType().GetConstructor(Type.EmptyTypes) != null)
+				return () => Activator.CreateInstance(value.GetType());
+			return () => value;
 		}
 
 		public static void RunFrames(int count)
@@ -909,12 +956,14 @@ namespace UnityEngine
 			return Engine.ActiveObjects();
 		}
 
-		/// <summary>What NGUI's camera sends for a tap: OnPress(true), OnPress(false), OnClick.</summary>
+		/// <summary>What NGUI's camera sends for a tap: OnPress(true), OnPress(false), OnClick. With no
+		/// object at path, presses the GUILayout button of that text drawn last frame (it answers in the
+		/// next frame's OnGUI).</summary>
 		public static bool Click(string path)
 		{
 			GameObject target = Find(path);
 			if (target == null)
-				return false;
+				return GUILayout.Press(path);
 			Engine.Send(target, "OnPress", true);
 			Engine.Send(target, "OnPress", false);
 			Engine.Send(target, "OnClick", null);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's device and network services (WWW, Social and UnityEngine.SocialPlatforms, the Android Java
-// bridge, TextAsset, Gizmos, GUILayout): a real HTTP GET, a local user that never signs in, the device language.
+// bridge, TextAsset, Gizmos, GUILayout): a real HTTP GET, a local user that never signs in, the device language,
+// GUI labels and buttons logged.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -188,13 +189,64 @@ namespace UnityEngine
 		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
 	}
 
-	/// <summary>Immediate-mode GUI: nothing is shown and no button is ever pressed.</summary>
+	/// <summary>Immediate-mode GUI, laid out by the engine's OnGUI pass after LateUpdate. Nothing is drawn:
+	/// when what a pass lays out differs from the last pass, each label and button is logged. The
+	/// host's click on a button's text presses it for the next pass.</summary>
 	public static class GUILayout
 	{
-		public static void Label(string text) { }
-		public static bool Button(string text) { return false; }
+		static List<string> drawn = new List<string>();
+		static List<string> shown = new List<string>();
+		static string pressed;
+
+		public static void Label(string text)
+		{
+			drawn.Add("GUI label: " + text);
+		}
+
+		public static bool Button(string text)
+		{
+			drawn.Add("GUI button: [" + text + "]");
+			if (pressed != text)
+				return false;
+			pressed = null;
+			return true;
+		}
+
 		public static void BeginHorizontal() { }
 		public static void EndHorizontal() { }
+
+		internal static void BeginPass()
+		{
+			drawn = new List<string>();
+		}
+
+		internal static void EndPass()
+		{
+			pressed = null;
+			if (drawn.SequenceEqual(shown))
+				return;
+			shown = drawn;
+			foreach (string line in shown)
+				Debug.Log(line);
+			if (shown.Count == 0)
+				Debug.Log("GUI: nothing laid out");
+		}
+
+		/// <summary>Presses the button of this text laid out by the last pass; false when there is none.</summary>
+		internal static bool Press(string text)
+		{
+			if (!shown.Contains("GUI button: [" + text + "]"))
+				return false;
+			pressed = text;
+			return true;
+		}
+
+		internal static void Reset()
+		{
+			drawn = new List<string>();
+			shown = new List<string>();
+			pressed = null;
+		}
 	}
 }
 
