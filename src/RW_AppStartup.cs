@@ -30,6 +30,8 @@ public class RW_AppStartup : MonoBehaviour
 		AppStartup = this;
 		DontDestroyOnLoad(gameObject);
 		Settings = new PersistentPlayerSettings();
+		// A level scene started on its own is the level being played.
+		CurrentLevel = RW_GameData.GameData.GetLevelInformation(Application.loadedLevelName);
 		RW_Social.Initialize();
 		RW_AdNetworks.RegisterNetworks();
 	}
