@@ -4,6 +4,7 @@ using System.Globalization;
 using Example;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// The main menu ("MainUI"): screens and back stack (J3), world select (J4), level map (J5), level
@@ -16,26 +17,16 @@ public class MenuTests
 	const string Panels = "UI Root/Store Screen/Anchor/Panels/";
 	const string Cam = "UI Root/Camera/";
 
-	/// <summary>A fresh launch on a new save: the menu's statics as a new process has them.</summary>
+	/// <summary>A fresh launch on a new save.</summary>
 	static Commands Launch()
 	{
 		TestGame.NewSaveFolder();
-		RW_UI_ScreenManager.startScreen = "Splash Screen";
-		RW_UI_ScreenManager.ScreenStartData = null;
-		RW_UIStateManager.SelectedWorld = null;
 		return TestGame.Start();
 	}
 
 	static PersistentPlayerSettings Settings
 	{
 		get { return RW_AppStartup.AppStartup.Settings; }
-	}
-
-	/// <summary>Runs commands that print nothing when they work (frames, click, key, answer).</summary>
-	static void Run(Commands game, params string[] lines)
-	{
-		foreach (string line in lines)
-			Assert.Equal("", game.Execute(line));
 	}
 
 	static void ToWorldSelect(Commands game)
@@ -54,21 +45,6 @@ public class MenuTests
 		return (text.Length - text.Replace(part, "").Length) / part.Length;
 	}
 
-	static List<string> Capture(Action action)
-	{
-		var log = new List<string>();
-		Action<string> add = log.Add;
-		Debug.Logged += add;
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Debug.Logged -= add;
-		}
-		return log;
-	}
 
 	[Fact]
 	public void J3_ScreensMoveForwardAndBackThroughTheBackStackAndTheBackKey()

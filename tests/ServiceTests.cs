@@ -8,6 +8,7 @@ using System.Threading;
 using Example;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 using Debug = UnityEngine.Debug;
 
 /// <summary>
@@ -198,7 +199,6 @@ public class ServiceTests
 	public void NewsWithTheServerDownComesFromTheCacheOrNotAtAll()
 	{
 		TestGame.NewSaveFolder();
-		RW_NewsFetcher.NewsIsNew = false; // as at launch: nothing new yet
 		using (NewsServer.Down())
 		{
 			Settle(TestGame.Start("News"));
@@ -429,24 +429,12 @@ public class ServiceTests
 		return Relaunch();
 	}
 
-	/// <summary>Starts the game again on the same save, with the menu's statics as a new process has them.</summary>
+	/// <summary>Starts the game again on the same save, as a new process.</summary>
 	static Commands Relaunch()
 	{
-		RW_UI_ScreenManager.startScreen = "Splash Screen";
-		RW_UI_ScreenManager.ScreenStartData = null;
-		RW_UIStateManager.SelectedWorld = null;
-		RW_NewsFetcher.NewsIsNew = false;
-		typeof(RW_NewsFetcher).GetProperty("ShowChartboost").SetValue(null, false);
 		var game = TestGame.Start();
 		Run(game, "frames 120");
 		return game;
-	}
-
-	/// <summary>Runs commands that print nothing when they work (frames, click, answer).</summary>
-	static void Run(Commands game, params string[] lines)
-	{
-		foreach (string line in lines)
-			Assert.Equal("", game.Execute(line));
 	}
 
 	static PersistentPlayerSettings Settings()
@@ -454,21 +442,6 @@ public class ServiceTests
 		return RW_AppStartup.AppStartup.Settings;
 	}
 
-	static List<string> Capture(Action run)
-	{
-		var lines = new List<string>();
-		Action<string> add = line => { lock (lines) lines.Add(line); };
-		Debug.Logged += add;
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Debug.Logged -= add;
-		}
-		return lines;
-	}
 
 	static void WithSetting(string name, string value, Action run)
 	{

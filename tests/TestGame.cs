@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using UnityEngine;
@@ -17,5 +18,29 @@ static class TestGame
 	public static Commands Start(string scene = Commands.StartScene)
 	{
 		return new Commands(scene);
+	}
+
+	/// <summary>Runs commands that print nothing when they work (frames, click, key, answer).</summary>
+	public static void Run(Commands game, params string[] lines)
+	{
+		foreach (string line in lines)
+			Assert.Equal("", game.Execute(line));
+	}
+
+	/// <summary>The log lines written while the action runs.</summary>
+	public static List<string> Capture(Action action)
+	{
+		var lines = new List<string>();
+		Action<string> add = line => { lock (lines) lines.Add(line); };
+		Debug.Logged += add;
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Debug.Logged -= add;
+		}
+		return lines;
 	}
 }
