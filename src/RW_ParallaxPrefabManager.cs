@@ -51,7 +51,7 @@ public class RW_ParallaxPrefabManager : MonoBehaviour
 		}
 		this.xDelta = (RW_PlayerManager.Player.transform.position.x - this.startX) * this.parallaxLayer.xMoveScale;
 		// Example with 3 objects (cycle 390) and xDelta 600: 1 pass, offset 390, remainder 210.
-		// Objects 0 and 1 move to 780 and 910; object 2 stays at 260.
+		// Objects 0 and 1 move to 780 and 910; object 2 moves to 650.
 		this.numPasses = Mathf.Floor(this.xDelta / this.repeatPattern);
 		this.totalOffset = this.numPasses * this.repeatPattern;
 		this.remainder = this.xDelta - this.totalOffset;
@@ -65,7 +65,7 @@ public class RW_ParallaxPrefabManager : MonoBehaviour
 			}
 			else
 			{
-				x = (float)num * this.sizeObj;
+				x = this.totalOffset + (float)num * this.sizeObj;
 			}
 			RW_Log.Log(string.Concat(new object[]
 			{

@@ -67,6 +67,23 @@ public class LevelTests
 		return Host.Find(path);
 	}
 
+	/// <summary>Jumps the fire, the spike trap, the trap door and the pit, to the level's far side (x 600).</summary>
+	static void CrossTheHazards(Commands game)
+	{
+		foreach (float x in new[] { 352f, 428f, 497f, 553f })
+		{
+			RunTo(game, x);
+			Jump(game);
+		}
+		RunTo(game, 600);
+	}
+
+	/// <summary>Active one-shot sounds (AudioSource.PlayClipAtPoint) playing a clip whose name starts so.</summary>
+	static int OneShots(string clipPrefix)
+	{
+		return Host.ActiveObjects().Count(o => o.name == "One shot audio" && o.GetComponent<AudioSource>().clip.name.StartsWith(clipPrefix));
+	}
+
 	static bool DeathScreenUp()
 	{
 		return Find("UI Root/HUD/Death") != null;
@@ -126,6 +143,54 @@ public class LevelTests
 		RunTo(game, 380);
 		Assert.InRange(camera.position.x - Player.transform.position.x, 13f, 16f);
 		Assert.InRange(camera.position.y - Player.transform.position.y, 1f, 3f);
+
+		// Past a full cycle of the repeating strip its two tiles still lie side by side, moved on with the run.
+		float[] tiles = { GameObject.Find("Skyline/Tile1").transform.position.x, GameObject.Find("Skyline/Tile2").transform.position.x };
+		Array.Sort(tiles);
+		Assert.Equal(130f, tiles[1] - tiles[0], 2);
+		Assert.InRange(tiles[0], Player.transform.position.x - 130f, Player.transform.position.x + 130f);
+	}
+
+	[Fact]
+	public void J18_OnTheFarSideABackLaneAOneWayLedgeSwitchedOnInViewAndAJumpDisabler()
+	{
+		Commands game = StartRun();
+		CrossTheHazards(game);
+		RunTo(game, 688);
+		Jump(game);
+		var meshPart = GameObject.Find("World/Ledge/MeshPart").GetComponent<RW_PlatformMeshCollider>();
+		var boxPart = GameObject.Find("World/Ledge/BoxPart").GetComponent<RW_PlatformBoxCollider>();
+		RunTo(game, 765);
+		Assert.False(meshPart.enabled || boxPart.enabled);
+
+		RunTo(game, 775);
+		Assert.Equal(4f, Player.transform.position.z);
+		RunTo(game, 795);
+		Assert.Equal(0f, Player.transform.position.z);
+
+		// The ledge is in view: both parts let the player jump up through them and land on top.
+		RunTo(game, 816);
+		Assert.True(meshPart.enabled && boxPart.enabled);
+		Jump(game);
+		RunUntil(game, () => Player.transform.position.y > 3f && Player.characterController.isGrounded);
+		Assert.Equal(8f, Player.transform.position.y, 2);
+		Assert.InRange(Player.transform.position.x, 830f, 850f);
+		// The mesh part's collider keeps only the two upward triangles of its slab.
+		Assert.Equal(new[] { 4, 6, 5, 4, 7, 6 }, ((MeshCollider)meshPart.collider).sharedMesh.triangles);
+		RunTo(game, 880);
+		Assert.Equal(2f, Player.transform.position.y, 2);
+
+		// Entering the disabler in the air: no double jump, and no jump once landed.
+		RunTo(game, 905);
+		Jump(game, 10);
+		RunTo(game, 921);
+		Jump(game, 10);
+		Assert.Equal(0, Level.DoubleJumps);
+		RunUntil(game, () => Player.characterController.isGrounded);
+		int jumps = Level.Jumps;
+		Jump(game);
+		Assert.Equal(jumps, Level.Jumps);
+		Assert.Equal(2f, Player.transform.position.y, 2);
 	}
 
 	[Fact]
@@ -177,14 +242,55 @@ public class LevelTests
 		Assert.NotNull(Find("World/Wall/Rubble"));
 		Assert.Equal(1, Level.TotalDestructions);
 		Assert.NotNull(Find("WorldLoad/WallBreakFX"));
+		// The rubble has Burt say one of his smash lines.
+		Assert.Equal(1, OneShots("Vox_BurtSmash"));
 
 		RunTo(game, 194);
 		Assert.NotNull(Find("BarrelExplosion(Clone)"));
+		// The blast plays one of its sounds; Burt's "whoa" waits, as his smash line ended less than 2 s ago.
+		Assert.Equal(1, OneShots("Sfx_BarrelBlast"));
+		Assert.Equal(0, OneShots("Vox_BurtWhoa"));
 		RunTo(game, 215);
 		Assert.Null(Find("World/Barrel"));
 		Assert.Null(Find("World/Bomb"));
 		Assert.NotNull(Find("WorldLoad/BombExplosionFX"));
 		Assert.False(Player.lifeMarker.HasPopped);
+		// The blast's particles removed themselves; the wall's pooled effect has gone back to the pool.
+		RunTo(game, 235);
+		Assert.Null(Find("BarrelExplosion(Clone)"));
+		Assert.Null(Find("WorldLoad/WallBreakFX"));
+	}
+
+	[Fact]
+	public void J21_AHitBoxForwardsTheAttackToATallTowerABombDropsPastTheSpikesAndAMineGoesOff()
+	{
+		Commands game = StartRun();
+		CrossTheHazards(game);
+		RunUntil(game, () => Find("World/Tower/Rubble") != null);
+		Assert.True(Player.transform.position.x < 620f);
+		Assert.Null(Find("World/Tower/Stones"));
+		Assert.Equal(2, Level.TotalDestructions);
+		GameObject fx = Find("WorldLoad/TowerBreakFX");
+		Assert.All(fx.GetComponentsInChildren<ParticleSystem>(), p => Assert.True(p.isPlaying));
+		// Once both of its particle systems are done the effect waits, switched off, in the pool.
+		RunUntil(game, () => !fx.activeSelf);
+		Assert.Same(fx, GameObject.Find("WorldLoad").transform.Find("FXPool/TowerBreakFX").gameObject);
+
+		// The bomb, let go as the player passes x 660, falls through the spike trap's volume and blows up on the ground.
+		RunUntil(game, () => Find("World/HangingBomb/Explosion") != null);
+		Assert.Equal(2f, Find("World/HangingBomb").transform.position.y, 2);
+		Assert.Null(Find("World/HangingBomb/Body"));
+		Assert.Null(Find("World/SpikeTrap2/Pain"));
+		RunTo(game, 688);
+		Assert.Null(Find("World/HangingBomb"));
+		Assert.False(Player.lifeMarker.HasPopped);
+
+		Jump(game);
+		RunUntil(game, () => Find("World/Mine/Explosion") != null);
+		game.Execute("frames 5");
+		Assert.Null(Find("World/Mine/Body"));
+		Assert.True(Player.lifeMarker.HasPopped);
+		Assert.False(DeathScreenUp());
 	}
 
 	[Fact]
@@ -247,6 +353,7 @@ public class LevelTests
 		game.Execute("frames 20");
 		game.Execute("release");
 		Assert.Contains("UI Root/HUD/Pause/Title: Paused", game.Show());
+		Assert.True(Find("UI Root/HUD/Pause").GetComponent<RW_HUDPauseTweener>().enabled);
 		Assert.Equal(x, Player.transform.position.x);
 		Assert.Equal(0, Level.Jumps);
 

@@ -55,7 +55,19 @@ public class MenuTests
 		Assert.Contains("UI Root/Splash Screen/Anchor/Play: Play", splash);
 		Assert.DoesNotContain("UI Root/Back Button", splash);
 
-		Run(game, "click UI Root/Splash Screen/Anchor/Play", "frames 80", "click UI Root/World Select/Anchor/World 1", "frames 80");
+		// The screens slide through their anchors: the new one comes down from above the view, the
+		// old one leaves below it, and input stays blocked until the slide ends.
+		Run(game, "click UI Root/Splash Screen/Anchor/Play", "frames 30");
+		Transform world = Host.Find("UI Root/World Select/Anchor").transform;
+		Assert.InRange(world.position.y, 0.1f, 1.9f);
+		Assert.True(Host.Find("UI Root/Splash Screen/Anchor").transform.position.y < -0.1f);
+		Assert.NotNull(Host.Find("UI Root/Input Blocker"));
+		Run(game, "frames 50");
+		Assert.Equal(0f, world.position.y, 3);
+		Assert.Null(Host.Find("UI Root/Splash Screen"));
+		Assert.Null(Host.Find("UI Root/Input Blocker"));
+
+		Run(game, "click UI Root/World Select/Anchor/World 1", "frames 80");
 		string map = game.Show();
 		Assert.Contains(Map1 + "Level 1/Open: 1-1", map);
 		Assert.DoesNotContain("World Select/Anchor", map);
@@ -104,6 +116,7 @@ public class MenuTests
 		Assert.Contains(Map1 + "Level 1/Stars/3: [UIStarFill]", map);
 		Assert.Contains(Map1 + "Level 1/Artifacts/3: [UIArtifact]", map);
 		Assert.DoesNotContain(Map1 + "Level 1/Artifacts/2", map);
+		Assert.Null(Host.Find(Map1 + "Level 1/Artifacts/2"));
 		Assert.Contains(Map1 + "Level 1/No Shield: [UIModeNoShield]", map);
 		Assert.Contains(Map1 + "Level 2/Locked: [UILevelLocked]", map);
 
@@ -113,6 +126,8 @@ public class MenuTests
 		Run(game, "click " + Cam + "LevelLockedDialog(Clone)/Unlock", "frames 1");
 		string after = game.Show();
 		Assert.Contains(Map1 + "Level 2/Open: 1-2", after);
+		Assert.NotNull(Host.Find(Map1 + "Level 2/Artifacts"));
+		Assert.Null(Host.Find(Map1 + "Level 2/Artifacts/1"));
 		Assert.Contains(Cam + "LevelDescriptionDialog(Clone)/Name: LEVEL_1_2", after);
 		Assert.Contains("UI Root/Player Info/Coins: 500", after);
 	}
@@ -281,6 +296,19 @@ public class MenuTests
 		Settings.OnLevelFinished(data.GetLevelInformation("Level_1_1"));
 		Assert.Equal(1500, data.GetLevelUnlockCost(0, 2));
 		Assert.Equal(2800, data.GetLevelUnlockCost(1, 0));
+	}
+
+	[Fact]
+	public void ATapWhileAScreenSlidesInIsIgnoredAndTheBackButtonComesWithTheArrivedScreen()
+	{
+		var game = Launch();
+		Run(game, "frames 120", "click UI Root/Splash Screen/Anchor/Play", "frames 30");
+		Assert.DoesNotContain("UI Root/Back Button", game.Show());
+		Run(game, "click UI Root/World Select/Anchor/World 1", "frames 80");
+		string shown = game.Show();
+		Assert.Contains("UI Root/World Select/Anchor/World 1: WORLD_1", shown);
+		Assert.DoesNotContain("LevelSelect_World1", shown);
+		Assert.Contains("UI Root/Back Button: Back", shown);
 	}
 
 	[Fact]
