@@ -40,7 +40,10 @@ namespace Example
 					Host.Pointer(parts[0] == "press");
 					return "";
 				case "key":
-					Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+					KeyCode key;
+					if (!Enum.TryParse(arg, true, out key))
+						return "unknown key " + arg + "\n";
+					Host.Key(key);
 					return "";
 				case "show":
 					return Show();

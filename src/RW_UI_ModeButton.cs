@@ -9,8 +9,8 @@ public class RW_UI_ModeButton : MonoBehaviour {
 	public UIButton MyButton;
 	
 	/// <summary>
-	/// Modes other than Classic unlock once the level has been passed, meaning a higher world is
-	/// unlocked or the highest level is past this one. Classic is always enabled.
+	/// Modes other than Normal unlock once the level has been passed, meaning a higher world is
+	/// unlocked or the highest level is past this one. Normal is always enabled.
 	/// </summary>
 	public void Start() {
 		if (LevelInfoSetup.LevelInfo == null) {

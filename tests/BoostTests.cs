@@ -43,7 +43,7 @@ public class BoostTests
 
 	static float Fill(string path)
 	{
-		return GameObject.Find("UI Root").transform.Find(path).GetComponent<UIFilledSprite>().fillAmount;
+		return Host.Find("UI Root").transform.Find(path).GetComponent<UIFilledSprite>().fillAmount;
 	}
 
 	[Fact]
@@ -79,7 +79,7 @@ public class BoostTests
 		// After the burtout's duration Big Burt turns back into Burt, and the boost button works again.
 		RunUntil(game, () => RW_PlayerManager.Instance.State == RW_PlayerManager.PlayerState.Normal, 12f);
 		Assert.Equal("PlayerBurt(Clone)", Player.name);
-		Assert.Null(GameObject.Find("BigBurt(Clone)"));
+		Assert.Null(TestGame.Named("BigBurt(Clone)"));
 		Assert.Equal(1, RW_Stats.Stats.LevelStats.BurtOuts);
 		Assert.False(RW_PlayerManager.BoostButtonDisabled);
 		game.Execute("click UI Root/HUD/Game/Boost");
@@ -113,7 +113,7 @@ public class BoostTests
 				break;
 			case Boost.MomToss:
 				// Mom walks in; holding charges the throw, letting go throws Burt.
-				Assert.NotNull(GameObject.Find("MOMToss(Clone)"));
+				Assert.NotNull(TestGame.Named("MOMToss(Clone)"));
 				game.Execute("frames 120");
 				game.Execute("press");
 				game.Execute("frames 30");
@@ -135,7 +135,7 @@ public class BoostTests
 			case Boost.GroundPound:
 				// Bigfoot stomps: the enemy near him falls and drops the rank's 5 coins.
 				Assert.True(Moving<RW_Player_GroundPound>());
-				Assert.NotNull(GameObject.Find("Bigfoot(Clone)"));
+				Assert.NotNull(TestGame.Named("Bigfoot(Clone)"));
 				RunUntil(game, () => Moving<RW_Player_Movement>(), 5f);
 				Assert.Equal(1, Kills("Goon1"));
 				Assert.Equal(5, RW_Stats.Stats.LevelStats.Coins);
@@ -143,7 +143,7 @@ public class BoostTests
 			case Boost.ArtifactCompass:
 				// Dr Dodo points ahead and drops eggs until his time runs out.
 				Assert.True(RW_DrDodo_Compass.IsActive);
-				RunUntil(game, () => GameObject.Find("DodoEgg(Clone)") != null, 6f);
+				RunUntil(game, () => TestGame.Named("DodoEgg(Clone)") != null, 6f);
 				RunUntil(game, () => !RW_DrDodo_Compass.IsActive, 12f);
 				break;
 		}
@@ -198,13 +198,13 @@ public class BoostTests
 	public void PowerupsArePickedUpTheirEffectsActAndWearOff()
 	{
 		Commands game = Play(Boost.GroundPound);
-		Assert.NotNull(GameObject.Find("Powerup_Destroyer(Clone)"));
+		Assert.NotNull(TestGame.Named("Powerup_Destroyer(Clone)"));
 
 		// The destroyer breaks walls; invulnerability carries Burt through the fire unhurt.
 		RunUntil(game, () => Player.transform.position.x > 112f, 10f);
 		Assert.True(RW_PlayerManager.HasGameEffect<RW_EffectDestroyer>());
 		Assert.True(RW_PlayerManager.HasEffect(EffectFlag.WallDestroyer));
-		Assert.Null(GameObject.Find("Destroyer"));
+		Assert.Null(TestGame.Named("Destroyer"));
 		RunUntil(game, () => Player.transform.position.x > 160f, 5f);
 		Assert.True(RW_PlayerManager.HasEffect(EffectFlag.Invulnerable));
 		Assert.False(Player.lifeMarker.HasPopped);
@@ -216,14 +216,14 @@ public class BoostTests
 
 		// Frozen enemies stand still.
 		RunUntil(game, () => Player.transform.position.x > 250f, 2f);
-		Transform walker = GameObject.Find("Goon3").transform;
+		Transform walker = TestGame.Named("Goon3").transform;
 		float x = walker.position.x;
 		game.Execute("frames 30");
 		Assert.Equal(x, walker.position.x);
 
 		// Each effect ends after its time; a flag that two effects turned on stays until both have ended.
 		RunUntil(game, () => Player.transform.position.x > 290f, 2f);
-		Assert.Null(GameObject.Find("Effect_Resurrect(Clone)"));
+		Assert.Null(TestGame.Named("Effect_Resurrect(Clone)"));
 		Assert.True(RW_PlayerManager.HasEffect(EffectFlag.Invulnerable));
 		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.WallDestroyer), 2f);
 		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.Invulnerable), 2f);

@@ -127,7 +127,7 @@ public class LevelTests
 
 		Transform camera = Camera.main.transform;
 		Assert.Equal(Player.transform.position.x + 10f, camera.position.x, 2);
-		Assert.Equal((camera.position.x - 10f) * 0.5f, GameObject.Find("Background").transform.position.x, 2);
+		Assert.Equal((camera.position.x - 10f) * 0.5f, Find("Background").transform.position.x, 2);
 
 		RunTo(game, 100);
 		Assert.Equal(2f, Player.transform.position.y, 2);
@@ -145,7 +145,7 @@ public class LevelTests
 		Assert.InRange(camera.position.y - Player.transform.position.y, 1f, 3f);
 
 		// Past a full cycle of the repeating strip its two tiles still lie side by side, moved on with the run.
-		float[] tiles = { GameObject.Find("Skyline/Tile1").transform.position.x, GameObject.Find("Skyline/Tile2").transform.position.x };
+		float[] tiles = { Find("Skyline/Tile1").transform.position.x, Find("Skyline/Tile2").transform.position.x };
 		Array.Sort(tiles);
 		Assert.Equal(130f, tiles[1] - tiles[0], 2);
 		Assert.InRange(tiles[0], Player.transform.position.x - 130f, Player.transform.position.x + 130f);
@@ -158,8 +158,8 @@ public class LevelTests
 		CrossTheHazards(game);
 		RunTo(game, 688);
 		Jump(game);
-		var meshPart = GameObject.Find("World/Ledge/MeshPart").GetComponent<RW_PlatformMeshCollider>();
-		var boxPart = GameObject.Find("World/Ledge/BoxPart").GetComponent<RW_PlatformBoxCollider>();
+		var meshPart = Find("World/Ledge/MeshPart").GetComponent<RW_PlatformMeshCollider>();
+		var boxPart = Find("World/Ledge/BoxPart").GetComponent<RW_PlatformBoxCollider>();
 		RunTo(game, 765);
 		Assert.False(meshPart.enabled || boxPart.enabled);
 
@@ -274,7 +274,7 @@ public class LevelTests
 		Assert.All(fx.GetComponentsInChildren<ParticleSystem>(), p => Assert.True(p.isPlaying));
 		// Once both of its particle systems are done the effect waits, switched off, in the pool.
 		RunUntil(game, () => !fx.activeSelf);
-		Assert.Same(fx, GameObject.Find("WorldLoad").transform.Find("FXPool/TowerBreakFX").gameObject);
+		Assert.Same(fx, Find("WorldLoad").transform.Find("FXPool/TowerBreakFX").gameObject);
 
 		// The bomb, let go as the player passes x 660, falls through the spike trap's volume and blows up on the ground.
 		RunUntil(game, () => Find("World/HangingBomb/Explosion") != null);

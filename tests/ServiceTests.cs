@@ -9,7 +9,6 @@ using Example;
 using UnityEngine;
 using Xunit;
 using static TestGame;
-using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Services and samples: ads, analytics and logging (J31), the iTween samples (J32), the frame light
@@ -167,20 +166,6 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void RestoredUnlockDoublesCoinsWithoutAddingAny()
-	{
-		TestGame.NewSaveFolder();
-		var game = TestGame.Start();
-		game.Execute("frames 3");
-		int coins = Settings().AvailableCoins;
-		RW_IAP.IAP.SendMessage("IAPMessageHandler", "RW_RestoreEventGiveContent:NonConsumable:elvetro.burtdestruction.coinmultiplier:Unlock:1");
-		string prefs = game.Execute("prefs");
-		Assert.Contains("GlobalCoinMultiplier = 2", prefs);
-		Assert.Contains("AvailableCoins = " + coins, prefs);
-		Assert.Contains("AdsEnabled = False", prefs);
-	}
-
-	[Fact]
 	public void NewsDownloadsItsJsonAndImageFromTheMappedHost()
 	{
 		TestGame.NewSaveFolder();
@@ -325,10 +310,15 @@ public class ServiceTests
 	// ---- Rules the menu's service dialogs rest on ----------------------------------------------
 
 	[Fact]
-	public void ARestoredCoinDoublerShowsItsCheckmarkAndItsBuyButtonTurnsOff()
+	public void ARestoredCoinDoublerDoublesCoinsAddsNoneShowsItsCheckmarkAndItsBuyButtonTurnsOff()
 	{
 		var game = LaunchMenu();
+		int coins = Settings().AvailableCoins;
 		RW_IAP.IAP.SendMessage("IAPMessageHandler", "RW_RestoreEventGiveContent:NonConsumable:elvetro.burtdestruction.coinmultiplier:Unlock:1");
+		string prefs = game.Execute("prefs");
+		Assert.Contains("GlobalCoinMultiplier = 2", prefs);
+		Assert.Contains("AvailableCoins = " + coins, prefs);
+		Assert.Contains("AdsEnabled = False", prefs);
 		List<string> log = Capture(() => Run(game, "click UI Root/Button Bar/Store", "frames 80", "click " + CoinPanel + "Coin Doubler"));
 		Assert.Contains(CoinPanel + "Coin Doubler/Bought: [UICheck]", game.Show());
 		Assert.Contains(CoinPanel + "Coin Doubler/Price: $0.00", game.Show());

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,12 @@ static class TestGame
 		return new Commands(scene);
 	}
 
+	/// <summary>The first active object of that name, in the order the screen lists them.</summary>
+	public static GameObject Named(string name)
+	{
+		return Host.ActiveObjects().FirstOrDefault(o => o.name == name);
+	}
+
 	/// <summary>Runs commands that print nothing when they work (frames, click, key, answer).</summary>
 	public static void Run(Commands game, params string[] lines)
 	{
@@ -32,14 +39,14 @@ static class TestGame
 	{
 		var lines = new List<string>();
 		Action<string> add = line => { lock (lines) lines.Add(line); };
-		Debug.Logged += add;
+		Host.Log += add;
 		try
 		{
 			action();
 		}
 		finally
 		{
-			Debug.Logged -= add;
+			Host.Log -= add;
 		}
 		return lines;
 	}

@@ -18,8 +18,7 @@ namespace UnityEngine
 
 	public enum AnimationBlendMode
 	{
-		Blend = 0,
-		Additive = 1
+		Blend = 0
 	}
 
 	[Serializable]
@@ -389,7 +388,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public bool GetBool(string name) { return Get<bool>(name); }
-		public float GetFloat(string name) { return Get<float>(name); }
 
 		public void Play(string stateName)
 		{

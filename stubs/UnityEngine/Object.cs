@@ -98,11 +98,6 @@ namespace UnityEngine
 			return FindObjectsOfType(type).FirstOrDefault();
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = new List<Object>();
@@ -118,11 +113,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++)
 				result.SetValue(found[i], i);
 			return (Object[])result;
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return (T[])FindObjectsOfType(typeof(T));
 		}
 	}
 
@@ -188,12 +178,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (activeSelfValue == value)
@@ -202,13 +186,6 @@ namespace UnityEngine
 			activeSelfValue = value;
 			if (inScene && wasActive != activeInHierarchy)
 				Engine.ActivationChanged(this, !wasActive);
-		}
-
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform child in transform)
-				child.gameObject.SetActiveRecursively(value);
-			SetActive(value);
 		}
 
 		public bool CompareTag(string tag)
@@ -241,11 +218,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
 		}
 
 		public T GetComponent<T>()
@@ -305,20 +277,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
-		public void SendMessageUpwards(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			SendMessageUpwards(methodName, null, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			for (Transform t = transform; t != null; t = t.parent)
-				received |= Engine.Send(t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver on " + name);
-		}
-
 		public void BroadcastMessage(string methodName)
 		{
 			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -350,18 +308,6 @@ namespace UnityEngine
 			return received;
 		}
 
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				GameObject root = Engine.roots.FirstOrDefault(r => r.name == parts[0] && r.activeInHierarchy);
-				Transform t = root == null ? null : root.transform.Find(parts[1]);
-				return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-			}
-			return Engine.ActiveObjects().FirstOrDefault(go => go.name == name);
-		}
-
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return FindGameObjectsWithTag(tag).FirstOrDefault();
@@ -388,9 +334,7 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -398,8 +342,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(methodName, value, options); }
 		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
@@ -434,7 +376,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var c = new Coroutine(this, routine, null);
+			var c = new Coroutine(routine);
 			coroutines.Add(c);
 			c.Step();
 			return c;
@@ -453,43 +395,15 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started on " + name);
 				return null;
 			}
-			var c = new Coroutine(this, routine, methodName);
+			var c = new Coroutine(routine);
 			coroutines.Add(c);
 			c.Step();
 			return c;
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName))
-				c.done = true;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.Runs(routine)))
-				c.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in coroutines)
-				c.done = true;
-		}
-
 		public void Invoke(string methodName, float time)
 		{
-			invocations.Add(new Engine.Invocation { method = methodName, time = Time.time + time, repeat = -1f });
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			invocations.Add(new Engine.Invocation { method = methodName, time = Time.time + time, repeat = repeatRate });
-		}
-
-		public void CancelInvoke()
-		{
-			invocations.Clear();
+			invocations.Add(new Engine.Invocation { method = methodName, time = Time.time + time });
 		}
 
 		public void CancelInvoke(string methodName)
@@ -501,19 +415,10 @@ namespace UnityEngine
 		{
 			return invocations.Any(i => i.method == methodName);
 		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 
 	public partial class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new()
-		{
-			return new T();
-		}
 	}
 
 	public partial class Transform : Component, IEnumerable
@@ -577,9 +482,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-
 		public IEnumerator GetEnumerator()
 		{
 			return children.ToList().GetEnumerator();
@@ -595,25 +497,6 @@ namespace UnityEngine
 					return null;
 			}
 			return t;
-		}
-
-		public Transform FindChild(string path)
-		{
-			return Find(path);
-		}
-
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentValue)
-				if (t == other)
-					return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToList())
-				child.parent = null;
 		}
 
 		public Vector3 localPosition
@@ -655,19 +538,12 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 localEulerAngles
 		{
 			get { return localRotationValue.eulerAngles; }
 			set { localRotationValue = Quaternion.Euler(value); }
 		}
 
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 forward
@@ -704,56 +580,11 @@ namespace UnityEngine
 			return Inverse(rotation) * d;
 		}
 
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z));
-		}
-
-		public void Rotate(Vector3 eulers)
-		{
-			Rotate(eulers, Space.Self);
-		}
-
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				localRotationValue = localRotationValue * q;
-			else
-				rotation = q * rotation;
-		}
-
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z));
-		}
-
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
 			if (d != Vector3.zero)
 				rotation = Quaternion.LookRotation(d);
 		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
-		}
-	}
-
-	public enum Space
-	{
-		World,
-		Self
 	}
 }

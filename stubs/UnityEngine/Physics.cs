@@ -118,7 +118,6 @@ namespace UnityEngine
 	public class ControllerColliderHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public Vector3 moveDirection { get; internal set; }
 	}
 
@@ -163,9 +162,8 @@ namespace UnityEngine
 				{
 					d = d > 0f ? stops.Min(x => x.at) : stops.Max(x => x.at);
 					flags |= axis != 1 ? CollisionFlags.Sides : motion.y > 0f ? CollisionFlags.Above : CollisionFlags.Below;
-					float face = Get(from.center, axis) + d + Math.Sign(Get(motion, axis)) * Get(from.extents, axis);
 					foreach (var stop in stops.Where(x => Math.Abs(x.at - d) < 1e-4f))
-						hits.Add(new ControllerColliderHit { collider = stop.c, moveDirection = motion.normalized, point = Set(from.center, axis, face) });
+						hits.Add(new ControllerColliderHit { collider = stop.c, moveDirection = motion.normalized });
 				}
 				moved = Set(moved, axis, d);
 			}

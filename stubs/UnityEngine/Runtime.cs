@@ -17,7 +17,6 @@ namespace UnityEngine
 		{
 			public string method;
 			public float time;
-			public float repeat;
 		}
 
 		internal static readonly List<GameObject> roots = new List<GameObject>();
@@ -270,10 +269,7 @@ namespace UnityEngine
 				{
 					foreach (Invocation i in m.invocations.Where(i => i.time <= Time.time).ToList())
 					{
-						if (i.repeat < 0f)
-							m.invocations.Remove(i);
-						else
-							i.time += Math.Max(i.repeat, Time.deltaTime);
+						m.invocations.Remove(i);
 						Call(m, i.method);
 					}
 					foreach (Coroutine c in m.coroutines.ToList())
@@ -351,10 +347,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
@@ -364,23 +356,14 @@ namespace UnityEngine
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly string methodName;
 		internal bool done;
 		object waitingFor;
 		int lastFrame = -1;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(IEnumerator routine)
 		{
-			this.owner = owner;
-			this.methodName = methodName;
 			stack.Push(routine);
-		}
-
-		internal bool Runs(IEnumerator routine)
-		{
-			return stack.Contains(routine);
 		}
 
 		internal override bool KeepWaiting { get { return !done; } }
@@ -441,8 +424,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return FrameStep; } }
-		public static float fixedDeltaTime { get { return deltaTime; } }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 
@@ -469,26 +450,19 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
 	public enum KeyCode
 	{
 		None,
-		Backspace,
-		Tab,
-		Return,
 		Escape,
-		Space,
 		Menu
 	}
 
@@ -512,7 +486,6 @@ namespace UnityEngine
 			return touch.Value;
 		}
 
-		public static bool GetButton(string name) { return buttonsHeld.Contains(name); }
 		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
 		public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
@@ -580,13 +553,9 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor,
-		OSXPlayer,
 		WindowsPlayer,
-		WindowsEditor,
 		IPhonePlayer,
-		Android,
-		LinuxPlayer
+		Android
 	}
 
 	public static class Application
@@ -595,7 +564,6 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.GetFullPath(Setting("GAME_DATA_PATH", "persistent"));
 		internal static string scenesPath = "Scenes";
 		public static string loadedLevelName { get; internal set; }
-		public static bool isQuitting { get; private set; }
 
 		internal static string Setting(string name, string fallback)
 		{
@@ -631,7 +599,6 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			isQuitting = true;
 			Debug.Log("Application.Quit");
 		}
 	}
@@ -692,24 +659,12 @@ namespace UnityEngine
 				Save();
 		}
 
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
-
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "")
@@ -734,17 +689,6 @@ namespace UnityEngine
 			return asset;
 		}
 
-		public static Object Load(string path, Type type)
-		{
-			Object asset = Load(path);
-			return type.IsInstanceOfType(asset) ? asset : null;
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
-		}
-
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
 			return loaded.Values.Where(type.IsInstanceOfType).Concat(Object.FindObjectsOfType(type)).Distinct().ToArray();
@@ -765,13 +709,10 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return Application.Setting("GAME_DEBUG_BUILD", "1") == "1"; } }
 
-		/// <summary>Every line logged, for the host; errors and exceptions also counted.</summary>
-		public static event Action<string> Logged;
-
 		static void Write(string kind, object message)
 		{
 			string line = kind + ": " + message;
-			Logged?.Invoke(line);
+			Host.Logged(line);
 			Console.Error.WriteLine(line);
 		}
 
@@ -782,12 +723,8 @@ namespace UnityEngine
 		public static void LogError(object message) { Write("Error", message); }
 		public static void LogError(object message, Object context) { Write("Error", message); }
 		public static void LogException(Exception exception) { Write("Exception", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
 	public struct Resolution
@@ -812,7 +749,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Random
@@ -858,11 +794,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public readonly Type type;
-
 		public RequireComponent(Type type)
 		{
-			this.type = type;
 		}
 	}
 
@@ -889,6 +822,14 @@ namespace UnityEngine
 			Directory.CreateDirectory(Application.persistentDataPath); // a device's data folder always exists
 			Application.scenesPath = scenesFolder;
 			Engine.LoadScene(scene, false);
+		}
+
+		/// <summary>Every line the game logs ("Log: ...", "Warning: ...", "Error: ...", "Exception: ..."), as it is written.</summary>
+		public static event Action<string> Log;
+
+		internal static void Logged(string line)
+		{
+			Log?.Invoke(line);
 		}
 
 		static List<KeyValuePair<FieldInfo, Func<object>>> gameStatics;

@@ -108,8 +108,6 @@ namespace UnityEngine
 				Debug.Log("Social: the local user cannot sign in here");
 				Engine.AtEndOfFrame(() => callback?.Invoke(false));
 			}
-
-			public override string ToString() { return "local user (not signed in)"; }
 		}
 
 		public static ILocalUser localUser { get; } = new LocalUser();

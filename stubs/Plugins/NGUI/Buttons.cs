@@ -30,21 +30,9 @@ public class UIButtonMessage : MonoBehaviour
 			Send();
 	}
 
-	void OnDoubleClick()
-	{
-		if (trigger == Trigger.OnDoubleClick)
-			Send();
-	}
-
 	void OnPress(bool isPressed)
 	{
 		if (trigger == Trigger.OnPress || trigger == (isPressed ? Trigger.OnPressTrue : Trigger.OnPressFalse))
-			Send();
-	}
-
-	void OnHover(bool isOver)
-	{
-		if (trigger == Trigger.OnHover || trigger == (isOver ? Trigger.OnHoverTrue : Trigger.OnHoverFalse))
 			Send();
 	}
 
