@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Boost tuning held in GameData: one BoostData per boost with its ranks, and the costs that all
@@ -9,7 +8,7 @@ using System.Collections.Generic;
 public class BoostInformation
 {
 	[System.Serializable]
-	public class RankData
+	public class RankData : RW_RankModifiers
 	{
 		public GameObject Effect;
 		public float CooldownTime;
@@ -17,50 +16,6 @@ public class BoostInformation
 		/// Localization key describing this rank.
 		/// </summary>
 		public string Description;
-		public List<Modifier> ModifierList;
-
-		public float ModifierFloatValue(string name)
-		{
-			Modifier modifier = FindModifier(name);
-			return modifier != null ? modifier.floatValue : 0f;
-		}
-
-		public int ModifierIntValue(string name)
-		{
-			Modifier modifier = FindModifier(name);
-			return modifier != null ? modifier.intValue : 0;
-		}
-
-		public bool ModifierBoolValue(string name)
-		{
-			Modifier modifier = FindModifier(name);
-			return modifier != null && modifier.boolValue;
-		}
-
-		public string ModifierStringValue(string name)
-		{
-			Modifier modifier = FindModifier(name);
-			return modifier != null ? modifier.Value : null;
-		}
-
-		/// <summary>
-		/// A missing modifier is logged and reads as 0, false or null.
-		/// </summary>
-		private Modifier FindModifier(string name)
-		{
-			if (ModifierList != null)
-			{
-				foreach (Modifier modifier in ModifierList)
-				{
-					if (modifier.name == name)
-					{
-						return modifier;
-					}
-				}
-			}
-			RW_Log.Error("Boost rank has no modifier named " + name);
-			return null;
-		}
 	}
 
 	[System.Serializable]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Big Burt ("burtout") tuning held in GameData, one RankData per upgrade rank.
@@ -8,7 +7,7 @@ using System.Collections.Generic;
 public class BurtoutInformation
 {
 	[System.Serializable]
-	public class RankData
+	public class RankData : RW_RankModifiers
 	{
 		/// <summary>
 		/// Seconds Big Burt lasts.
@@ -22,38 +21,6 @@ public class BurtoutInformation
 		/// Localization key describing this rank.
 		/// </summary>
 		public string Description;
-		public List<Modifier> ModifierList;
-
-		public float ModifierFloatValue(string name)
-		{
-			Modifier modifier = FindModifier(name);
-			return modifier != null ? modifier.floatValue : 0f;
-		}
-
-		public int ModifierIntValue(string name)
-		{
-			Modifier modifier = FindModifier(name);
-			return modifier != null ? modifier.intValue : 0;
-		}
-
-		/// <summary>
-		/// A missing modifier is logged and reads as 0.
-		/// </summary>
-		private Modifier FindModifier(string name)
-		{
-			if (ModifierList != null)
-			{
-				foreach (Modifier modifier in ModifierList)
-				{
-					if (modifier.name == name)
-					{
-						return modifier;
-					}
-				}
-			}
-			RW_Log.Error("Burtout rank has no modifier named " + name);
-			return null;
-		}
 	}
 
 	/// <summary>
