@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -30,6 +31,9 @@ public class RW_AppStartup : MonoBehaviour
 		AppStartup = this;
 		DontDestroyOnLoad(gameObject);
 		Settings = new PersistentPlayerSettings();
+		// The saved mute holds from the start, as RW_HUDSoundToggle sets it.
+		AudioListener.pause = Settings.SoundMuted;
+		AudioListener.volume = Settings.SoundMuted ? 0 : 1;
 		// A level scene started on its own is the level being played.
 		CurrentLevel = RW_GameData.GameData.GetLevelInformation(Application.loadedLevelName);
 		RW_Social.Initialize();
@@ -47,8 +51,13 @@ public class RW_AppStartup : MonoBehaviour
 		CurrentLevelMode = mode;
 		// Set first: the level stats clear the artifact flags only inside a level.
 		CurrentLevel = level;
-		// The level-complete screen has banked the level's coins already.
-		if (restart && Application.loadedLevelName != "LevelComplete")
+		// The level-complete screen has banked the level's coins already, and pays the artifact
+		// bonus from the level's stats as it closes: the new level's stats start after that.
+		if (Application.loadedLevelName == "LevelComplete")
+		{
+			StartCoroutine(StartLevelStatsOnceClosed());
+		}
+		else if (restart)
 		{
 			RW_Stats.Stats.OnLevelRestart(level);
 			RW_ChallengeManager.Instance.LevelRestart();
@@ -58,6 +67,15 @@ public class RW_AppStartup : MonoBehaviour
 			RW_Stats.Stats.OnLevelStart(level);
 		}
 		RW_UI_LoadingScreen.LoadLevel(level.InternalName, level.MoviePlaysAtEnd ? "" : level.IntroMovie);
+	}
+
+	IEnumerator StartLevelStatsOnceClosed()
+	{
+		while (Application.loadedLevelName == "LevelComplete")
+		{
+			yield return null;
+		}
+		RW_Stats.Stats.OnLevelStart(CurrentLevel);
 	}
 
 	/// <summary>

@@ -28,16 +28,16 @@ public class RW_HUDSoundToggle : MonoBehaviour
 			FullVolumeObject.SetActive(true);
 			MuteObject.SetActive(false);
 		}		
-		
-		// Both pause and volume follow the setting, so muting stops playback and also silences
-		// anything that plays; done here too so a saved mute holds from the HUD's start.
-		AudioListener.pause = RW_AppStartup.AppStartup.Settings.SoundMuted;
-		AudioListener.volume = RW_AppStartup.AppStartup.Settings.SoundMuted ? 0 : 1;
 	}
 	
 	public void ToggleSound(GameObject sender)
 	{
 		RW_AppStartup.AppStartup.Settings.SoundMuted = !RW_AppStartup.AppStartup.Settings.SoundMuted;
 		UpdateStatus();
+		
+		// Both pause and volume follow the setting, so muting stops playback and also silences
+		// anything that plays.
+		AudioListener.pause = RW_AppStartup.AppStartup.Settings.SoundMuted;
+		AudioListener.volume = RW_AppStartup.AppStartup.Settings.SoundMuted ? 0 : 1;
 	}
 }

@@ -123,7 +123,7 @@ public class RW_UI_ChallengeWidgetManager : MonoBehaviour {
 	
 	public void Trigger()
 	{
-		
+		ShowChallengesComplete();
 	}
 
 	/// <summary>

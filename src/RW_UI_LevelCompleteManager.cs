@@ -81,7 +81,6 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
             RW_Testflight.PassedCheckpoint("Finished - " + currentLevelInfo.VisibleName);
 
             RW_Stats.Stats.OnLevelFinished(currentLevelInfo);
-            GiveArtifactCoins();
 
             // Unlockables are collected before Settings.OnLevelFinished runs, presumably so that
             // items are still reported as unviewed at this point.
@@ -218,7 +217,7 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
         State = LevelCompleteState.ShowChallenges;
         //Get the challenge widget only (not the complete challenges), and trigger it
         var csm = ChallengeWidget.GetComponentInChildren<RW_UI_ChallengeWidgetManager>();
-        csm.ShowChallengesComplete();
+        csm.Trigger();
     }
 
     /// <summary>
@@ -349,8 +348,8 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// Pays the artifact bonus into the wallet; the artifact screen only adds it to the label for
-    /// display.
+    /// Pays the artifact bonus for real at teardown; the artifact screen only adds it to the label
+    /// for display.
     /// </summary>
     void GiveArtifactCoins()
     {
@@ -375,11 +374,13 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
 
     /// <summary>
     /// Credit is given here so it also applies when the player leaves early; settings are saved
-    /// again because rank changes at this point.
+    /// again because coins and rank change at this point.
     /// </summary>
     void OnDestroy()
     {
         GiveCreditForUnviewedChallenges();
+
+        GiveArtifactCoins();
 
         //Save rank/challenge progression
         RW_AppStartup.AppStartup.Settings.RankLevel = FinalRankLevel;

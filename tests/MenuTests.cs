@@ -62,7 +62,11 @@ public class MenuTests
 		Assert.InRange(world.position.y, 0.1f, 1.9f);
 		Assert.True(Host.Find("UI Root/Splash Screen/Anchor").transform.position.y < -0.1f);
 		Assert.NotNull(Host.Find("UI Root/Input Blocker"));
-		Run(game, "frames 50");
+		Assert.DoesNotContain("UI Root/Back Button", game.Show());
+		// A tap while the screen slides in is ignored.
+		Run(game, "click UI Root/World Select/Anchor/World 1", "frames 50");
+		Assert.DoesNotContain("LevelSelect_World1", game.Show());
+		Assert.Contains("UI Root/Back Button: Back", game.Show());
 		Assert.Equal(0f, world.position.y, 3);
 		Assert.Null(Host.Find("UI Root/Splash Screen"));
 		Assert.Null(Host.Find("UI Root/Input Blocker"));
@@ -296,19 +300,6 @@ public class MenuTests
 		Settings.OnLevelFinished(data.GetLevelInformation("Level_1_1"));
 		Assert.Equal(1500, data.GetLevelUnlockCost(0, 2));
 		Assert.Equal(2800, data.GetLevelUnlockCost(1, 0));
-	}
-
-	[Fact]
-	public void ATapWhileAScreenSlidesInIsIgnoredAndTheBackButtonComesWithTheArrivedScreen()
-	{
-		var game = Launch();
-		Run(game, "frames 120", "click UI Root/Splash Screen/Anchor/Play", "frames 30");
-		Assert.DoesNotContain("UI Root/Back Button", game.Show());
-		Run(game, "click UI Root/World Select/Anchor/World 1", "frames 80");
-		string shown = game.Show();
-		Assert.Contains("UI Root/World Select/Anchor/World 1: WORLD_1", shown);
-		Assert.DoesNotContain("LevelSelect_World1", shown);
-		Assert.Contains("UI Root/Back Button: Back", shown);
 	}
 
 	[Fact]

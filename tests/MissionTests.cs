@@ -132,7 +132,8 @@ public class MissionTests
 		Assert.InRange(PlayerX, 300f, 360f);
 		Assert.Equal("Level_1_3", Application.loadedLevelName);
 		Assert.Contains(Done + "Coins: Coins: 5", RunUntil(game, Done + "Coins"));
-		Assert.Equal(coins + 5 + RW_Artifact.CoinBonus, Settings.AvailableCoins);
+		// The artifact bonus is paid when the screen closes.
+		Assert.Equal(coins + 5, Settings.AvailableCoins);
 		Assert.Contains(Done + "Coins: Coins: 105", RunUntil(game, Done + "Artifacts/Artifact1"));
 		Assert.Contains(Done + "Stars/Star2/Full", RunUntil(game, Done + "Stars/Partial"));
 		Assert.DoesNotContain(Done + "Stars/Star3/Full", game.Show());

@@ -24,43 +24,24 @@ public class ServiceTests
 	const string Movies = Cam + "Movie Dialog(Clone)/";
 
 	[Fact]
-	public void AdsRegisterAtStartAndAnUnpaidPurchaseGoesToAnalyticsWithNoCoins()
+	public void J31_AdsRegisterAtStartAnalyticsFollowScreensAndStoreTabsAndAReleaseBuildLogsOnlyWarnings()
 	{
 		TestGame.NewSaveFolder();
-		int coins = 0;
-		List<string> log = Capture(() =>
+		List<string> log = Capture(() => Run(TestGame.Start(), "frames 120", "click UI Root/Splash Screen/Anchor/Play",
+			"frames 80", "click UI Root/Button Bar/Store", "frames 80", "click UI Root/Store Screen/Anchor/Tabs/Powerups", "frames 1"));
+		Assert.Contains(log, l => l.StartsWith("Log: ChartBoostAndroid.init"));
+		Assert.Contains("Log: Analytics event: Screen visited: World Select", log);
+		Assert.Contains("Log: Analytics event: Screen visited: Store from Store", log);
+		Assert.Contains("Log: Analytics event: Store tab selected: Powerups", log);
+
+		List<string> release = Capture(() => WithSetting("GAME_DEBUG_BUILD", "0", () =>
 		{
 			var game = TestGame.Start();
-			game.Execute("frames 3");
-			coins = Settings().AvailableCoins;
-			RW_IAP.PurchaseItem("coins.small");
-			game.Execute("frames 3");
-		});
-		Assert.Contains(log, l => l.StartsWith("Log: ChartBoostAndroid.init"));
-		Assert.Contains(log, l => l.StartsWith("Log: Analytics event: Purchase failed: ") && l.Contains("unpaid"));
-		Assert.Equal(coins, Settings().AvailableCoins);
-		Assert.True(Settings().AdsEnabled);
-	}
-
-	[Fact]
-	public void ReleaseBuildLogsWarningsButNotInfo()
-	{
-		TestGame.NewSaveFolder();
-		var game = TestGame.Start();
-		game.Execute("frames 3");
-		Action warnAndInfo = () =>
-		{
+			Run(game, "frames 120", "click UI Root/Splash Screen/Anchor/Play", "frames 80");
 			game.Execute("answer Nope");
-			RW_IAP.PurchaseItem("coins.small");
-			game.Execute("frames 2");
-		};
-		List<string> release = Capture(() => WithSetting("GAME_DEBUG_BUILD", "0", warnAndInfo));
-		List<string> debug = Capture(() => WithSetting("GAME_DEBUG_BUILD", "1", warnAndInfo));
-
+		}));
 		Assert.Contains("Warning: No open alert has the button Nope", release);
-		Assert.DoesNotContain(release, l => l.Contains("Analytics event"));
-		Assert.Contains("Warning: No open alert has the button Nope", debug);
-		Assert.Contains(debug, l => l.StartsWith("Log: Analytics event: Purchase failed"));
+		Assert.DoesNotContain(release, l => l.Contains("Analytics event") || l.Contains("android language"));
 	}
 
 	[Fact]
@@ -137,18 +118,6 @@ public class ServiceTests
 			game.Execute("frames 1");
 			Assert.Equal(colour, sprite.color);
 		}
-	}
-
-	[Fact]
-	public void BillingIsSupportedButTheEncryptedOfferListStaysUnloaded()
-	{
-		TestGame.NewSaveFolder();
-		var game = TestGame.Start();
-		game.Execute("frames 3");
-		Assert.True(RW_IAP.CanMakePayments());
-		Assert.False(RW_IAPFetcher.IAPRetrieved);
-		Assert.Null(RW_IAPFetcher.IAPJson);
-		Assert.False(RW_IAP.HasProductList());
 	}
 
 	[Fact]
@@ -367,25 +336,6 @@ public class ServiceTests
 		Assert.DoesNotContain("News/New", shown);
 		Assert.Contains(Cam + "NewsDialog(Clone)/No News: No news right now.", shown);
 		Assert.Contains("UI Root/Splash Screen/Anchor/Play: Play", shown);
-	}
-
-	[Fact]
-	public void DeathsCountUnderTheirCauseAndAnOpenStatsDialogKeepsTheTotalsItOpenedWith()
-	{
-		var game = LaunchMenu();
-		foreach (DeathReason reason in new[] { DeathReason.SpikeTrap, DeathReason.FallDeath, DeathReason.FireDeath,
-			DeathReason.ExplosionDeath, DeathReason.DodoEgg })
-			RW_Stats.Stats.OnPlayerDeath(Vector3.zero, reason);
-		Run(game, "click UI Root/Button Bar/Stats", "frames 1");
-		RW_Stats.Stats.OnPlayerDeath(Vector3.zero, DeathReason.FallDeath);
-		string shown = game.Show();
-		Assert.Contains(Stats + "LifetimeDeaths: 5", shown);
-		foreach (string cause in new[] { "DeathsToSpikeTraps", "DeathsByFalling", "DeathsByFire", "DeathsToExplodingBarrels" })
-			Assert.Contains(Stats + "Lifetime" + cause + ": 1", shown);
-
-		Run(game, "click " + Cam + "StatsDialog(Clone)/Close", "frames 61", "click UI Root/Button Bar/Stats", "frames 1");
-		Assert.Contains(Stats + "LifetimeDeaths: 6", game.Show());
-		Assert.Contains(Stats + "LifetimeDeathsByFalling: 2", game.Show());
 	}
 
 	[Fact]

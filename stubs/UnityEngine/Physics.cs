@@ -103,7 +103,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic { get; set; }
 	}
 
 	public struct RaycastHit

@@ -70,13 +70,6 @@ namespace UnityEngine
 			this.shader = shader;
 			name = shader != null ? shader.name : "";
 		}
-
-		internal Material(Material source)
-		{
-			name = source.name;
-			shader = source.shader;
-			mainTexture = source.mainTexture;
-		}
 	}
 
 	public class Mesh : Object
@@ -111,8 +104,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material[] materialList = new Material[0];
-		bool copied;
 		int seenFrame = -1;
 
 		public bool enabled { get; set; } = true;
@@ -123,25 +114,7 @@ namespace UnityEngine
 			Engine.perFrame.Add(Step);
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return materialList; }
-			set { materialList = value ?? new Material[0]; copied = false; }
-		}
-
-		/// <summary>This renderer's own copy of its first material, made on first use.</summary>
-		public Material material
-		{
-			get
-			{
-				if (!copied)
-				{
-					materialList = materialList.Select(m => m == null ? null : new Material(m)).ToArray();
-					copied = true;
-				}
-				return materialList.FirstOrDefault();
-			}
-		}
+		public Material material { get; set; }
 
 		/// <summary>The mesh's box when there is one, else a unit box, through the transform's position and scale.</summary>
 		public virtual Bounds bounds

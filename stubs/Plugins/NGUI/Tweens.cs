@@ -3,44 +3,30 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Base of the tweens. While enabled it moves a factor from 0 to 1 (or back) over duration
-/// seconds after delay, shapes it by method and hands it to OnUpdate. A Once tween that reaches
-/// its end disables itself, calls onFinished and sends callWhenFinished (with the tween) to
-/// eventReceiver. Time runs unscaled, so a paused game (Time.timeScale 0) still animates its
-/// menus.
+/// Base of the tweens. While enabled it moves a factor from 0 to 1 over duration seconds, shapes
+/// it by method and hands it to OnUpdate. At the end it disables itself, calls onFinished and
+/// sends callWhenFinished (with the tween) to eventReceiver. Time runs unscaled, so a paused game
+/// (Time.timeScale 0) still animates its menus.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Method
 	{
 		Linear,
-		EaseIn,
 		EaseOut,
-		EaseInOut,
-	}
-
-	public enum Style
-	{
-		Once,
-		Loop,
-		PingPong,
 	}
 
 	public delegate void OnFinished(UITweener tween);
 
 	public Method method = Method.Linear;
-	public Style style = Style.Once;
 	public float duration = 1f;
-	public float delay;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 	[NonSerialized]
 	public OnFinished onFinished;
 
 	float factor;
-	float direction = 1f;
 	bool started;
-	float startTime;
 	float lastTime;
 
 	void Update()
@@ -49,40 +35,16 @@ public abstract class UITweener : MonoBehaviour
 		if (!started)
 		{
 			started = true;
-			startTime = now + delay;
 			lastTime = now;
 		}
 		float delta = now - lastTime;
 		lastTime = now;
-		if (now < startTime)
-			return;
-		// A start that falls inside this frame only counts the part after the delay.
-		delta = Mathf.Min(delta, now - startTime);
 
-		factor += duration > 0f ? direction * delta / duration : direction;
+		factor += duration > 0f ? delta / duration : 1f;
 
-		if (style == Style.Loop)
+		if (factor >= 1f)
 		{
-			if (factor > 1f || factor < 0f)
-				factor -= (float)Math.Floor(factor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (factor > 1f)
-			{
-				factor = 2f - factor;
-				direction = -direction;
-			}
-			else if (factor < 0f)
-			{
-				factor = -factor;
-				direction = -direction;
-			}
-		}
-
-		if (style == Style.Once && (direction > 0f ? factor >= 1f : factor <= 0f))
-		{
-			factor = Mathf.Clamp01(factor);
+			factor = 1f;
 			Sample(factor, true);
 			Finish();
 		}
@@ -108,19 +70,8 @@ public abstract class UITweener : MonoBehaviour
 	void Sample(float linearFactor, bool isFinished)
 	{
 		float f = Mathf.Clamp01(linearFactor);
-		const float halfPi = (float)(Math.PI * 0.5);
-		switch (method)
-		{
-		case Method.EaseIn:
-			f = 1f - Mathf.Sin(halfPi * (1f - f));
-			break;
-		case Method.EaseOut:
-			f = Mathf.Sin(halfPi * f);
-			break;
-		case Method.EaseInOut:
-			f = f - Mathf.Sin(2f * Mathf.PI * f) / (2f * Mathf.PI);
-			break;
-		}
+		if (method == Method.EaseOut)
+			f = Mathf.Sin((float)(Math.PI * 0.5) * f);
 		OnUpdate(f, isFinished);
 	}
 
@@ -136,9 +87,7 @@ public abstract class UITweener : MonoBehaviour
 			comp = go.AddComponent<T>();
 		comp.started = false;
 		comp.factor = 0f;
-		comp.direction = 1f;
 		comp.duration = duration;
-		comp.style = Style.Once;
 		comp.enabled = true;
 		return comp;
 	}

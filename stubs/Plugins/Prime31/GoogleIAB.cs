@@ -35,15 +35,8 @@ public class GoogleSkuInfo
 /// </summary>
 public static class GoogleIAB
 {
-	/// <summary>
-	/// Test hook: only a test's own call may set it. When true, purchaseProduct succeeds without
-	/// payment (purchaseSucceededEvent) and the product counts as owned until consumed.
-	/// </summary>
-	public static bool TestPaymentSucceeds;
-
 	static bool bound;
 	static bool logging;
-	static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
 
 	static void Log(string text)
 	{
@@ -64,7 +57,8 @@ public static class GoogleIAB
 	}
 
 	/// <summary>
-	/// Answers with the owned purchases among skus and a placeholder description of each sku.
+	/// Answers with no owned purchases (nothing is ever bought) and a placeholder description of
+	/// each sku.
 	/// </summary>
 	public static void queryInventory(string[] skus)
 	{
@@ -74,7 +68,6 @@ public static class GoogleIAB
 			GoogleIABManager.Later(() => GoogleIABManager.RaiseQueryInventoryFailed("billing service is not bound; call init first"));
 			return;
 		}
-		List<GooglePurchase> purchases = owned.FindAll(p => Array.IndexOf(skus, p.productId) >= 0);
 		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
 		foreach (string sku in skus)
 		{
@@ -86,37 +79,23 @@ public static class GoogleIAB
 				price = "n/a",
 			});
 		}
-		GoogleIABManager.Later(() => GoogleIABManager.RaiseQueryInventorySucceeded(purchases, infos));
+		GoogleIABManager.Later(() => GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(), infos));
 	}
 
 	public static void purchaseProduct(string sku)
 	{
 		Log("purchaseProduct " + sku);
-		if (!bound || !TestPaymentSucceeds)
-		{
-			GoogleIABManager.Later(() => GoogleIABManager.RaisePurchaseFailed(
-				"Billing is a stand-in here and takes no payment; " + sku + " was not bought (unpaid)"));
-			return;
-		}
-		GooglePurchase purchase = new GooglePurchase { productId = sku };
-		owned.Add(purchase);
-		GoogleIABManager.Later(() => GoogleIABManager.RaisePurchaseSucceeded(purchase));
+		GoogleIABManager.Later(() => GoogleIABManager.RaisePurchaseFailed(
+			"Billing is a stand-in here and takes no payment; " + sku + " was not bought (unpaid)"));
 	}
 
 	/// <summary>
-	/// Uses up an owned product so it can be bought again.
+	/// Uses up an owned product so it can be bought again; nothing is owned here, so it fails.
 	/// </summary>
 	public static void consumeProduct(string sku)
 	{
 		Log("consumeProduct " + sku);
-		GooglePurchase purchase = owned.Find(p => p.productId == sku);
-		if (purchase == null)
-		{
-			GoogleIABManager.Later(() => GoogleIABManager.RaiseConsumePurchaseFailed(sku + " is not owned"));
-			return;
-		}
-		owned.Remove(purchase);
-		GoogleIABManager.Later(() => GoogleIABManager.RaiseConsumePurchaseSucceeded(purchase));
+		GoogleIABManager.Later(() => GoogleIABManager.RaiseConsumePurchaseFailed(sku + " is not owned"));
 	}
 
 	public static void unbindService()
@@ -135,15 +114,15 @@ public class GoogleIABManager : MonoBehaviour
 	public static event Action billingSupportedEvent;
 	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
 	public static event Action<string> queryInventoryFailedEvent;
-	// Never raised here (billing is always reported supported, nothing awaits verification), but
-	// the game subscribes to them.
+	// Never raised here (billing is always reported supported, nothing awaits verification, no
+	// payment is taken), but the game subscribes to them.
 #pragma warning disable 67
 	public static event Action<string> billingNotSupportedEvent;
 	public static event Action<string, string> purchaseCompleteAwaitingVerificationEvent;
-#pragma warning restore 67
 	public static event Action<GooglePurchase> purchaseSucceededEvent;
-	public static event Action<string> purchaseFailedEvent;
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
+#pragma warning restore 67
+	public static event Action<string> purchaseFailedEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
 	static readonly List<Action> pending = new List<Action>();
@@ -188,22 +167,10 @@ public class GoogleIABManager : MonoBehaviour
 			queryInventoryFailedEvent(error);
 	}
 
-	internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
-	{
-		if (purchaseSucceededEvent != null)
-			purchaseSucceededEvent(purchase);
-	}
-
 	internal static void RaisePurchaseFailed(string error)
 	{
 		if (purchaseFailedEvent != null)
 			purchaseFailedEvent(error);
-	}
-
-	internal static void RaiseConsumePurchaseSucceeded(GooglePurchase purchase)
-	{
-		if (consumePurchaseSucceededEvent != null)
-			consumePurchaseSucceededEvent(purchase);
 	}
 
 	internal static void RaiseConsumePurchaseFailed(string error)

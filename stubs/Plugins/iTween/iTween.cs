@@ -1,13 +1,13 @@
-// Stand-in for iTween: MoveTo, MoveBy and RotateBy run by a component added to the target, with the oncomplete/onupdate callbacks by SendMessage.
+// Stand-in for iTween: MoveTo, MoveBy and RotateBy run by a component added to the target, with the oncomplete callback by SendMessage.
 using System;
 using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// A running tween on its target. The static calls add one; it waits "delay" seconds, then moves
-/// over "time" seconds (scaled game time) shaped by "easetype", repeats by "looptype", sends
-/// "onupdate" every frame and "oncomplete" at the end to the "...target" object (default the
-/// tweened object) with the "...params" argument, and removes itself. Keys are case-insensitive.
+/// over "time" seconds (scaled game time) shaped by "easetype", goes back and forth with
+/// "looptype" pingPong, or else sends "oncomplete" at the end to the "oncompletetarget" object
+/// (default the tweened object) and removes itself. Keys are case-insensitive.
 /// A new tween replaces a running one of the same kind (move or rotate) on the object.
 /// </summary>
 public class iTween : MonoBehaviour
@@ -22,7 +22,6 @@ public class iTween : MonoBehaviour
 	enum LoopType
 	{
 		none,
-		loop,
 		pingPong,
 	}
 
@@ -60,8 +59,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves to "position", along "path" (Vector3[] or Transform[], world space) or to the given
-	/// "x"/"y"/"z"; "orienttopath" turns the object along its way.
+	/// Moves along "path" (Vector3[], world space); "orienttopath" turns the object along its way.
 	/// </summary>
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
@@ -69,7 +67,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves by "amount" (or "x"/"y"/"z") along the object's own axes.
+	/// Moves by "x"/"y"/"z" along the object's own axes.
 	/// </summary>
 	public static void MoveBy(GameObject target, Hashtable args)
 	{
@@ -77,7 +75,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Turns by "amount" (or "x"/"y"/"z") in whole turns, so 0.25 is 90 degrees.
+	/// Turns by "x"/"y"/"z" in whole turns, so 0.25 is 90 degrees.
 	/// </summary>
 	public static void RotateBy(GameObject target, Hashtable args)
 	{
@@ -130,11 +128,9 @@ public class iTween : MonoBehaviour
 		return fallback;
 	}
 
-	Vector3 Amount(Vector3 start)
+	Vector3 Amount()
 	{
-		if (args["amount"] is Vector3)
-			return (Vector3)args["amount"];
-		return new Vector3(Number(args, "x", start.x), Number(args, "y", start.y), Number(args, "z", start.z));
+		return new Vector3(Number(args, "x", 0f), Number(args, "y", 0f), Number(args, "z", 0f));
 	}
 
 	void Begin()
@@ -143,29 +139,19 @@ public class iTween : MonoBehaviour
 		if (kind == Kind.RotateBy)
 		{
 			startAngles = transform.localEulerAngles;
-			endAngles = startAngles + Amount(Vector3.zero) * 360f;
+			endAngles = startAngles + Amount() * 360f;
 			return;
 		}
 		if (kind == Kind.MoveBy)
 		{
-			points = new[] { here, here + transform.TransformDirection(Amount(Vector3.zero)) };
-		}
-		else if (args["path"] is Vector3[] || args["path"] is Transform[])
-		{
-			Vector3[] vectors = args["path"] as Vector3[];
-			Transform[] nodes = args["path"] as Transform[];
-			int count = vectors != null ? vectors.Length : nodes.Length;
-			points = new Vector3[count + 1];
-			points[0] = here;
-			for (int i = 0; i < count; i++)
-				points[i + 1] = vectors != null ? vectors[i] : nodes[i].position;
+			points = new[] { here, here + transform.TransformDirection(Amount()) };
 		}
 		else
 		{
-			object position = args["position"];
-			Vector3 end = position is Transform ? ((Transform)position).position
-				: position is Vector3 ? (Vector3)position : Amount(here);
-			points = new[] { here, end };
+			Vector3[] path = (Vector3[])args["path"];
+			points = new Vector3[path.Length + 1];
+			points[0] = here;
+			path.CopyTo(points, 1);
 		}
 		lengths = new float[points.Length];
 		for (int i = 1; i < points.Length; i++)
@@ -188,18 +174,13 @@ public class iTween : MonoBehaviour
 		if (atEnd)
 			percentage = direction > 0f ? 1f : 0f;
 		Apply(Ease(percentage));
-		Callback("onupdate");
 
 		if (!atEnd)
 			return;
 		if (loopType == LoopType.none)
 		{
 			Destroy(this);
-			Callback("oncomplete");
-		}
-		else if (loopType == LoopType.loop)
-		{
-			percentage = 0f;
+			Complete();
 		}
 		else
 		{
@@ -257,18 +238,14 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	void Callback(string key)
+	void Complete()
 	{
-		string method = args[key] as string;
+		string method = args["oncomplete"] as string;
 		if (string.IsNullOrEmpty(method))
 			return;
-		GameObject target = args[key + "target"] as GameObject;
+		GameObject target = args["oncompletetarget"] as GameObject;
 		if (target == null)
 			target = gameObject;
-		object param = args[key + "params"];
-		if (param != null)
-			target.SendMessage(method, param, SendMessageOptions.DontRequireReceiver);
-		else
-			target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+		target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
 	}
 }
