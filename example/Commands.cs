@@ -37,7 +37,8 @@ namespace Example
 					return Host.Click(arg) ? "" : "no active object " + arg + "\n";
 				case "press":
 				case "release":
-					Host.Pointer(parts[0] == "press");
+					string[] at = arg.Split(' ');
+					Host.Pointer(parts[0] == "press", arg == "" ? (Vector2?)null : new Vector2(int.Parse(at[0]), int.Parse(at[1])));
 					return "";
 				case "key":
 					KeyCode key;

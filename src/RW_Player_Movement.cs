@@ -175,7 +175,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         // Desktop uses mouse and buttons; iPhone reads only the first touch.
         if (Application.platform != RuntimePlatform.IPhonePlayer) {
             if (Input.GetMouseButton(0)) {
-                Vector2 vector = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+                Vector2 vector = new Vector2(Input.mousePosition.x, (float)Screen.currentResolution.height - Input.mousePosition.y);
                 InputZones[] touchExclusionZones = this.player.TouchExclusionZones.ToArray();
                 for (int i = 0; i < touchExclusionZones.Length; i++) {
                     InputZones inputZones = touchExclusionZones[i];
@@ -197,7 +197,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         } else if (Input.touchCount > 0) {
             Touch touch = Input.GetTouch(0);
             Vector2 vector2 = touch.position;
-            // Touch y is flipped to top-origin before the exclusion zone test, unlike the mouse
+            // Touch y is flipped to top-origin before the exclusion zone test, as on the mouse
             // path.
             vector2.y = (float)Screen.currentResolution.height - vector2.y;
             InputZones[] touchExclusionZones2 = this.player.TouchExclusionZones.ToArray();

@@ -55,9 +55,9 @@ public class LevelTests
 		RunUntil(game, () => Player.transform.position.x >= x);
 	}
 
-	static void Jump(Commands game, int heldFrames = 20)
+	static void Jump(Commands game, int heldFrames = 20, string at = "")
 	{
-		game.Execute("press");
+		game.Execute("press " + at);
 		game.Execute("frames " + heldFrames);
 		game.Execute("release");
 	}
@@ -114,11 +114,17 @@ public class LevelTests
 	public void J18_RunJumpUpThroughAOneWayPlatformDoubleJumpAndTheCameraFollows()
 	{
 		Commands game = StartRun();
+		// A press on the Pause, Sound or Boost button (pixels from the bottom left of 1280x720) lies in a
+		// touch exclusion zone and starts no jump; one outside the zones, below the Sound button, does.
+		foreach (string button in new[] { "1240 680", "40 620", "1200 80" })
+			Jump(game, 20, button);
+		Assert.Equal(0, Level.Jumps);
 		RunTo(game, 56);
 		// Only objects near the camera are switched on: the platform's enemy, not the one at x 165.
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(RW_AI_Base)));
 
-		Jump(game);
+		Jump(game, 20, "40 80");
+		Assert.Equal(1, Level.Jumps);
 		float top = 0f;
 		RunUntil(game, () => (top = Mathf.Max(top, Player.transform.position.y)) > 0f && Player.characterController.isGrounded);
 		Assert.True(top > 11f);

@@ -911,9 +911,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static void Pointer(bool down)
+		/// <summary>Touch and mouse button 0 down or up at a screen position in pixels (origin bottom-left; default the middle).</summary>
+		public static void Pointer(bool down, Vector2? at = null)
 		{
-			Input.SetPointer(down, new Vector2(Screen.width / 2f, Screen.height / 2f));
+			Input.SetPointer(down, at ?? new Vector2(Screen.width / 2f, Screen.height / 2f));
 		}
 
 		public static void Key(KeyCode key)
