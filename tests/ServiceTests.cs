@@ -108,20 +108,21 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void FrameLightIsGreenAndRootMotionMeasuresTheMovedRootAndPinsIt()
+	public void RootMotionMeasuresThePlayersRootWhileTheRunClipPlaysAndPinsIt()
 	{
 		TestGame.NewSaveFolder();
-		var game = TestGame.Start("Diagnostics");
-		var rootMotion = Host.Find("Player").GetComponent<RW_RootMotion>();
+		var game = TestGame.Start("Level_1_1");
+		Run(game, "frames 5", "click UI Root/HUD/Game/Challenge UI(Clone)/Dismiss", "frames 30");
+		var rootMotion = RW_PlayerManager.Player.GetComponent<RW_RootMotion>();
 		Vector3 measured = Vector3.zero;
 		for (int i = 0; i < 40; i++)
 		{
 			game.Execute("frames 1");
-			measured += rootMotion.AnimInfoStates["RootMotionRun"].deltaPosition;
+			measured += rootMotion.AnimInfoStates["Burt_Run"].deltaPosition;
 		}
-		Assert.Equal(Color.green, Host.Find("UI Root/FPS Light").GetComponent<UISprite>().color);
+		Assert.True(RW_PlayerManager.Player.animation.IsPlaying("Burt_Run"));
 		Assert.True(measured.x > 0f && measured.y == 0f && measured.z == 0f, "measured " + measured);
-		Assert.Equal(Vector3.zero, Host.Find("Player/Root").transform.localPosition);
+		Assert.Equal(Vector3.zero, Host.Find("PlayerBurt(Clone)/Root").transform.localPosition);
 	}
 
 	[Fact]

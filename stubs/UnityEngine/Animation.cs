@@ -115,7 +115,6 @@ namespace UnityEngine
 		readonly List<AnimationState> states = new List<AnimationState>();
 		readonly List<string> queued = new List<string>();
 		AnimationClip[] clipList = new AnimationClip[0];
-		int seenFrame = -1;
 
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; } = true;
@@ -162,21 +161,13 @@ namespace UnityEngine
 
 		public bool isPlaying
 		{
-			get
-			{
-				Wake();
-				return states.Any(s => s.enabled);
-			}
+			get { return states.Any(s => s.enabled); }
 		}
 
-		/// <summary>Asked on the frame its object came alive (before the per-frame step has seen it), the
-		/// default clip has already started, as Unity starts it before the scripts' first Update.</summary>
-		void Wake()
+		/// <summary>Starts the default clip when its object comes alive, before any script's Start, as Unity does.</summary>
+		internal void AutoPlay()
 		{
-			if (seenFrame >= Time.frameCount - 1 || !enabled || !go.activeInHierarchy)
-				return;
-			seenFrame = Time.frameCount - 1;
-			if (playAutomatically && clip != null && !states.Any(s => s.enabled))
+			if (enabled && playAutomatically && clip != null && !isPlaying)
 				Play();
 		}
 
@@ -272,8 +263,6 @@ namespace UnityEngine
 		{
 			foreach (Animation a in SceneParts.Active<Animation>().Where(a => a.enabled))
 			{
-				if (SceneParts.JustSeen(ref a.seenFrame) && a.playAutomatically && a.clip != null && !a.isPlaying)
-					a.Play();
 				foreach (AnimationState s in a.states.Where(s => s.enabled).ToList())
 					if (!s.Advance(Time.deltaTime) && s.enabled)
 						Stop(s);

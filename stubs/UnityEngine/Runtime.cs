@@ -120,9 +120,10 @@ namespace UnityEngine
 			return received;
 		}
 
-		/// <summary>Awake and OnEnable for a component that has just come alive.</summary>
+		/// <summary>Awake and OnEnable for a component that has just come alive (an Animation's auto-play).</summary>
 		internal static void Awaken(Component c)
 		{
+			(c as Animation)?.AutoPlay();
 			if (!(c is MonoBehaviour m) || m.destroyed || !m.gameObject.activeInHierarchy)
 				return;
 			if (!m.awoken)
