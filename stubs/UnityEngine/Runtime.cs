@@ -120,9 +120,10 @@ namespace UnityEngine
 			return received;
 		}
 
-		/// <summary>Awake and OnEnable for a component that has just come alive.</summary>
+		/// <summary>Awake and OnEnable for a component that has just come alive (an Animation's auto-play).</summary>
 		internal static void Awaken(Component c)
 		{
+			(c as Animation)?.AutoPlay();
 			if (!(c is MonoBehaviour m) || m.destroyed || !m.gameObject.activeInHierarchy)
 				return;
 			if (!m.awoken)
@@ -911,9 +912,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static void Pointer(bool down)
+		/// <summary>Touch and mouse button 0 down or up at a screen position in pixels (origin bottom-left; default the middle).</summary>
+		public static void Pointer(bool down, Vector2? at = null)
 		{
-			Input.SetPointer(down, new Vector2(Screen.width / 2f, Screen.height / 2f));
+			Input.SetPointer(down, at ?? new Vector2(Screen.width / 2f, Screen.height / 2f));
 		}
 
 		public static void Key(KeyCode key)
