@@ -30,10 +30,28 @@ public class RW_EffectBase : MonoBehaviour
     /// </summary>
     public bool TerminatesBoost;
 
+    /// <summary>
+    /// Added to the player's CurrentPointMultiplierAdd while the effect runs (Point Multiplier).
+    /// </summary>
+    public float PointMultiplierAdd;
+
+    /// <summary>
+    /// A powerup's effect plays the player sound handler's powerup warning through its last
+    /// WarningTime seconds and the powerup end sound when it ends; 0 plays neither.
+    /// </summary>
+    public float WarningTime;
+
+    /// <summary>
+    /// The player sound handler's loop that plays while the effect runs, by the name in its
+    /// Play...Loop and Stop...Loop methods ("Destroyer", "CoinMagnet", "BasketDroid"); empty for none.
+    /// </summary>
+    public string SoundLoop;
+
     private float timeLeft;
     private bool applied;
     private bool ended;
-    private RW_Player jumpPlayer;
+    private bool warning;
+    private RW_Player player;
 
     protected virtual void Start()
     {
@@ -44,6 +62,20 @@ public class RW_EffectBase : MonoBehaviour
     protected virtual void Update()
     {
         timeLeft -= Time.deltaTime;
+        // The game's pause stops time (Time.timeScale 0), so the countdown waits; the warning too.
+        bool warn = WarningTime > 0.0f && timeLeft <= WarningTime && !RW_WorldLoad.IsPaused;
+        if (warn != warning)
+        {
+            warning = warn;
+            if (warn)
+            {
+                RW_WorldLoad.PlayerSoundHandler.PlayPowerupWarning();
+            }
+            else
+            {
+                RW_WorldLoad.PlayerSoundHandler.PausePowerupWarning();
+            }
+        }
         if (timeLeft <= 0.0f)
         {
             End();
@@ -60,7 +92,7 @@ public class RW_EffectBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns the flags on and sets the jump modifier.
+    /// Turns the flags on, sets the jump modifier and the point multiplier, starts the loop.
     /// </summary>
     protected virtual void Apply()
     {
@@ -77,15 +109,24 @@ public class RW_EffectBase : MonoBehaviour
             }
         }
 
-        if (JumpModifier != 1.0f && RW_PlayerManager.Player != null)
+        player = RW_PlayerManager.Player;
+        if (player != null)
         {
-            jumpPlayer = RW_PlayerManager.Player;
-            jumpPlayer.SetJumpModifier(JumpModifier);
+            player.CurrentPointMultiplierAdd += PointMultiplierAdd;
+            if (JumpModifier != 1.0f)
+            {
+                player.SetJumpModifier(JumpModifier);
+            }
+        }
+        if (!string.IsNullOrEmpty(SoundLoop))
+        {
+            RW_WorldLoad.PlayerSoundHandler.SendMessage("Play" + SoundLoop + "Loop");
         }
     }
 
     /// <summary>
-    /// Turns the flags off and puts the jump back; does nothing if not applied.
+    /// Turns the flags off, puts the jump and the point multiplier back and stops the loop; does
+    /// nothing if not applied.
     /// </summary>
     protected virtual void Remove()
     {
@@ -107,10 +148,19 @@ public class RW_EffectBase : MonoBehaviour
         }
 
         // A player destroyed meanwhile (a big form that turned back) needs no reset.
-        if (jumpPlayer != null)
+        if (player != null)
         {
-            jumpPlayer.SetJumpModifier(1.0f);
-            jumpPlayer = null;
+            player.CurrentPointMultiplierAdd -= PointMultiplierAdd;
+            if (JumpModifier != 1.0f)
+            {
+                player.SetJumpModifier(1.0f);
+            }
+            player = null;
+        }
+        // A level being unloaded may have lost its sound handler first.
+        if (!string.IsNullOrEmpty(SoundLoop) && RW_WorldLoad.PlayerSoundHandler != null)
+        {
+            RW_WorldLoad.PlayerSoundHandler.SendMessage("Stop" + SoundLoop + "Loop");
         }
     }
 
@@ -127,6 +177,10 @@ public class RW_EffectBase : MonoBehaviour
 
         Remove();
         RW_PlayerManager.RemoveGameEffect(gameObject);
+        if (WarningTime > 0.0f)
+        {
+            RW_WorldLoad.PlayerSoundHandler.PlayPowerupEnd();
+        }
 
         if (TerminatesBoost && RW_PlayerManager.Player != null)
         {

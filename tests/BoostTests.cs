@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -170,12 +171,13 @@ public class BoostTests
 		Assert.Equal(5, RW_Stats.Stats.LevelStats.Coins);
 		Assert.True(RW_PlayerManager.BoostRechargeTimeLeft > 19f);
 
-		// With 1.9 s left it costs 50 * 1.9 / 20 = 4.75, cut to 4 coins: paid, the boost runs at once.
+		// With 1.9 s left it costs 50 * 1.9 / 20 = 4.75, cut to 4 coins: paid, the boost runs at once
+		// (meanwhile the magnet brought 3 coins).
 		RunUntil(game, () => RW_PlayerManager.BoostRechargeTimeLeft <= 1.9f, 20f);
 		game.Execute("click UI Root/HUD/Game/Boost");
 		game.Execute("frames 1");
 		Assert.True(Moving<RW_Player_GroundPound>());
-		Assert.Equal(1, RW_Stats.Stats.LevelStats.Coins);
+		Assert.Equal(4, RW_Stats.Stats.LevelStats.Coins);
 		Assert.Equal(1, RW_Stats.Stats.LevelStats.BoostUses[Boost.GroundPound].paidUses);
 	}
 
@@ -233,5 +235,43 @@ public class BoostTests
 		{
 			Assert.False(RW_PlayerManager.HasEffect(flag), flag.ToString());
 		}
+	}
+
+	[Fact]
+	public void TheMagnetTheMultiplierAndTheDroidActUntilTheirTimeIsUp()
+	{
+		Commands game = Play(Boost.GroundPound);
+		RunUntil(game, () => RW_PlayerManager.HasEffect(EffectFlag.DroidCannon), 12f);
+		RW_PlayerSoundHandler sound = RW_WorldLoad.PlayerSoundHandler;
+		Assert.True(sound.CoinMagnetLoop.isPlaying && sound.BasketDroidLoop.isPlaying);
+
+		// The three 5-point coins overhead fly to Burt, and the droid shoots the enemy ahead: points count double.
+		int points = RW_Stats.Stats.LevelStats.Points;
+		List<string> log = TestGame.Capture(() => RunUntil(game, () => Player.transform.position.x > 300f, 6f));
+		Assert.Contains("Log: Goon3 killed: CannonDroidDeath", log);
+		Assert.Equal(1, Kills("Goon3"));
+		Assert.Equal(3, RW_Stats.Stats.LevelStats.Coins);
+		Assert.Equal(points + 2 * (3 * 5 + 100), RW_Stats.Stats.LevelStats.Points);
+
+		// The powerup warning plays before an effect ends, and waits while the game is paused.
+		RunUntil(game, () => sound.PowerupWarning.isPlaying, 6f);
+		game.Execute("click UI Root/HUD/Game/Pause");
+		game.Execute("frames 1");
+		Assert.False(sound.PowerupWarning.isPlaying);
+		game.Execute("click UI Root/HUD/Pause/Resume");
+		game.Execute("frames 1");
+		Assert.True(sound.PowerupWarning.isPlaying);
+
+		// Their time is up: the loops stop, the multiplier is taken back.
+		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.DroidCannon), 7f);
+		Assert.False(sound.CoinMagnetLoop.isPlaying || sound.BasketDroidLoop.isPlaying);
+		Assert.Equal(0f, Player.CurrentPointMultiplierAdd);
+
+		// The same coins now give 5 points each, and the coin overhead stays where it is.
+		points = RW_Stats.Stats.LevelStats.Points;
+		RunUntil(game, () => Player.transform.position.x > 450f, 3f);
+		Assert.Equal(points + 3 * 5, RW_Stats.Stats.LevelStats.Points);
+		Assert.Equal(6, RW_Stats.Stats.LevelStats.Coins);
+		Assert.NotNull(TestGame.Named("Late High Coin"));
 	}
 }
