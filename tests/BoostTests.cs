@@ -241,6 +241,7 @@ public class BoostTests
 	public void TheMagnetTheMultiplierAndTheDroidActUntilTheirTimeIsUp()
 	{
 		Commands game = Play(Boost.GroundPound);
+		RW_AppStartup.AppStartup.Settings.SetPowerupRank(PowerupType.PT_Destroyer, 2);
 		RunUntil(game, () => RW_PlayerManager.HasEffect(EffectFlag.DroidCannon), 12f);
 		RW_PlayerSoundHandler sound = RW_WorldLoad.PlayerSoundHandler;
 		Assert.True(sound.CoinMagnetLoop.isPlaying && sound.BasketDroidLoop.isPlaying);
@@ -262,10 +263,12 @@ public class BoostTests
 		game.Execute("frames 1");
 		Assert.True(sound.PowerupWarning.isPlaying);
 
-		// Their time is up: the loops stop, the multiplier is taken back.
+		// Their time is up: the loops stop, the multiplier is taken back. The destroyer, upgraded to rank 2
+		// and picked up first, still runs.
 		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.DroidCannon), 7f);
 		Assert.False(sound.CoinMagnetLoop.isPlaying || sound.BasketDroidLoop.isPlaying);
 		Assert.Equal(0f, Player.CurrentPointMultiplierAdd);
+		Assert.True(RW_PlayerManager.HasEffect(EffectFlag.WallDestroyer));
 
 		// The same coins now give 5 points each, and the coin overhead stays where it is.
 		points = RW_Stats.Stats.LevelStats.Points;
