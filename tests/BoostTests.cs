@@ -74,7 +74,7 @@ public class BoostTests
 		game.Execute("release");
 		Assert.True(Moving<RW_Player_Movement_BigBurtGroundSlam>());
 		RunUntil(game, () => Moving<RW_Player_Movement_BigBurt>(), 2f);
-		Assert.Equal(1, Kills("Goon4"));
+		Assert.Equal(1, Kills("FatFairy"));
 
 		// After the burtout's duration Big Burt turns back into Burt, and the boost button works again.
 		RunUntil(game, () => RW_PlayerManager.Instance.State == RW_PlayerManager.PlayerState.Normal, 12f);
@@ -107,19 +107,21 @@ public class BoostTests
 				// Big Burt flies to each enemy ahead, kills it and flies back.
 				Assert.True(Moving<RW_Player_NukeBoost>());
 				RunUntil(game, () => Moving<RW_Player_Movement>(), 10f);
-				Assert.Equal(1, Kills("Goon1"));
-				Assert.Equal(1, Kills("Goon2"));
+				Assert.Equal(1, Kills("BabyLeprechaun"));
+				Assert.Equal(1, Kills("DonkeyManta"));
 				Assert.Equal(400, RW_Stats.Stats.LevelStats.Points);
 				break;
 			case Boost.MomToss:
-				// Mom walks in; holding charges the throw, letting go throws Burt.
+				// Mom walks in; holding charges the throw, letting go throws Burt forward, the way he faces.
 				Assert.NotNull(TestGame.Named("MOMToss(Clone)"));
 				game.Execute("frames 120");
+				float x = Player.transform.position.x;
 				game.Execute("press");
 				game.Execute("frames 30");
 				game.Execute("release");
 				RunUntil(game, () => { highest = Mathf.Max(highest, Player.transform.position.y); return Moving<RW_Player_Movement>(); }, 10f);
-				Assert.True(highest > 50f);
+				Assert.InRange(highest, 30f, 60f);
+				Assert.True(Player.transform.position.x > x + 25f);
 				break;
 			case Boost.HigherJumping:
 				// The effect raises the jump until it ends.
@@ -137,7 +139,7 @@ public class BoostTests
 				Assert.True(Moving<RW_Player_GroundPound>());
 				Assert.NotNull(TestGame.Named("Bigfoot(Clone)"));
 				RunUntil(game, () => Moving<RW_Player_Movement>(), 5f);
-				Assert.Equal(1, Kills("Goon1"));
+				Assert.Equal(1, Kills("BabyLeprechaun"));
 				Assert.Equal(5, RW_Stats.Stats.LevelStats.Coins);
 				break;
 			case Boost.ArtifactCompass:
@@ -216,7 +218,7 @@ public class BoostTests
 
 		// Frozen enemies stand still.
 		RunUntil(game, () => Player.transform.position.x > 250f, 2f);
-		Transform walker = TestGame.Named("Goon3").transform;
+		Transform walker = TestGame.Named("EvilTiki").transform;
 		float x = walker.position.x;
 		game.Execute("frames 30");
 		Assert.Equal(x, walker.position.x);

@@ -218,7 +218,7 @@ public class LevelTests
 		RunTo(game, 73);
 		game.Execute("press");
 		RunUntil(game, () => Level.TotalEnemiesKilled == 1);
-		Assert.Equal(1, Level.KilledEnemies["Goon"]);
+		Assert.Equal(1, Level.KilledEnemies["HoverShark"]);
 		Assert.True(Player.basicMovement.movement.verticalVelocity > 20f);
 		Assert.False(Player.lifeMarker.HasPopped);
 		Assert.Contains(Game + "Points: 410", game.Show());
