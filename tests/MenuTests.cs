@@ -214,8 +214,8 @@ public class MenuTests
 		var game = Launch();
 		Settings.ChallengeStatus[0] = 1;
 		Run(game, "frames 120");
-		Assert.Contains("UI Root/Button Bar/Missions/Group 1: Completed 1/2 Missions", game.Show());
-		Assert.Contains("UI Root/Button Bar/Missions/Group 2: Completed 0/2 Missions", game.Show());
+		Assert.Contains("UI Root/Button Bar/Missions/Group 1: Completed 1/4 Missions", game.Show());
+		Assert.Contains("UI Root/Button Bar/Missions/Group 2: Completed 0/4 Missions", game.Show());
 
 		Run(game, "click UI Root/Button Bar/Missions", "frames 1");
 		string list = game.Show();

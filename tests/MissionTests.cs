@@ -88,6 +88,35 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void AFinishedLevelsKillsStayCountedPerKindAndTowardAMissionAcrossLevelsAfterARestart()
+	{
+		TestGame.NewSaveFolder();
+		var game = TestGame.Start();
+		game.Execute("frames 5");
+		Settings.TutorialsEnabled = false;
+		// The first group's third mission: 5 kills over any number of levels.
+		Settings.ChallengeStatus[0] = 2;
+		PlayAgain(game);
+		RunUntil(game, Unlock + "OK");
+		Assert.Contains("ChallengeProgress_0_2 = SavedNumEnemiesKilled:3", game.Execute("prefs"));
+
+		// Started again, the stats dialog lists the kills by the enemies' kinds.
+		game = TestGame.Start();
+		game.Execute("frames 120");
+		game.Execute("click UI Root/Button Bar/Stats");
+		game.Execute("frames 1");
+		string stats = game.Show();
+		Assert.Contains("StatsDialog(Clone)/Stats/LifetimeKills_Luchador: 2", stats);
+		Assert.Contains("StatsDialog(Clone)/Stats/LifetimeKills_RoboSloth: 1", stats);
+
+		// The mission's count goes on from the saved 3 and completes at the level's second kill.
+		RW_AppStartup.AppStartup.SwitchLevel(RW_GameData.GameData.GetLevelInformation("Level_1_3"), RW_LevelMode.Normal, false);
+		Assert.Contains(Briefing + "Slot1/Challenge UI Widget(Clone)/Description: MISSION_KILL_5_TOTAL", Dismiss(game));
+		RunUntil(game, Banner + "MISSION_KILL_5_TOTAL");
+		Assert.Equal(2, RW_Stats.Stats.LevelStats.TotalEnemiesKilled);
+	}
+
+	[Fact]
 	public void TutorialVolumePausesUntilOkAndBurtoutAndBoostTutorialsComeAtTheirMoments()
 	{
 		var game = Play(true);
