@@ -251,8 +251,8 @@ public class BoostTests
 		// The three 5-point coins overhead fly to Burt, and the droid shoots the enemy ahead: points count double.
 		int points = RW_Stats.Stats.LevelStats.Points;
 		List<string> log = TestGame.Capture(() => RunUntil(game, () => Player.transform.position.x > 300f, 6f));
-		Assert.Contains("Log: Goon3 killed: CannonDroidDeath", log);
-		Assert.Equal(1, Kills("Goon3"));
+		Assert.Contains("Log: EvilTiki killed: CannonDroidDeath", log);
+		Assert.Equal(1, Kills("EvilTiki"));
 		Assert.Equal(3, RW_Stats.Stats.LevelStats.Coins);
 		Assert.Equal(points + 2 * (3 * 5 + 100), RW_Stats.Stats.LevelStats.Points);
 
