@@ -84,6 +84,24 @@ public class RW_UI_LevelInfoSetup : MonoBehaviour
         }
     }
 
+    public void OnNukeSelected(GameObject sender)
+    {
+        BoostSelectionRoot.SetActive(false);
+        if (RW_UIStateManager.UIManager != null)
+        {
+            RW_UIStateManager.UIManager.UseNuke();
+        }
+    }
+
+    public void OnHighJumpSelected(GameObject sender)
+    {
+        BoostSelectionRoot.SetActive(false);
+        if (RW_UIStateManager.UIManager != null)
+        {
+            RW_UIStateManager.UIManager.UseHighJump();
+        }
+    }
+
     /// <summary>
     /// desc is a localization key; sender, when given, is the button the highlight moves onto.
     /// </summary>

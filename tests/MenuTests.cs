@@ -141,7 +141,7 @@ public class MenuTests
 	{
 		var game = Launch();
 		Settings.OnLevelFinished(RW_GameData.GameData.GetLevelInformation("Level_1_1"));
-		Settings.SetBoostRank(Boost.MomToss, 0);
+		Settings.SetBoostRank(Boost.HigherJumping, 0);
 		ToLevelMap(game);
 		string dialog = Cam + "LevelDescriptionDialog(Clone)/";
 		Run(game, "click " + Map1 + "Level 1", "frames 1", "click " + dialog + "No Powerups", "click " + dialog + "Boost");
@@ -150,12 +150,12 @@ public class MenuTests
 		Assert.Contains(dialog + "Boosts/Dodo/Lock: [UILock]", shown);
 		Assert.DoesNotContain(dialog + "Boosts/Dodo/Pick", shown);
 
-		Run(game, "click " + dialog + "Boosts/Mom/Pick", "click " + dialog + "Play", "frames 1");
+		Run(game, "click " + dialog + "Boosts/High Jump/Pick", "click " + dialog + "Play", "frames 1");
 		Assert.Equal("LoadingUI", Application.loadedLevelName);
 		Assert.Contains("UI Root/Loading/HintText: LOADING_HINT_", game.Show());
 		Assert.Equal("Level_1_1", RW_AppStartup.AppStartup.CurrentLevel.InternalName);
 		Assert.Equal(RW_LevelMode.NoPowerups, RW_AppStartup.AppStartup.CurrentLevelMode);
-		Assert.Contains("BoostEquipped = 1", game.Execute("prefs"));
+		Assert.Contains("BoostEquipped = 2", game.Execute("prefs"));
 	}
 
 	[Fact]
