@@ -64,7 +64,8 @@ public class RW_EffectBase : MonoBehaviour
         timeLeft -= Time.deltaTime;
         // The game's pause stops time (Time.timeScale 0), so the countdown waits; the warning too.
         bool warn = WarningTime > 0.0f && timeLeft <= WarningTime && !RW_WorldLoad.IsPaused;
-        if (warn != warning)
+        // Another effect's end sound stops the shared warning: one still in its last seconds starts it again.
+        if (warn != warning || (warn && !RW_WorldLoad.PlayerSoundHandler.PowerupWarning.isPlaying))
         {
             warning = warn;
             if (warn)
@@ -75,6 +76,13 @@ public class RW_EffectBase : MonoBehaviour
             {
                 RW_WorldLoad.PlayerSoundHandler.PausePowerupWarning();
             }
+        }
+        // A burtout or its end changes the player: the additions go with it.
+        if (applied && player != RW_PlayerManager.Player)
+        {
+            ApplyToPlayer(false);
+            player = RW_PlayerManager.Player;
+            ApplyToPlayer(true);
         }
         if (timeLeft <= 0.0f)
         {
@@ -110,14 +118,7 @@ public class RW_EffectBase : MonoBehaviour
         }
 
         player = RW_PlayerManager.Player;
-        if (player != null)
-        {
-            player.CurrentPointMultiplierAdd += PointMultiplierAdd;
-            if (JumpModifier != 1.0f)
-            {
-                player.SetJumpModifier(JumpModifier);
-            }
-        }
+        ApplyToPlayer(true);
         if (!string.IsNullOrEmpty(SoundLoop))
         {
             RW_WorldLoad.PlayerSoundHandler.SendMessage("Play" + SoundLoop + "Loop");
@@ -147,20 +148,28 @@ public class RW_EffectBase : MonoBehaviour
             }
         }
 
-        // A player destroyed meanwhile (a big form that turned back) needs no reset.
-        if (player != null)
-        {
-            player.CurrentPointMultiplierAdd -= PointMultiplierAdd;
-            if (JumpModifier != 1.0f)
-            {
-                player.SetJumpModifier(1.0f);
-            }
-            player = null;
-        }
+        ApplyToPlayer(false);
+        player = null;
         // A level being unloaded may have lost its sound handler first.
         if (!string.IsNullOrEmpty(SoundLoop) && RW_WorldLoad.PlayerSoundHandler != null)
         {
             RW_WorldLoad.PlayerSoundHandler.SendMessage("Stop" + SoundLoop + "Loop");
+        }
+    }
+
+    /// <summary>
+    /// Adds the point multiplier and sets the jump modifier on the player, or takes them back.
+    /// </summary>
+    private void ApplyToPlayer(bool add)
+    {
+        // A player destroyed meanwhile (a big form that turned back) needs no reset.
+        if (player != null)
+        {
+            player.CurrentPointMultiplierAdd += add ? PointMultiplierAdd : -PointMultiplierAdd;
+            if (JumpModifier != 1.0f)
+            {
+                player.SetJumpModifier(add ? JumpModifier : 1.0f);
+            }
         }
     }
 

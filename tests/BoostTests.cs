@@ -244,6 +244,7 @@ public class BoostTests
 	{
 		Commands game = Play(Boost.GroundPound);
 		RW_AppStartup.AppStartup.Settings.SetPowerupRank(PowerupType.PT_Destroyer, 2);
+		RW_AppStartup.AppStartup.Settings.SetPowerupRank(PowerupType.PT_PointMultiplier, 2);
 		RunUntil(game, () => RW_PlayerManager.HasEffect(EffectFlag.DroidCannon), 12f);
 		RW_PlayerSoundHandler sound = RW_WorldLoad.PlayerSoundHandler;
 		Assert.True(sound.CoinMagnetLoop.isPlaying && sound.BasketDroidLoop.isPlaying);
@@ -252,6 +253,7 @@ public class BoostTests
 		int points = RW_Stats.Stats.LevelStats.Points;
 		List<string> log = TestGame.Capture(() => RunUntil(game, () => Player.transform.position.x > 300f, 6f));
 		Assert.Contains("Log: EvilTiki killed: CannonDroidDeath", log);
+		Assert.DoesNotContain(log, line => line.StartsWith("Error"));
 		Assert.Equal(1, Kills("EvilTiki"));
 		Assert.Equal(3, RW_Stats.Stats.LevelStats.Coins);
 		Assert.Equal(points + 2 * (3 * 5 + 100), RW_Stats.Stats.LevelStats.Points);
@@ -265,18 +267,32 @@ public class BoostTests
 		game.Execute("frames 1");
 		Assert.True(sound.PowerupWarning.isPlaying);
 
-		// Their time is up: the loops stop, the multiplier is taken back. The destroyer, upgraded to rank 2
-		// and picked up first, still runs.
-		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.DroidCannon), 7f);
+		// The magnet's end sound stops the warning; the droid, in its last seconds too, starts it again.
+		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.CurrencyMagnet), 7f);
+		game.Execute("frames 1");
+		Assert.True(sound.PowerupWarning.isPlaying);
+
+		// Their time is up: the loops stop. The destroyer and the multiplier, upgraded to rank 2, still run.
+		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.DroidCannon), 2f);
 		Assert.False(sound.CoinMagnetLoop.isPlaying || sound.BasketDroidLoop.isPlaying);
-		Assert.Equal(0f, Player.CurrentPointMultiplierAdd);
 		Assert.True(RW_PlayerManager.HasEffect(EffectFlag.WallDestroyer));
 
-		// The same coins now give 5 points each, and the coin overhead stays where it is.
-		points = RW_Stats.Stats.LevelStats.Points;
+		// The coin overhead now stays where it is.
 		RunUntil(game, () => Player.transform.position.x > 450f, 3f);
-		Assert.Equal(points + 3 * 5, RW_Stats.Stats.LevelStats.Points);
 		Assert.Equal(6, RW_Stats.Stats.LevelStats.Coins);
 		Assert.NotNull(TestGame.Named("Late High Coin"));
+
+		// The multiplier goes with Burt into Big Burt: his 100-point coins count double.
+		RW_Player burt = Player;
+		RunUntil(game, () => Player is RW_Player_BigBurt && Moving<RW_Player_Movement_BigBurt>(), 10f);
+		int coins = RW_Stats.Stats.LevelStats.Coins;
+		points = RW_Stats.Stats.LevelStats.Points;
+		RunUntil(game, () => RW_Stats.Stats.LevelStats.Coins > coins, 1f);
+		Assert.Equal(points + 2 * 100, RW_Stats.Stats.LevelStats.Points);
+
+		// At its end neither keeps it.
+		RunUntil(game, () => !RW_PlayerManager.HasEffect(EffectFlag.PointMultiplier), 5f);
+		Assert.Equal(0f, Player.CurrentPointMultiplierAdd);
+		Assert.Equal(0f, burt.CurrentPointMultiplierAdd);
 	}
 }
