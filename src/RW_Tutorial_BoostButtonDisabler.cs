@@ -85,7 +85,12 @@ public class RW_Tutorial_BoostButtonDisabler : MonoBehaviour {
         }
         
         buttons[0].gameObject.SetActive(this.ShouldEnable);
+		if (this.ShouldEnable)
+		{
+			hud.BroadcastMessage("HUDBoostPointerEnable");
+		}
         // One successful retry is enough.
+        this.WaitingOnHud = false;
         this.enabled = false;
 	}
 }

@@ -41,14 +41,14 @@ public class RW_UIPointFill : MonoBehaviour
             }
 
             int filledIndex = currentFillIndex > lastFillIndex ? lastFillIndex : currentFillIndex;
-            float filled = currentFillIndex > lastFillIndex ? 1f : currentPercentage;
+            float filled = currentFillIndex > lastFillIndex ? lastFillAmount : currentPercentage;
 
             int currentTierPoints = LevelInformation.GetPointsForTier(filledIndex);
             int previousTierPoints = filledIndex > 0 ? LevelInformation.GetPointsForTier(filledIndex - 1) : 0;
             float points = currentTierPoints - previousTierPoints;
 
-            int fillPoints = Mathf.CeilToInt(points * lastFillAmount);
-            return previousTierPoints + (int)(fillPoints * filled);
+            int fillPoints = Mathf.CeilToInt(points * filled);
+            return previousTierPoints + fillPoints;
         }
     }
 

@@ -31,7 +31,7 @@ public class RW_UI_LevelLocked : MonoBehaviour
                 RW_WorldInformation oldInfo = RW_GameData.GameData.GetWorldInformation(WorldId - 1);
                 
                 string desc = Localization.Localize( "{0} is locked until you complete {1}. Would you like to unlock it?");
-                DescriptionLabel.text = string.Format(desc, worldInfo.VisibleName, oldInfo.VisibleName);
+                DescriptionLabel.text = string.Format(desc, Name.text, Localization.Localize( oldInfo.VisibleName ));
 
                 var unlockCost = RW_GameData.GameData.GetLevelUnlockCost(WorldId, LevelId);
                 UnlockCostLabel.text = unlockCost + RW_Utility.CoinKeyCode;

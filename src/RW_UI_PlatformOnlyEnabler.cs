@@ -4,7 +4,9 @@ public class RW_UI_PlatformOnlyEnabler : MonoBehaviour {
     public enum Platform { Android = 0, iOS = 1, NonShipping = 2, Undefined = 3 };
     public Platform DesiredPlatform;
     public void Awake() {
-        // Only Android is checked, so the object stays active only when Android is selected.
-        gameObject.SetActive((DesiredPlatform == Platform.Android));
+        // The object stays active only on its platform; NonShipping objects only in development builds.
+        gameObject.SetActive((DesiredPlatform == Platform.Android && Application.platform == RuntimePlatform.Android) ||
+                             (DesiredPlatform == Platform.iOS && Application.platform == RuntimePlatform.IPhonePlayer) ||
+                             (DesiredPlatform == Platform.NonShipping && Debug.isDebugBuild));
     }
 }

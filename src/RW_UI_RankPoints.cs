@@ -62,9 +62,7 @@ public class RW_UI_RankPoints : MonoBehaviour {
     }
     
     public void GiveProgress(GameObject sender) {
-        // The threshold comes from the saved rank level, not from the local RankLevel, which may
-        // already have gone up during this animation.
-        RW_RankData rankData = RW_GameData.GameData.RankInformation[RW_AppStartup.AppStartup.Settings.RankLevel];
+        RW_RankData rankData = RW_GameData.GameData.RankInformation[RankLevel];
         if (RankPoints >= rankData.RankPoints-1 && RankLevel+1 <= RW_GameData.GameData.RankInformation.Count-1) {
             StartCoroutine("TriggerRankUpExplosion", sender);    
         } else {

@@ -266,7 +266,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J16_DeviceLanguageReachesLocalizationAndScalesTheTitleAndAndroidOnlyObjectsShow()
+	public void J16_DeviceLanguageReachesLocalizationAndScalesTheTitleAndEachPlatformsOwnObjectsShow()
 	{
 		CultureInfo device = CultureInfo.CurrentUICulture;
 		Commands game;
@@ -285,6 +285,21 @@ public class MenuTests
 		Assert.Equal(new Vector3(0.8f, 0.8f, 1f), Host.Find("UI Root/Splash Screen/Anchor/Title").transform.localScale);
 		Assert.Contains("UI Root/Splash Screen/Anchor/Quit: Quit", game.Show());
 		Assert.DoesNotContain("Game Center", game.Show());
+
+		// On iOS the iOS objects show instead of the Android ones.
+		RuntimePlatform platform = Application.platform;
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		try
+		{
+			game = Launch();
+			Run(game, "frames 120");
+		}
+		finally
+		{
+			Application.platform = platform;
+		}
+		Assert.Contains("UI Root/Splash Screen/Anchor/Game Center: Game Center", game.Show());
+		Assert.DoesNotContain("Anchor/Quit", game.Show());
 	}
 
 	// ---- Rules the jobs rest on ----------------------------------------------------------------
