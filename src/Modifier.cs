@@ -32,7 +32,7 @@ public class Modifier
     
     public override string ToString()
     {
-        return string.Format("[" + name + " - " + Value + "]");
+        return string.Format("[{0} - {1}]", name, Value);
     }
     
     public override bool Equals(object obj)
@@ -43,6 +43,6 @@ public class Modifier
 
     public override int GetHashCode()
     {
-        return base.GetHashCode ();
+        return name != null ? name.GetHashCode () : 0;
     }
 }

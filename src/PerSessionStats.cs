@@ -11,8 +11,7 @@ public class PerSessionStats
     {
         LevelsPlayed++;
         this.Coins += levelStats.Coins;
-        // Points are added from levelStats.Coins here.
-        this.Points += levelStats.Coins;
+        this.Points += levelStats.Points;
     }
 
     /// <summary>

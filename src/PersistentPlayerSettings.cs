@@ -27,10 +27,8 @@ public class PersistentPlayerSettings
                 AdsEnabled = false;
             }
 
-            // This synchronize runs before the new version is assigned, so the version write stays
-            // unsynced until a later SaveSettings or synchronize.
-            SaveSettings();
             SettingsVersion = version;
+            SaveSettings();
         }
 
 		string locale = null;

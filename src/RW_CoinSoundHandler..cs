@@ -16,13 +16,13 @@ public class RW_CoinSoundHandler : MonoBehaviour {
 		// step up through the clips and stay on the last one.
 		if (Time.time - lastCoinSoundTime > timeToResetCoinSounds)
 		{
-			lastCoinSoundTime = Time.time;
 			coinCountSinceReset = 0;
 		}
 		else if (coinCountSinceReset < AudioSources.Length - 1)
 		{
 			coinCountSinceReset++;
 		}
+		lastCoinSoundTime = Time.time;
 		
 		AudioSources[coinCountSinceReset].Play();
 	}

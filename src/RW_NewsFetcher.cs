@@ -91,7 +91,7 @@ public class RW_NewsFetcher : MonoBehaviour
     {
         if (NewsRetrieved)
         {
-            yield return null;
+            yield break;
         }
 
         LoadFromLocalCache();
@@ -131,16 +131,18 @@ public class RW_NewsFetcher : MonoBehaviour
 
         try
         {
-            FileStream imageStream = new FileStream(imagePath, FileMode.Create, FileAccess.Write);
-            imageStream.Write(imageFetch.bytes, 0, imageFetch.bytes.Length);
-            imageStream.Close();
+            using (FileStream imageStream = new FileStream(imagePath, FileMode.Create, FileAccess.Write))
+            {
+                imageStream.Write(imageFetch.bytes, 0, imageFetch.bytes.Length);
+            }
 
             byte[] jsonBytes = new byte[jsonFetch.text.Length * 2];
             System.Buffer.BlockCopy(jsonFetch.text.ToCharArray(), 0, jsonBytes, 0, jsonBytes.Length);
 
-            FileStream newsStream = new FileStream(jsonPath, FileMode.Create, FileAccess.Write);
-            newsStream.Write(jsonBytes, 0, jsonBytes.Length);
-            newsStream.Close();
+            using (FileStream newsStream = new FileStream(jsonPath, FileMode.Create, FileAccess.Write))
+            {
+                newsStream.Write(jsonBytes, 0, jsonBytes.Length);
+            }
         }
         catch (Exception )
         {

@@ -170,6 +170,7 @@ public class MissionTests
 		Assert.Contains(Unlock + "Header: POWERUP_DESTROYER Unlocked", RunUntil(game, Unlock));
 		Assert.DoesNotContain(Missions, game.Show());
 		Assert.Equal(RW_Stats.Stats.LevelStats.Points, Settings.GetPointsForLevel("Level_1_3"));
+		Assert.Equal(RW_Stats.Stats.LevelStats.Points, RW_Stats.Stats.SessionStats.Points);
 		Assert.Equal(new[] { true, false, false }, Settings.GetArtifactsForLevel("Level_1_3"));
 
 		game.Execute("click " + Unlock + "OK");
