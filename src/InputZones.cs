@@ -31,7 +31,7 @@ public class InputZones
             r.height /= 100.0f;
         }
 
-        r.width = (float)Screen.currentResolution.height * r.width;
+        r.width = (float)Screen.currentResolution.width * r.width;
         r.height = (float)Screen.currentResolution.height * r.height;
 
         switch (Anchor)

@@ -94,7 +94,7 @@ public class RW_HUDMomMeter : MonoBehaviour
 			{
 				// Half-pixel offset is applied only for an orthographic HUD camera.
 				MeterHUD.transform.localPosition = NGUIMath.ApplyHalfPixelOffset(MeterHUD.transform.localPosition, MeterHUD.transform.localScale);
-				ArrowHUD.transform.position = NGUIMath.ApplyHalfPixelOffset(ArrowHUD.transform.localPosition, ArrowHUD.transform.localScale);
+				ArrowHUD.transform.localPosition = NGUIMath.ApplyHalfPixelOffset(ArrowHUD.transform.localPosition, ArrowHUD.transform.localScale);
 			}
 		}
 		else

@@ -210,7 +210,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             if (touch.phase == TouchPhase.Began) {
                 this.jump.jumpStartTime = Time.time;
                 this.Jump();
-            } else if (touch.phase == TouchPhase.Ended) {
+            } else if (this.player.jumpSettings.PressureSensitiveJumpEnabled && touch.phase == TouchPhase.Ended) {
                 float jumpDuration2 = Time.time - this.jump.jumpStartTime;
                 this.movement.verticalVelocity *= this.CalculateVerticalSpeedDropoff(jumpDuration2);
             }
@@ -295,7 +295,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         this.player.lastMoveVector = vector;
         this.movement.lastCollisionFlags = this.player.characterController.Move(vector);
         // Hitting a ceiling applies the same early-release cut as letting go of Jump.
-        if (this.movement.lastCollisionFlags == CollisionFlags.Above) {
+        if ((this.movement.lastCollisionFlags & CollisionFlags.Above) != 0) {
             float jumpDuration = Time.time - this.jump.jumpStartTime;
             this.movement.verticalVelocity *= this.CalculateVerticalSpeedDropoff(jumpDuration);
         }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
     public RW_Player_BigBurt player;
-    public float movementSpeed = 6f;
+    public float movementSpeed = 360f;
     public MovementController movement = new MovementController();
     private RaycastHit hitInfo;
     private float findObjectRange = 20f;
@@ -26,6 +26,8 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
         // Slam radius comes from the current rank's data, replacing the default of 20.
         BurtoutInformation.RankData rankData = burtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
         this.findObjectRange = rankData.ModifierFloatValue("SlamDamageRadius");
+        // The landing point, found on the platforms below as RW_Player_Movement_BigBurt.CanSlam finds it.
+        Physics.Raycast(this.player.transform.position + new Vector3(0f, 5f, 0f), -this.player.transform.up, out this.hitInfo, 500f, 1 << LayerMask.NameToLayer("Platforms"));
     }
 
     public override void Reset() {
@@ -33,17 +35,15 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
     }
 
     public override void Update() {
-        // hitInfo is never assigned here, so its point stays the origin; the trigger is within 4
-        // units of that.
+        // The slam animation starts within 4 units of the landing point.
         float num = Vector3.Distance(this.hitInfo.point, this.player.transform.position);
         if (num <= 4f && !this.player.animationManager.IsInGroundSlam) {
             this.player.animationManager.ToGroundSlam();
             RW_AI_Base.MovementFrozen = true;
         }
-        // Not scaled by deltaTime: 6 units per frame regardless of frame rate.
-        this.movement.lastCollisionFlags = this.player.characterController.Move(this.movement.direction * this.movementSpeed);
+        this.movement.lastCollisionFlags = this.player.characterController.Move(this.movement.direction * this.movementSpeed * Time.deltaTime);
         // The IsInGroundSlam check makes ground contact start the slam animation only once.
-        if (this.movement.lastCollisionFlags == CollisionFlags.Below && !this.player.animationManager.IsInGroundSlam) {
+        if ((this.movement.lastCollisionFlags & CollisionFlags.Below) != 0 && !this.player.animationManager.IsInGroundSlam) {
             this.player.animationManager.ToGroundSlam();
             RW_AI_Base.MovementFrozen = true;
         }

@@ -119,6 +119,11 @@ public class BoostTests
 				float x = Player.transform.position.x;
 				game.Execute("press");
 				game.Execute("frames 30");
+				// The meter's arrow sits on Burt, as the HUD camera sees him.
+				Vector3 arrow = Host.Find("UI Root/Camera").GetComponent<Camera>().WorldToViewportPoint(Host.Find("UI Root/HUD/Game/MomMeter/ArrowContainer/Arrow").transform.position);
+				Vector3 burt = Camera.main.WorldToViewportPoint(Player.center);
+				Assert.Equal(burt.x, arrow.x, 2);
+				Assert.Equal(burt.y, arrow.y, 2);
 				game.Execute("release");
 				RunUntil(game, () => { highest = Mathf.Max(highest, Player.transform.position.y); return Moving<RW_Player_Movement>(); }, 10f);
 				Assert.InRange(highest, 30f, 60f);

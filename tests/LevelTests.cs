@@ -115,8 +115,9 @@ public class LevelTests
 	{
 		Commands game = StartRun();
 		// A press on the Pause, Sound or Boost button (pixels from the bottom left of 1280x720) lies in a
-		// touch exclusion zone and starts no jump; one outside the zones, below the Sound button, does.
-		foreach (string button in new[] { "1240 680", "40 620", "1200 80" })
+		// touch exclusion zone, a share of the screen's width and height, and starts no jump; one outside
+		// the zones, below the Sound button, does.
+		foreach (string button in new[] { "1240 680", "40 620", "140 620", "1200 80", "1100 80" })
 			Jump(game, 20, button);
 		Assert.Equal(0, Level.Jumps);
 		RunTo(game, 56);
@@ -446,6 +447,21 @@ public class LevelTests
 		RunUntil(game, () => (heldTop = Mathf.Max(heldTop, Player.transform.position.y)) > 0f && Player.characterController.isGrounded);
 		Assert.InRange(tapTop, 2.5f, 5f);
 		Assert.True(heldTop > 11f);
+
+		// On a touch device with the pressure-sensitive jump turned off, a tap jumps as high as a held jump.
+		Player.jumpSettings.PressureSensitiveJumpEnabled = false;
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		try
+		{
+			tapTop = 0f;
+			Jump(game, 1);
+			RunUntil(game, () => (tapTop = Mathf.Max(tapTop, Player.transform.position.y)) > 0f && Player.characterController.isGrounded);
+			Assert.True(tapTop > 11f);
+		}
+		finally
+		{
+			Application.platform = RuntimePlatform.Android;
+		}
 	}
 
 	[Fact]
