@@ -191,6 +191,13 @@ public class RW_Activation_Manager : MonoBehaviour
 	{
 		float bufferDist = 100.0f;
 		
+		// the searches below need the list sorted, as in AwakeObjects
+		if (ListDirty == true)
+		{
+			objectList.Sort(new TransformSorter());
+		}
+		ListDirty = false;
+		
 		// get the object closest to the beginning camera buffer
 		int startIndex = objectList.BinarySearch(new DummyObject(new Vector3(minX - bufferDist, 0, 0)), new TransformSorter());
 		if (startIndex < 0)

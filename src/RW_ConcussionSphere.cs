@@ -41,13 +41,17 @@ public class RW_ConcussionSphere : MonoBehaviour
             RW_DestructionForwardMarker forwardMarker = col.gameObject.GetComponent<RW_DestructionForwardMarker>();
             if (forwardMarker)
             {
-                OnHitSomething(forwardMarker.forwardObject);
+                // The forward target is recorded too, so it is hit once however it is reached.
+                if (!RW_Bigfoot_GroundPound.alreadyHitList.Contains(forwardMarker.forwardObject))
+                {
+                    OnHitSomething(forwardMarker.forwardObject);
+                    RW_Bigfoot_GroundPound.alreadyHitList.Add(forwardMarker.forwardObject);
+                }
             }
             else
             {
                 OnHitSomething(col.gameObject);
             }
-            // The collider's own object is recorded, not the forward target.
             RW_Bigfoot_GroundPound.alreadyHitList.Add(col.gameObject);
         }
     }
@@ -115,7 +119,9 @@ public class RW_ConcussionSphere : MonoBehaviour
 
             // Coins scatter up to 8 units in x and y around the hit object.
             GameObject coin = Instantiate(RW_GameData.GameData.BoostInfo.GroundPound.CoinPrefab, go.transform.position + new Vector3(UnityEngine.Random.Range(-8f, 8f),UnityEngine.Random.Range(-8f, 8f), 0), Quaternion.identity) as GameObject;
-            StartCoroutine("ReleaseCoins", coin.GetComponent<RW_CoinBase>());
+            // Run on the coin, so the sphere's end in the meantime does not stop it.
+            RW_CoinBase coinBase = coin.GetComponent<RW_CoinBase>();
+            coinBase.StartCoroutine(ReleaseCoins(coinBase));
         }
     }
 

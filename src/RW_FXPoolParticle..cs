@@ -57,16 +57,17 @@ public class RW_FXPoolParticle : MonoBehaviour {
 	
 	void OnDestroy()
 	{
-		// The Instance check skips the pool return during teardown once the pool is already gone.
+		// A destroyed effect leaves the pool, so it is not handed out again; the Instance check
+		// skips this during teardown once the pool is already gone.
 		if (IsRoot && RW_FXPool.Instance != null)
 		{
 			if (objectToDestroy != null)
 			{
-				RW_FXPool.Instance.ReturnObjectToPool(objectToDestroy);
+				RW_FXPool.Instance.RemoveObjectFromPool(objectToDestroy);
 			}
 			else
 			{
-				RW_FXPool.Instance.ReturnObjectToPool(gameObject);
+				RW_FXPool.Instance.RemoveObjectFromPool(gameObject);
 			}
 		}
 	}

@@ -64,6 +64,7 @@ public class RW_LinearProjectile : MonoBehaviour {
 		
 		collider.enabled = false;
 		BlowUp(other);	
+		Destroy(gameObject, RemovalTime);
 	}	
 	
 	void BlowUp(Collider hitCollider)

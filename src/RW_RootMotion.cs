@@ -75,7 +75,7 @@ public class RW_RootMotion : MonoBehaviour
             this.anim[info.AnimStateName].speed = 1;
 			info.currentPosition = this.RootNode.position;
 			info.currentNormalizedTime = this.anim[info.AnimStateName].normalizedTime;
-			info.currentAxis = this.RootNode.InverseTransformDirection(this.RootNode.TransformDirection(Vector3.forward));
+			info.currentAxis = this.RootNode.TransformDirection(Vector3.forward);
 			// Motion is only reported while time is moving forward and past 0, so the first frame
 			// and wraparounds give zero delta.
 			if ((info.currentNormalizedTime - info.previousNormalizedTime > 0) && (info.previousNormalizedTime > 0))
@@ -128,7 +128,7 @@ public class RW_RootMotion : MonoBehaviour
         thisAnim.startPosition = RootNode.position;
         thisAnim.currentPosition = thisAnim.startPosition;
         thisAnim.previousPosition = thisAnim.startPosition;
-        thisAnim.startAxis = RootNode.InverseTransformDirection(RootNode.TransformDirection(Vector3.forward));
+        thisAnim.startAxis = RootNode.TransformDirection(Vector3.forward);
         thisAnim.currentAxis = thisAnim.startAxis;
         thisAnim.previousAxis = thisAnim.startAxis;
         state.normalizedTime = 1.0f;

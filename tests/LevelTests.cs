@@ -300,6 +300,32 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void J21_APooledEffectDestroyedWithItsParentLeavesThePoolAndTheNextOneStillShows()
+	{
+		Commands game = StartRun();
+		var holder = new GameObject("Holder");
+		RW_FXPool.Instance.ActivateFX("GroundSlamFX", Vector3.zero, Quaternion.identity, holder.transform);
+		UnityEngine.Object.Destroy(holder);
+		game.Execute("frames 1");
+		GameObject fx = RW_FXPool.Instance.ActivateFX("GroundSlamFX", Vector3.zero, Quaternion.identity, null);
+		Assert.NotNull(fx);
+		Assert.True(fx.activeInHierarchy);
+	}
+
+	[Fact]
+	public void J21_ADroppedBombThatMeetsAShelfThroughItsTriggerBlowsUpAndIsRemoved()
+	{
+		Commands game = StartRun();
+		RunUntil(game, () => Find("World/ShelfBomb/Explosion") != null);
+		Assert.InRange(Find("World/ShelfBomb").transform.position.y, 14f, 17f);
+		Assert.NotNull(Find("World/ShelfBomb/Pain"));
+		Assert.Null(Find("World/ShelfBomb/Body"));
+		game.Execute("frames 40");
+		Assert.Null(Find("World/ShelfBomb"));
+		Assert.False(Player.lifeMarker.HasPopped);
+	}
+
+	[Fact]
 	public void J22_DamagePopsTheShieldThenTheDeathScreenResurrectsForCoinsAndRefusesWhenShort()
 	{
 		Commands game = StartRun();

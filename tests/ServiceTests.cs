@@ -104,6 +104,20 @@ public class ServiceTests
 		Assert.True(RW_PlayerManager.Player.animation.IsPlaying("Burt_Run"));
 		Assert.True(measured.x > 0f && measured.y == 0f && measured.z == 0f, "measured " + measured);
 		Assert.Equal(Vector3.zero, Host.Find("PlayerBurt(Clone)/Root").transform.localPosition);
+
+		// The run clip turns nothing, so its start and end axes (Burt faces +x) agree.
+		RW_RootMotion.AnimInfo run = rootMotion.AnimInfoStates["Burt_Run"];
+		Assert.Equal(0f, Vector3.Angle(Vector3.forward, run.totalRotation * Vector3.forward), 2);
+		// A pose that turns the root node 3 degrees a frame is measured as that turn (a wrap of the clip gives none).
+		Transform root = Host.Find("PlayerBurt(Clone)/Root").transform;
+		float turned = 0f;
+		for (int i = 1; i <= 20; i++)
+		{
+			root.localEulerAngles = new Vector3(0f, 3f * i, 0f);
+			game.Execute("frames 1");
+			turned += Vector3.Angle(Vector3.forward, run.deltaRotation * Vector3.forward);
+		}
+		Assert.InRange(turned, 50f, 60.1f);
 	}
 
 	[Fact]
