@@ -57,16 +57,17 @@ public class RW_FXPoolParticleParent : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		// the particleSystems != null makes sure we don't get double destroys
+		// the particleSystems != null makes sure we don't get double destroys; a destroyed effect
+		// leaves the pool, so it is not handed out again
 		if (particleSystems != null && IsRoot && RW_FXPool.Instance != null)
 		{
 			if (objectToDestroy != null)
 			{
-				RW_FXPool.Instance.ReturnObjectToPool(objectToDestroy);
+				RW_FXPool.Instance.RemoveObjectFromPool(objectToDestroy);
 			}
 			else
 			{
-				RW_FXPool.Instance.ReturnObjectToPool(gameObject);
+				RW_FXPool.Instance.RemoveObjectFromPool(gameObject);
 			}
 		}
 	}
