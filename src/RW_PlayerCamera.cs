@@ -92,7 +92,7 @@ public class RW_PlayerCamera : MonoBehaviour
 
         // The upper clamp is applied last, so if MinY is greater than MaxY the MaxY limit wins.
         newPosition.y = Mathf.Max(MinY + cameraHalfHeight, newPosition.y);
-        newPosition.y = Mathf.Min(MaxY + cameraHalfHeight, newPosition.y);
+        newPosition.y = Mathf.Min(MaxY - cameraHalfHeight, newPosition.y);
         transform.position = newPosition;
     }
 

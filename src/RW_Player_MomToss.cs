@@ -162,9 +162,10 @@ public class RW_Player_MomToss : RW_Player_Movement_Base {
         if (Input.touchCount > 0) {
             Touch thisTouch = Input.GetTouch(0);
             Vector3 inputPosition = Camera.main.ScreenToWorldPoint(thisTouch.position);
+            inputPosition.z = 0;
             if (thisTouch.phase == TouchPhase.Began) {
                 currentRange = 0;
-                MomTossBehavior.ToggleChargeLoop(true);
+                MomTossBehavior.ToggleChargeUp(true);
                 RW_HUDMomMeter.MomMeter.ShowHUD(true);
             } else if (thisTouch.phase == TouchPhase.Stationary || thisTouch.phase == TouchPhase.Moved) {
                 // Range is capped at MaxRange, so holding longer adds nothing.
@@ -292,8 +293,7 @@ public class RW_Player_MomToss : RW_Player_Movement_Base {
         // Vertical speed falls by Gravity each second of flight, giving the arc.
         fp.y = (vo * Mathf.Sin(launchAngle)) - (Gravity * currentTime);
 
-        // fp is not scaled by Time.deltaTime, so travel per frame depends on frame rate.
-        movement.lastCollisionFlags = player.characterController.Move(fp);
+        movement.lastCollisionFlags = player.characterController.Move(fp * Time.deltaTime);
 
         // Touching the ground or hitting a ceiling ends the flight.
         if (player.characterController.isGrounded == true || movement.lastCollisionFlags == CollisionFlags.Above) {

@@ -236,10 +236,10 @@ public class RW_Player_NukeBoost : RW_Player_Movement_Base
 		
 		this.TransformedAnimator.SetFloat("EnemyDirection", directionToMove);
 		
-		// This compares squared distance with the length of one step, not its square, so arrival
-		// is detected at a slightly different range than TravelBack uses. The step's length is
-		// taken from the speed, as a point reached (almost) exactly gives no direction to step in.
-		if(directionToTarget.sqrMagnitude < this.travelSpeed * Time.deltaTime)
+		// This compares squared distance with the squared step, as TravelBack does, so the player
+		// snaps to the target once it is within one frame's travel. The step's length is taken
+		// from the speed, as a point reached (almost) exactly gives no direction to step in.
+		if(directionToTarget.sqrMagnitude < (this.travelSpeed * Time.deltaTime) * (this.travelSpeed * Time.deltaTime))
 		{
 			this.TransformedAnimator.SetFloat("EnemyDirection", 0.0f);
 			this.TransformedAnimator.SetFloat("KillAnimation", this.nukeDestructionAnimations[this.nukeDestructionIndex]);

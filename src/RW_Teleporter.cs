@@ -12,10 +12,13 @@ public class RW_Teleporter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fires for any collider entering, not only the player.
+	/// Only the player entering teleports the player.
 	/// </summary>
 	private void OnTriggerEnter(Collider other)
 	{
-		RW_PlayerManager.Player.OnTeleporterEntered(this);
+		if (other.CompareTag("Player"))
+		{
+			RW_PlayerManager.Player.OnTeleporterEntered(this);
+		}
 	}
 }

@@ -113,16 +113,17 @@ public class BoostTests
 				Assert.Equal(400, RW_Stats.Stats.LevelStats.Points);
 				break;
 			case Boost.MomToss:
-				// Mom walks in; holding charges the throw, letting go throws Burt forward, the way he faces.
+				// Mom walks in; holding charges the throw, letting go throws Burt forward, the way he faces,
+				// aimed at the press: a full charge (2.5 s) carries him MaxRange, 3 units, in a low arc.
 				Assert.NotNull(TestGame.Named("MOMToss(Clone)"));
 				game.Execute("frames 120");
 				float x = Player.transform.position.x;
 				game.Execute("press");
-				game.Execute("frames 30");
+				game.Execute("frames 150");
 				game.Execute("release");
 				RunUntil(game, () => { highest = Mathf.Max(highest, Player.transform.position.y); return Moving<RW_Player_Movement>(); }, 10f);
-				Assert.InRange(highest, 30f, 60f);
-				Assert.True(Player.transform.position.x > x + 25f);
+				Assert.InRange(highest, 2.2f, 2.5f);
+				Assert.InRange(Player.transform.position.x, x + 3f, x + 4f);
 				break;
 			case Boost.HigherJumping:
 				// The effect raises the jump until it ends.
@@ -189,10 +190,15 @@ public class BoostTests
 		Commands game = Play(Boost.EnemyNuke);
 		RunUntil(game, () => Player.transform.position.x > 300f, 20f);
 		int kills = RW_Stats.Stats.LevelStats.TotalEnemiesKilled;
-		game.Execute("click UI Root/HUD/Game/Boost");
-		game.Execute("frames 1");
-		Assert.True(Moving<RW_Player_NukeBoost>());
-		RunUntil(game, () => Moving<RW_Player_Movement>(), 3f);
+		// Big Burt and the transform particles are loaded for it, so nothing fails on the way.
+		List<string> log = TestGame.Capture(() =>
+		{
+			game.Execute("click UI Root/HUD/Game/Boost");
+			game.Execute("frames 1");
+			Assert.True(Moving<RW_Player_NukeBoost>());
+			RunUntil(game, () => Moving<RW_Player_Movement>(), 3f);
+		});
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 		Assert.Equal(kills, RW_Stats.Stats.LevelStats.TotalEnemiesKilled);
 		Assert.False(RW_AI_Base.MovementFrozen);
 		Assert.Equal(20f, RW_PlayerManager.BoostRechargeTimeLeft, 0.1f);

@@ -155,6 +155,14 @@ public class LevelTests
 		Array.Sort(tiles);
 		Assert.Equal(130f, tiles[1] - tiles[0], 2);
 		Assert.InRange(tiles[0], Player.transform.position.x - 130f, Player.transform.position.x + 130f);
+
+		// With the upper height limit just above the view, a jump takes the view's top edge up to the limit, no further.
+		float half = Camera.main.orthographicSize;
+		RW_PlayerCamera.PlayerCamera.MaxY = camera.position.y + half + 2f;
+		float cameraTop = float.MinValue;
+		Jump(game);
+		RunUntil(game, () => (cameraTop = Mathf.Max(cameraTop, camera.position.y + half)) > 0f && Player.characterController.isGrounded);
+		Assert.Equal(RW_PlayerCamera.PlayerCamera.MaxY, cameraTop, 2);
 	}
 
 	[Fact]
@@ -333,6 +341,9 @@ public class LevelTests
 	public void J26_TheTeleporterCarriesThePlayerPastTheWallAndTheCannonFires()
 	{
 		Commands game = StartRun();
+		// An egg (as Dr Dodo drops them) blows up in the teleporter ahead: its blast does not teleport the player.
+		RunTo(game, 240);
+		RW_ResourceLoader.Instance.InstantiateResource("DodoEgg", new Vector3(270f, 10f, 0f), Quaternion.identity);
 		RunUntil(game, () => Player.currentMovement is RW_Player_Teleport);
 		Assert.InRange(Player.transform.position.x, 266f, 272f);
 		RunTo(game, 332);
