@@ -3,12 +3,15 @@ using UnityEngine;
 public class RW_JumpDisabler : MonoBehaviour {
 
 	/// <summary>
-	/// Any collider entering turns off both jump and double jump; nothing here turns them back on.
+	/// The player entering turns off both jump and double jump; nothing here turns them back on.
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
-		RW_Log.Log("Disabled Jump");
-		RW_PlayerManager.Instance.EnableDoubleJump = false;
-		RW_PlayerManager.Instance.EnableJump = false;
+		if (other.CompareTag("Player"))
+		{
+			RW_Log.Log("Disabled Jump");
+			RW_PlayerManager.Instance.EnableDoubleJump = false;
+			RW_PlayerManager.Instance.EnableJump = false;
+		}
 	}
 }

@@ -16,7 +16,7 @@ public class RW_Player_AdjustDepth : MonoBehaviour
 
     public void OnTriggerEnter(Collider collider)
     {
-        if (!ableToBeTriggered)
+        if (!ableToBeTriggered || !collider.CompareTag("Player"))
             return;
 
         GameObject go = RW_PlayerManager.Player.gameObject;

@@ -296,7 +296,7 @@ public class RW_Player_MomToss : RW_Player_Movement_Base {
         movement.lastCollisionFlags = player.characterController.Move(fp * Time.deltaTime);
 
         // Touching the ground or hitting a ceiling ends the flight.
-        if (player.characterController.isGrounded == true || movement.lastCollisionFlags == CollisionFlags.Above) {
+        if (player.characterController.isGrounded == true || (movement.lastCollisionFlags & CollisionFlags.Above) != 0) {
             MomTossBehavior.OnTossComplete();
         }
 
