@@ -4,7 +4,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Burtout (J23), boosts (J24) and powerups (J25) in the boost test level, Level_1_2.</summary>
+/// <summary>Burtout, boosts and powerups in the boost test level, Level_1_2.</summary>
 public class BoostTests
 {
 	/// <summary>Starts the game, equips the boost and plays Level_1_2 as the level description's Play

@@ -90,7 +90,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J17_LevelStartLoadsHudSpawnsPlayerAndTheBriefingStartsTheRun()
+	public void LevelStartLoadsHudSpawnsPlayerAndTheBriefingStartsTheRun()
 	{
 		Commands game = StartLevel();
 		string shown = game.Show();
@@ -111,7 +111,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J18_RunJumpUpThroughAOneWayPlatformDoubleJumpAndTheCameraFollows()
+	public void RunJumpUpThroughAOneWayPlatformDoubleJumpAndTheCameraFollows()
 	{
 		Commands game = StartRun();
 		// A press on the Pause, Sound or Boost button (pixels from the bottom left of 1280x720) lies in a
@@ -167,7 +167,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J18_OnTheFarSideABackLaneAOneWayLedgeSwitchedOnInViewAndAJumpDisabler()
+	public void OnTheFarSideABackLaneAOneWayLedgeSwitchedOnInViewAndAJumpDisabler()
 	{
 		Commands game = StartRun();
 		CrossTheHazards(game);
@@ -209,7 +209,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J19_CoinsPointsAndTheArtifactCountOnTheHud()
+	public void CoinsPointsAndTheArtifactCountOnTheHud()
 	{
 		Commands game = StartRun();
 		RunTo(game, 50);
@@ -227,7 +227,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J20_AnEnemyStompedFromAboveBouncesAndCountsAndOneTouchedFromBelowHits()
+	public void AnEnemyStompedFromAboveBouncesAndCountsAndOneTouchedFromBelowHits()
 	{
 		Commands game = StartRun();
 		RunTo(game, 73);
@@ -249,7 +249,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J21_TheAttackBreaksTheWallTheBarrelExplodesAndTheBombGoesOff()
+	public void TheAttackBreaksTheWallTheBarrelExplodesAndTheBombGoesOff()
 	{
 		Commands game = StartRun();
 		RunTo(game, 125);
@@ -277,7 +277,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J21_AHitBoxForwardsTheAttackToATallTowerABombDropsPastTheSpikesAndAMineGoesOff()
+	public void AHitBoxForwardsTheAttackToATallTowerABombDropsPastTheSpikesAndAMineGoesOff()
 	{
 		Commands game = StartRun();
 		CrossTheHazards(game);
@@ -309,7 +309,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J21_APooledEffectDestroyedWithItsParentLeavesThePoolAndTheNextOneStillShows()
+	public void APooledEffectDestroyedWithItsParentLeavesThePoolAndTheNextOneStillShows()
 	{
 		Commands game = StartRun();
 		var holder = new GameObject("Holder");
@@ -322,7 +322,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J21_ADroppedBombThatMeetsAShelfThroughItsTriggerBlowsUpAndIsRemoved()
+	public void ADroppedBombThatMeetsAShelfThroughItsTriggerBlowsUpAndIsRemoved()
 	{
 		Commands game = StartRun();
 		RunUntil(game, () => Find("World/ShelfBomb/Explosion") != null);
@@ -335,7 +335,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J22_DamagePopsTheShieldThenTheDeathScreenResurrectsForCoinsAndRefusesWhenShort()
+	public void DamagePopsTheShieldThenTheDeathScreenResurrectsForCoinsAndRefusesWhenShort()
 	{
 		Commands game = StartRun();
 		RunTo(game, 370);
@@ -365,7 +365,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J26_TheTeleporterCarriesThePlayerPastTheWallAndTheCannonFires()
+	public void TheTeleporterCarriesThePlayerPastTheWallAndTheCannonFires()
 	{
 		Commands game = StartRun();
 		// An egg (as Dr Dodo drops them) blows up in the teleporter ahead: its blast does not teleport the player.
@@ -383,7 +383,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J28_PauseResumeScreenshotSingleStepRestartAndMainMenu()
+	public void PauseResumeScreenshotSingleStepRestartAndMainMenu()
 	{
 		Commands game = StartLevel();
 		game.Execute("click " + Game + "Pause");
@@ -436,7 +436,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J2_TheSoundToggleIsSavedAndStillMutesAfterARestart()
+	public void TheSoundToggleIsSavedAndStillMutesAfterARestart()
 	{
 		Commands game = StartLevel();
 		Assert.Contains(Game + "Sound/On: [hud_sound_on]", game.Show());

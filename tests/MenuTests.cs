@@ -7,9 +7,9 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The main menu ("MainUI"): screens and back stack (J3), world select (J4), level map (J5), level
-/// description and play (J6), store (J7), costumes (J8), missions (J11), options (J13), rank (J15)
-/// and device language (J16), then the rules they rest on.
+/// The main menu ("MainUI"): screens and back stack, world select, level map, level
+/// description and play, store, costumes, missions, options, rank
+/// and device language, then the rules they rest on.
 /// </summary>
 public class MenuTests
 {
@@ -47,7 +47,7 @@ public class MenuTests
 
 
 	[Fact]
-	public void J3_ScreensMoveForwardAndBackThroughTheBackStackAndTheBackKey()
+	public void ScreensMoveForwardAndBackThroughTheBackStackAndTheBackKey()
 	{
 		var game = Launch();
 		Run(game, "frames 120");
@@ -86,7 +86,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_World2IsRefusedWhenCoinsAreShortAndBoughtWithCoins()
+	public void World2IsRefusedWhenCoinsAreShortAndBoughtWithCoins()
 	{
 		var game = Launch();
 		ToWorldSelect(game);
@@ -107,7 +107,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_LevelMapShowsLocksStarsArtifactsAndBestModeAndALockedLevelIsBought()
+	public void LevelMapShowsLocksStarsArtifactsAndBestModeAndALockedLevelIsBought()
 	{
 		var game = Launch();
 		Settings.UpdatePointsForLevel("Level_1_1", 1200);
@@ -137,7 +137,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_LevelDescriptionPicksModeAndBoostAndPlayLoadsThroughTheLoadingScreen()
+	public void LevelDescriptionPicksModeAndBoostAndPlayLoadsThroughTheLoadingScreen()
 	{
 		var game = Launch();
 		Settings.OnLevelFinished(RW_GameData.GameData.GetLevelInformation("Level_1_1"));
@@ -159,7 +159,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J7_StoreTabsSwitchAndBoostPowerupAndBurtoutUnlockAndUpgradeWithCoins()
+	public void StoreTabsSwitchAndBoostPowerupAndBurtoutUnlockAndUpgradeWithCoins()
 	{
 		var game = Launch();
 		Settings.AvailableCoins = 1800;
@@ -191,7 +191,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8_ACostumeIsBoughtThenEquippedAndStaysSelected()
+	public void ACostumeIsBoughtThenEquippedAndStaysSelected()
 	{
 		var game = Launch();
 		Settings.AvailableCoins = 600;
@@ -213,7 +213,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J11_MissionsDialogListsTheThreeGroupsAndTheCompletedLabelCounts()
+	public void MissionsDialogListsTheThreeGroupsAndTheCompletedLabelCounts()
 	{
 		var game = Launch();
 		Settings.ChallengeStatus[0] = 1;
@@ -234,7 +234,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J13_OptionsOpenTheSupportPageTurnTutorialsBackOnAndShowTheCustomerId()
+	public void OptionsOpenTheSupportPageTurnTutorialsBackOnAndShowTheCustomerId()
 	{
 		var game = Launch();
 		Settings.TutorialsEnabled = false;
@@ -251,7 +251,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J15_RankNameIconAndPointsBarShow()
+	public void RankNameIconAndPointsBarShow()
 	{
 		var game = Launch();
 		Settings.RankLevel = 1;
@@ -266,7 +266,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J16_DeviceLanguageReachesLocalizationAndScalesTheTitleAndEachPlatformsOwnObjectsShow()
+	public void DeviceLanguageReachesLocalizationAndScalesTheTitleAndEachPlatformsOwnObjectsShow()
 	{
 		CultureInfo device = CultureInfo.CurrentUICulture;
 		Commands game;

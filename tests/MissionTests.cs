@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The test level Level_1_3 (example/Scenes/Level_1_3.json): missions during play (J29), the
-/// tutorials (J27), and the level's end with the level-complete screen (J30). Running right, the
+/// The test level Level_1_3 (example/Scenes/Level_1_3.json): missions during play, the
+/// tutorials, and the level's end with the level-complete screen. Running right, the
 /// player meets the jump tutorial, three enemies, the burtout tutorial, two walls, the boost
 /// tutorial and the finale's two rocket crates, whose rockets bring the statue down.
 /// </summary>

@@ -11,9 +11,9 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// Services and samples: ads, analytics and logging (J31), the iTween samples (J32), the frame light
-/// and root motion (J34), coin-pack content (J9) and the news download (J10); in the main menu the
-/// coin tab (J9), the news button and dialog (J10), the stats dialog (J12) and the movie dialog (J14).
+/// Services and samples: ads, analytics and logging, the iTween samples, the frame light
+/// and root motion, coin-pack content and the news download; in the main menu the
+/// coin tab, the news button and dialog, the stats dialog and the movie dialog.
 /// </summary>
 public class ServiceTests
 {
@@ -24,7 +24,7 @@ public class ServiceTests
 	const string Movies = Cam + "Movie Dialog(Clone)/";
 
 	[Fact]
-	public void J31_AdsRegisterAtStartAnalyticsFollowScreensAndStoreTabsAndAReleaseBuildLogsOnlyWarnings()
+	public void AdsRegisterAtStartAnalyticsFollowScreensAndStoreTabsAndAReleaseBuildLogsOnlyWarnings()
 	{
 		TestGame.NewSaveFolder();
 		List<string> log = Capture(() => Run(TestGame.Start(), "frames 120", "click UI Root/Splash Screen/Anchor/Play",
@@ -193,7 +193,7 @@ public class ServiceTests
 	// ---- The main menu's service dialogs -------------------------------------------------------
 
 	[Fact]
-	public void J9_CoinTabOpensWithThePacksNotLoadedAndABuyTapStopsShortOfBilling()
+	public void CoinTabOpensWithThePacksNotLoadedAndABuyTapStopsShortOfBilling()
 	{
 		var game = LaunchMenu();
 		int coins = Settings().AvailableCoins;
@@ -214,7 +214,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void J10_NewsBadgeLightsAndTheDialogShowsTheImageAndItsActionOpensTheNamedScreen()
+	public void NewsBadgeLightsAndTheDialogShowsTheImageAndItsActionOpensTheNamedScreen()
 	{
 		Commands game;
 		using (NewsServer.Up())
@@ -238,7 +238,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void J12_StatsDialogShowsThePlayedTotalsAndItsButtonsReachTheSocialStandIn()
+	public void StatsDialogShowsThePlayedTotalsAndItsButtonsReachTheSocialStandIn()
 	{
 		var game = LaunchMenu();
 		RW_LevelInformation level = RW_GameData.GameData.GetLevelInformation("Level_1_1");
@@ -272,7 +272,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void J14_MovieDialogShowsReachedMoviesUnlockedAndWatchPlaysThemFullScreen()
+	public void MovieDialogShowsReachedMoviesUnlockedAndWatchPlaysThemFullScreen()
 	{
 		var game = LaunchMenu();
 		Run(game, "click UI Root/Button Bar/Movies", "frames 1");
