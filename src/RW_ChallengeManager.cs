@@ -27,12 +27,10 @@ public class RW_ChallengeManager {
     }
 
     public RW_ChallengeManager() {
-        var instance = RW_GameData.GameData;
-        var numGroups = instance.ChallengeGroupings.Count;
+        var numGroups = RW_GameData.GameData.ChallengeGroupings.Count;
         this.CurrentChallenges = new RW_ChallengeBase[numGroups];
-        for (var num2 = 0; num2 < numGroups; num2++) {
-            var group = this.GetChallengeForGroup(num2);
-            this.CurrentChallenges[num2] = group;
+        for (var groupIndex = 0; groupIndex < numGroups; groupIndex++) {
+            this.CurrentChallenges[groupIndex] = this.GetChallengeForGroup(groupIndex);
         }
     }
 
@@ -52,11 +50,10 @@ public class RW_ChallengeManager {
     /// count means the group is exhausted and null is returned.
     /// </summary>
     private RW_ChallengeBase GetChallengeForGroup(int groupIndex) {
-        var instance = RW_GameData.GameData;
-        var grouping = instance.ChallengeGroupings[groupIndex];
+        var grouping = RW_GameData.GameData.ChallengeGroupings[groupIndex];
         var status = RW_AppStartup.AppStartup.Settings.ChallengeStatus[groupIndex];
         if (status == grouping.Challenges.Count)
-            return (RW_ChallengeBase) null;
+            return null;
         var data = grouping.Challenges[status];
         data.ChallengeGrouping = groupIndex;
         data.ChallengeIndex = status;
@@ -64,8 +61,7 @@ public class RW_ChallengeManager {
         // ChallengeClass must name a type with a constructor taking ChallengeData, or creation
         // fails.
         var type = Type.GetType(data.ChallengeClass);
-        var rwChallengeBase = Activator.CreateInstance(type, args) as RW_ChallengeBase;
-        return rwChallengeBase;
+        return Activator.CreateInstance(type, args) as RW_ChallengeBase;
     }
 
     public void ReportChallengeCompleted(RW_ChallengeBase challenge) {
@@ -80,17 +76,17 @@ public class RW_ChallengeManager {
             if (challenge == this.CurrentChallenges[index])
                 return this.ReplaceChallengeForGroup(index);
         }
-        RW_Log.Log(" No challenge found to replace " + (object) challenge, (GameObject) null);
-        return (RW_ChallengeBase) null;
+        RW_Log.Log(" No challenge found to replace " + challenge, null);
+        return null;
     }
 
     private RW_ChallengeBase ReplaceChallengeForGroup(int index) {
         // Status is incremented before looking up the next challenge, so reaching the end yields
         // null and triggers the achievement.
-        var num = RW_AppStartup.AppStartup.Settings.ChallengeStatus[index];
-        RW_AppStartup.AppStartup.Settings.ChallengeStatus[index] = num + 1;
-        var group = this.GetChallengeForGroup(index);
-        if (group == null) {
+        var status = RW_AppStartup.AppStartup.Settings.ChallengeStatus[index];
+        RW_AppStartup.AppStartup.Settings.ChallengeStatus[index] = status + 1;
+        var nextChallenge = this.GetChallengeForGroup(index);
+        if (nextChallenge == null) {
             // Only the first three groups award an achievement; further groups finish silently.
             switch (index) {
             case 0:
@@ -104,22 +100,21 @@ public class RW_ChallengeManager {
                 break;
             }
         }
-        this.CurrentChallenges[index] = group;
-        return group;
+        this.CurrentChallenges[index] = nextChallenge;
+        return nextChallenge;
     }
 
     public void LevelStart() {
         for (var index = 0; index < this.CurrentChallenges.Length; ++index) {
             if (this.CurrentChallenges[index] != null) {
-                var num1 = index;
-                var num2 = RW_AppStartup.AppStartup.Settings.ChallengeStatus[num1];
+                var status = RW_AppStartup.AppStartup.Settings.ChallengeStatus[index];
                 // Progress key is group then challenge index, e.g. group 1 at challenge 2 gives
                 // "1_2", so each challenge keeps its own saved progress.
-                var key = string.Format("{0}_{1}", (object) num1, (object) num2);
-                var str = RW_AppStartup.AppStartup.Settings.ChallengeProgress[key];
+                var key = string.Format("{0}_{1}", index, status);
+                var savedProgress = RW_AppStartup.AppStartup.Settings.ChallengeProgress[key];
                 // Saved progress is restored before LevelStart so subscribed counting builds on
                 // it.
-                this.CurrentChallenges[index].SerializedString = str;
+                this.CurrentChallenges[index].SerializedString = savedProgress;
                 this.CurrentChallenges[index].LevelStart();
             }
         }
@@ -128,9 +123,8 @@ public class RW_ChallengeManager {
     public void LevelComplete() {
         for (var index = 0; index < this.CurrentChallenges.Length; ++index) {
             if (this.CurrentChallenges[index] != null) {
-                var num1 = index;
-                var num2 = RW_AppStartup.AppStartup.Settings.ChallengeStatus[num1];
-                var key = string.Format("{0}_{1}", (object) num1, (object) num2);
+                var status = RW_AppStartup.AppStartup.Settings.ChallengeStatus[index];
+                var key = string.Format("{0}_{1}", index, status);
                 // A completed challenge has its saved progress cleared; otherwise its current
                 // state is stored under the same key.
                 if (this.CurrentChallenges[index].Completed)

@@ -12,7 +12,7 @@ public class RW_ChallengeNoEnemyKilled : RW_ChallengeBase {
 
     public RW_ChallengeNoEnemyKilled(ChallengeData data) {
         if (data.Parameters.Length != this.RequiredParams()) {
-            RW_Log.Error(this.GetType().ToString() + (object)" requires " + (object)this.RequiredParams() + (object)" parameters, but was provided with only" + (object)data.Parameters.Length, (GameObject) null);
+            RW_Log.Error(this.GetType().ToString() + " requires " + this.RequiredParams() + " parameters, but was provided with only" + data.Parameters.Length, null);
         } else {
             this.challengeData = data;
             this.RequiredEnemyType = data.Parameters[0];
@@ -80,7 +80,7 @@ public class RW_ChallengeNoEnemyKilled : RW_ChallengeBase {
         RW_Stats.Stats.EnemyKilled -= new RW_Stats.EnemyKilledHandler(this.EnemyKilled);
         if (!this.Completed)
             return;
-        RW_ChallengeManager.Instance.ReportChallengeCompleted((RW_ChallengeBase) this);
+        RW_ChallengeManager.Instance.ReportChallengeCompleted(this);
     }
 
     public virtual void LevelRestart() {
