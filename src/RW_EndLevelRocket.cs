@@ -36,9 +36,7 @@ public class RW_EndLevelRocket : MonoBehaviour {
 		float distanceTraveled = (endTransform.position - transform.position).magnitude;
 		// Roughly one waypoint per 15 units, with at least 2 segments; for example 40 units gives
 		// 2 segments, 1 random midpoint, then the end.
-		float arrivalTime = distanceTraveled / 15.0f;
-		
-		int numSegments = (int)(arrivalTime);
+		int numSegments = (int)(distanceTraveled / 15.0f);
 		if (numSegments <= 1) 
 		{
 			numSegments = 2;	

@@ -36,8 +36,8 @@ public class RW_EndLevelStatue : MonoBehaviour {
 	{
 		// With 4 states and a threshold of 5, each hit adds 0.6, so the mesh changes on the 2nd,
 		// 4th and 5th hits.
-		MeshIncrementPerRocket = (float)(StateObjects.Length - 1) / (float)RocketHitThreshold;
-		TransformIncrementPerRocket = (float)(TargetTransforms.Length - 1) / (float)RocketHitThreshold;
+		MeshIncrementPerRocket = (float)(StateObjects.Length - 1) / RocketHitThreshold;
+		TransformIncrementPerRocket = (float)(TargetTransforms.Length - 1) / RocketHitThreshold;
 		
 		UpdateMesh(0);
 	}

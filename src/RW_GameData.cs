@@ -39,11 +39,11 @@ public class RW_GameData : ScriptableObject
     
     public RW_LevelInformation GetLevelInformation(string internalLevelName)
     {
-        foreach (RW_LevelInformation worldInfo in LevelInformation)
+        foreach (RW_LevelInformation levelInfo in LevelInformation)
         {
-            if (worldInfo.InternalName == internalLevelName)
+            if (levelInfo.InternalName == internalLevelName)
             {
-                return worldInfo;
+                return levelInfo;
             }
         }
 
@@ -52,11 +52,11 @@ public class RW_GameData : ScriptableObject
     
     public RW_LevelInformation GetLevelInformation(int worldId, int levelId)
     {
-        foreach (RW_LevelInformation worldInfo in GameData.LevelInformation)
+        foreach (RW_LevelInformation levelInfo in GameData.LevelInformation)
         {
-            if (worldInfo.WorldId == worldId && worldInfo.LevelId == levelId)
+            if (levelInfo.WorldId == worldId && levelInfo.LevelId == levelId)
             {
-                return worldInfo;
+                return levelInfo;
             }
         }
 
@@ -81,9 +81,7 @@ public class RW_GameData : ScriptableObject
         }
         
         int maxCost = LevelUnlockCosts[LevelUnlockCosts.Length - 1];
-        int cost =  maxCost + (LevelUnlockIncrementalCost * (unlockLevel - LevelUnlockCosts.Length + 1));
-        
-        return cost;
+        return maxCost + (LevelUnlockIncrementalCost * (unlockLevel - LevelUnlockCosts.Length + 1));
     }
     
     public RW_LevelInformation[] GetLevelsForWorld(int worldId)

@@ -43,8 +43,7 @@ public class RW_HUDBurtoutMeter : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		BurtoutInformation BurtoutInfo = RW_GameData.GameData.BurtoutInfo;
-		BurtoutInformation.RankData burtoutData = BurtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
+		BurtoutInformation.RankData burtoutData = RW_GameData.GameData.BurtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
 		
 		FilledSprite.fillAmount = 0;
 		// Drain rate per second so a full meter empties in exactly Duration seconds; e.g. Duration
@@ -83,9 +82,9 @@ public class RW_HUDBurtoutMeter : MonoBehaviour
 		
 		// The flame uses the same factor on both axes so it grows uniformly once the meter passes
 		// FlameFillThreshold.
-		float newXScale = Mathf.Clamp01((amount - FlameFillThreshold) / FlameFillTotal);
-		float flameX = InitialFlameXScale * newXScale;
-		float flameY = InitialFlameYScale * newXScale;
+		float flameFill = Mathf.Clamp01((amount - FlameFillThreshold) / FlameFillTotal);
+		float flameX = InitialFlameXScale * flameFill;
+		float flameY = InitialFlameYScale * flameFill;
 		FlameSprite.transform.localScale = new Vector3(flameX, flameY, 1.0f);
 		
 		FlameSprite.MarkAsChanged();
@@ -94,7 +93,7 @@ public class RW_HUDBurtoutMeter : MonoBehaviour
 	private void BurtoutPointsChanged(int current, int max)
 	{
 		// A max of 0 gives a NaN or infinite ratio here.
-		UpdateFillAmount(Mathf.Clamp01((float)current / (float)max));
+		UpdateFillAmount(Mathf.Clamp01((float)current / max));
 	}
 
 	/// <summary>
