@@ -63,16 +63,16 @@ public class RW_ConcussionSphere : MonoBehaviour
         // true distance is checked below.
         float radius = ((myScale + 5) / 2);
         List<RW_Activation_Object> objects = RW_Activation_Manager.GetAIInRange(transform.position.x - radius, transform.position.x + radius);
-        foreach (RW_Activation_Object ao in objects)
+        foreach (RW_Activation_Object activationObject in objects)
         {
-            GameObject go = ao.ActivationObject;
+            GameObject go = activationObject.ActivationObject;
             if (RW_Bigfoot_GroundPound.alreadyHitList.Contains(go))
             {
                 continue;
             }
 
-            Vector3 d = (this.transform.position - go.transform.position);
-            if (d.magnitude > radius) continue;
+            Vector3 offset = (this.transform.position - go.transform.position);
+            if (offset.magnitude > radius) continue;
 
             OnHitSomething(go);
             RW_Bigfoot_GroundPound.alreadyHitList.Add(go);

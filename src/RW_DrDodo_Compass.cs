@@ -26,7 +26,7 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 
 	public LayerMask TargetLayerMask;
 
-	private float currenBombTime;
+	private float currentBombTime;
 	private List<RW_Artifact> artifactList = new List<RW_Artifact>();
 
 	private float bombRadius;
@@ -49,10 +49,9 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 
 	public static void Spawn()
 	{
-		// Despite its name, topRight is computed from the top-left screen corner; the spawn point
-		// is offset from there.
-		Vector3 topRight = Camera.main.ScreenToWorldPoint(new Vector3(0, Camera.main.pixelHeight, 0));
-		Vector3 spawnPosition = topRight + new Vector3(-5.0f, -20.0f);
+		// The spawn point is offset from the top-left screen corner.
+		Vector3 topLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, Camera.main.pixelHeight, 0));
+		Vector3 spawnPosition = topLeft + new Vector3(-5.0f, -20.0f);
 	
 		RW_ResourceLoader.Instance.InstantiateResource("DrDodoCompass", spawnPosition, RW_PlayerManager.Player.transform.rotation);
 	}
@@ -103,11 +102,11 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 		// Only collectibles to the right of the player are kept, sorted by x so index 0 is always
 		// the nearest ahead.
 		Object[] objects = GameObject.FindObjectsOfType(typeof(RW_Artifact));
-		foreach(RW_Artifact thingy in objects)
+		foreach(RW_Artifact artifact in objects)
 		{
-			if(thingy.transform.position.x > player.transform.position.x)
+			if(artifact.transform.position.x > player.transform.position.x)
 			{
-				artifactList.Add(thingy);
+				artifactList.Add(artifact);
 			}
 		}
 		artifactList.Sort( delegate(RW_Artifact a, RW_Artifact b)
@@ -119,7 +118,7 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 
 		this.mState = State.Intro;
 		CalculateTargetPosition();
-		this.currenBombTime = this.timeBetweenBombs;
+		this.currentBombTime = this.timeBetweenBombs;
 		currentActiveTime = 0.0f;
 		animation.Play(Flourish.name);
 	}
@@ -134,10 +133,10 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 			case State.Intro:
 				break;
 			case State.Pointing:
-				currenBombTime -= Time.deltaTime;
+				currentBombTime -= Time.deltaTime;
 				// Once the timer runs out, the bomb animation plays every frame until its
 				// "DropBomb" event resets the timer.
-				if(currenBombTime <= 0.0f)
+				if(currentBombTime <= 0.0f)
 				{
 					animation.Play(BombDropAnimation.name);
 				}
@@ -212,7 +211,7 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 				mState = State.Pointing;
 				break;
 			case "DropBomb":
-				currenBombTime = timeBetweenBombs;
+				currentBombTime = timeBetweenBombs;
 				RaycastHit[] hits = FindAimPoints();
 				if(hits.Length > 0)
 				{
@@ -236,7 +235,7 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 				{
 					// With nothing below, the timer is set to zero so a bomb is tried again right
 					// away.
-					currenBombTime = 0.0f;
+					currentBombTime = 0.0f;
 				}
 
 				break;
@@ -274,9 +273,9 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 
 	private GameObject SpawnProjectile(Vector3 spawnPosition, List<Collider> ignoreColliders)
 	{
-		GameObject returnGameObject = RW_ResourceLoader.Instance.InstantiateResource(this.projectileName, spawnPosition, Quaternion.identity);
+		GameObject projectile = RW_ResourceLoader.Instance.InstantiateResource(this.projectileName, spawnPosition, Quaternion.identity);
 
-		RW_LinearProjectile linearProjectile = returnGameObject.GetComponent<RW_LinearProjectile>();
+		RW_LinearProjectile linearProjectile = projectile.GetComponent<RW_LinearProjectile>();
 		if(linearProjectile != null)
 		{
 			linearProjectile.SetExplosionRadius(this.bombRadius);
@@ -290,6 +289,6 @@ public class RW_DrDodo_Compass : MonoBehaviour {
 			HasPlayedDropSound = true;
 		}
 
-		return returnGameObject;
+		return projectile;
 	}
 }

@@ -14,9 +14,9 @@ public class RW_EndLevelReleaser : MonoBehaviour {
 		}
 		
 		ParticleSystem[] debris = GetComponentsInChildren<ParticleSystem>();
-		foreach (ParticleSystem debrisSystems in debris)
+		foreach (ParticleSystem debrisSystem in debris)
 		{
-			Destroy(debrisSystems.gameObject);
+			Destroy(debrisSystem.gameObject);
 		}
 		
 		// Child particle systems are destroyed before the object is hidden, so leftover debris

@@ -28,51 +28,51 @@ public class RW_FXPool : MonoBehaviour
             FXPools[fxName] = new List<GameObject>();            
         }
 
-        List<GameObject> thisFxType = FXPools[fxName];
+        List<GameObject> pooledObjects = FXPools[fxName];
 
-        GameObject fxObjectGameObject = null;
-        if (thisFxType.Count == 0)
+        GameObject fxObject = null;
+        if (pooledObjects.Count == 0)
         {
-            fxObjectGameObject = RW_ResourceLoader.Instance.InstantiateResource(fxName, position, orientation);
-            if (fxObjectGameObject != null)
+            fxObject = RW_ResourceLoader.Instance.InstantiateResource(fxName, position, orientation);
+            if (fxObject != null)
             {
                 // Returned objects are filed under their own name, so the name must equal fxName
                 // or they land in a different list.
-                fxObjectGameObject.name = fxName;
+                fxObject.name = fxName;
             }
         }
         else
         {
-            fxObjectGameObject = thisFxType[0];
-            thisFxType.RemoveAt(0);
+            fxObject = pooledObjects[0];
+            pooledObjects.RemoveAt(0);
             // An entry destroyed while pooled compares equal to null; it is dropped and the call
             // returns null without loading a replacement.
-            if (fxObjectGameObject == null)
+            if (fxObject == null)
             {
                 RW_Log.Warning(" A null vfx was detected for " + fxName, null);
                 return null;
             }
         }
 
-        if (fxObjectGameObject != null)
+        if (fxObject != null)
         {            
             if (parent != null)
             {
-                fxObjectGameObject.transform.parent = parent;
+                fxObject.transform.parent = parent;
             }
             else
             {
-                fxObjectGameObject.transform.parent = transform;
+                fxObject.transform.parent = transform;
             }            
             // Activated and placed before the broadcast, so receivers run on an active object at
             // its final position.
-            fxObjectGameObject.SetActive(true);
-            fxObjectGameObject.transform.position = position;
-            fxObjectGameObject.transform.rotation = orientation;            
-            fxObjectGameObject.BroadcastMessage("OnActivateFX", null, SendMessageOptions.DontRequireReceiver);
+            fxObject.SetActive(true);
+            fxObject.transform.position = position;
+            fxObject.transform.rotation = orientation;            
+            fxObject.BroadcastMessage("OnActivateFX", null, SendMessageOptions.DontRequireReceiver);
 
             // Safeguard against pooled effects that lack the pooling scripts
-            if (fxObjectGameObject.GetComponentInChildren<RW_FXPoolParticle>() == null)
+            if (fxObject.GetComponentInChildren<RW_FXPoolParticle>() == null)
             {
                 RW_Log.Error("Pool Particle " + fxName + " being used which is does not have proper scripts", null);
             }
@@ -82,7 +82,7 @@ public class RW_FXPool : MonoBehaviour
             RW_Log.Log("Could not spawn FX: " + fxName, null);
         }
 
-        return fxObjectGameObject;
+        return fxObject;
     }
     public void ReturnObjectToPool(GameObject fxObject)
     {

@@ -38,12 +38,12 @@ public class RW_HUDMessages : MonoBehaviour
 		// Create challenge UI in the world so we don't have to do it a bunch of times
 		if (RW_ResourceLoader.Instance != null)
 		{
-			GameObject obj = RW_ResourceLoader.Instance.InstantiateResource("Challenge UI");
+			GameObject challengeUI = RW_ResourceLoader.Instance.InstantiateResource("Challenge UI");
 			// The widget sits under the HUD root, so it is hidden and shown with the HUD.
-			obj.transform.parent = HUD.hudRoot.transform;
-			obj.transform.localPosition = Vector3.zero;	
-			obj.transform.localScale = Vector3.one;
-			RW_UI_ChallengeWidgetManager widget = obj.GetComponentInChildren<RW_UI_ChallengeWidgetManager>();
+			challengeUI.transform.parent = HUD.hudRoot.transform;
+			challengeUI.transform.localPosition = Vector3.zero;	
+			challengeUI.transform.localScale = Vector3.one;
+			RW_UI_ChallengeWidgetManager widget = challengeUI.GetComponentInChildren<RW_UI_ChallengeWidgetManager>();
 
 			// don't tween in anymore
 			widget.EnableButton(true);
