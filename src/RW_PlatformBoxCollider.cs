@@ -36,10 +36,10 @@ public class RW_PlatformBoxCollider : MonoBehaviour
 		if (useDotProductCollision)
 		{
 			// Not normalised; only the sign of the dot product is used.
-			Vector3 normalized = (RW_PlayerManager.Player.transform.position - collider.bounds.center);
+			Vector3 toPlayer = (RW_PlayerManager.Player.transform.position - collider.bounds.center);
 			// A player on the platform's up side collides with it. From the other side the player
 			// passes through, which lets the player jump up through the platform.
-			active = (Vector3.Dot(base.transform.up, normalized) >= 0f);
+			active = (Vector3.Dot(base.transform.up, toPlayer) >= 0f);
 		}
 		else
 		{

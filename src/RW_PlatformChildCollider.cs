@@ -21,29 +21,25 @@ public class RW_PlatformChildCollider : MonoBehaviour
 	/// </summary>
 	private void OnBecameInvisible()
 	{
-		RW_PlatformBoxCollider[] componentsInChildren = base.GetComponentsInChildren<RW_PlatformBoxCollider>();
-		foreach (RW_PlatformBoxCollider mb in componentsInChildren)
+		foreach (RW_PlatformBoxCollider boxPlatform in base.GetComponentsInChildren<RW_PlatformBoxCollider>())
 		{
-			mb.enabled = false;
+			boxPlatform.enabled = false;
 		}
-		RW_PlatformMeshCollider[] componentsInChildren2 = base.GetComponentsInChildren<RW_PlatformMeshCollider>();
-		foreach (RW_PlatformMeshCollider mc in componentsInChildren2)
+		foreach (RW_PlatformMeshCollider meshPlatform in base.GetComponentsInChildren<RW_PlatformMeshCollider>())
 		{
-			mc.enabled = false;
+			meshPlatform.enabled = false;
 		}
 	}
 
 	private void OnBecameVisible()
 	{
-		RW_PlatformBoxCollider[] componentsInChildren = base.GetComponentsInChildren<RW_PlatformBoxCollider>();
-		foreach (RW_PlatformBoxCollider mb in componentsInChildren)
+		foreach (RW_PlatformBoxCollider boxPlatform in base.GetComponentsInChildren<RW_PlatformBoxCollider>())
 		{
-			mb.enabled = true;
+			boxPlatform.enabled = true;
 		}
-		RW_PlatformMeshCollider[] componentsInChildren2 = base.GetComponentsInChildren<RW_PlatformMeshCollider>();
-		foreach (RW_PlatformMeshCollider mc in componentsInChildren2)
+		foreach (RW_PlatformMeshCollider meshPlatform in base.GetComponentsInChildren<RW_PlatformMeshCollider>())
 		{
-			mc.enabled = true;
+			meshPlatform.enabled = true;
 		}
 	}
 }

@@ -12,7 +12,7 @@ public class RW_PlatformMeshCollider : MonoBehaviour
 	
 	public Vector3 ActivationOffset;
 	
-	private MeshCollider MC;
+	private MeshCollider meshCollider;
 	
 	private float disabledTimePeriod;
 
@@ -27,43 +27,43 @@ public class RW_PlatformMeshCollider : MonoBehaviour
 	{
 		base.enabled = false;
 		this.disabledTimePeriod = 0f;
-		this.MC = (base.collider as MeshCollider);
+		this.meshCollider = (base.collider as MeshCollider);
 		MeshFilter filter = base.GetComponent<MeshFilter>();
 		// The mesh is rebuilt only when the collider shares the renderer's mesh. A new Mesh is
 		// assigned, so the shared asset is left unmodified.
-		if (this.MC != null && filter != null && this.MC.sharedMesh == filter.sharedMesh)
+		if (this.meshCollider != null && filter != null && this.meshCollider.sharedMesh == filter.sharedMesh)
 		{
 			// Mathf.Cos takes radians, so this is cos(45 rad), about 0.525. That keeps faces whose
 			// world normal lies within about 58 degrees of up.
-			float num = Mathf.Cos(45f);
+			float minUpDot = Mathf.Cos(45f);
 			Mesh mesh = new Mesh();
 			Vector3[] vertices = filter.sharedMesh.vertices;
-			List<int> list = new List<int>(filter.sharedMesh.triangles);
+			List<int> triangles = new List<int>(filter.sharedMesh.triangles);
 			// Walks the triangles backwards in steps of 3, so RemoveAt never shifts indices that
 			// have not been visited yet.
-			for (int i = list.Count - 1; i >= 0; i -= 3)
+			for (int i = triangles.Count - 1; i >= 0; i -= 3)
 			{
 				// Uses world space, so the object's rotation decides which faces count as upward.
-				Vector3 lhs = base.transform.TransformPoint(vertices[list[i - 2]]);
-				Vector3 b = base.transform.TransformPoint(vertices[list[i - 1]]);
-				Vector3 rhs = base.transform.TransformPoint(vertices[list[i]]);
+				Vector3 corner0 = base.transform.TransformPoint(vertices[triangles[i - 2]]);
+				Vector3 corner1 = base.transform.TransformPoint(vertices[triangles[i - 1]]);
+				Vector3 corner2 = base.transform.TransformPoint(vertices[triangles[i]]);
 				// This cross-product order gives the face normal for the mesh's winding; swapping
 				// the operands flips every normal and would keep the downward faces.
-				Vector3 normalized = Vector3.Cross(rhs - b, lhs - b).normalized;
-				if (Vector3.Dot(normalized, Vector3.up) <= num)
+				Vector3 faceNormal = Vector3.Cross(corner2 - corner1, corner0 - corner1).normalized;
+				if (Vector3.Dot(faceNormal, Vector3.up) <= minUpDot)
 				{
-					list.RemoveAt(i);
-					list.RemoveAt(i - 1);
-					list.RemoveAt(i - 2);
+					triangles.RemoveAt(i);
+					triangles.RemoveAt(i - 1);
+					triangles.RemoveAt(i - 2);
 				}
 			}
 			// The full vertex array is kept and only the index list shrinks, so vertex indices
 			// stay valid.
 			mesh.vertices = vertices;
-			mesh.triangles = list.ToArray();
+			mesh.triangles = triangles.ToArray();
 			mesh.RecalculateNormals();
 			mesh.RecalculateBounds();
-			this.MC.sharedMesh = mesh;
+			this.meshCollider.sharedMesh = mesh;
 		}
 	}
 
@@ -116,40 +116,40 @@ public class RW_PlatformMeshCollider : MonoBehaviour
 				Debug.DrawRay(collider.bounds.center + this.ActivationOffset, Vector3.right * 10f, Color.red);
 				Debug.DrawRay(collider.bounds.center + this.ActivationOffset, Vector3.forward * 10f, Color.blue);
 			}
-			if (this.MC != null)
+			if (this.meshCollider != null)
 			{
-				Vector3[] vertices = this.MC.sharedMesh.vertices;
+				Vector3[] vertices = this.meshCollider.sharedMesh.vertices;
 				if (this.DebugDrawVertex)
 				{
-					for (int i = 0; i < this.MC.sharedMesh.vertexCount; i++)
+					for (int i = 0; i < this.meshCollider.sharedMesh.vertexCount; i++)
 					{
 						// Vertices are shaded from black to white by index, so their order is
 						// visible when debugging.
-						float num = (float)i / (float)this.MC.sharedMesh.vertexCount;
-						Color color2 = new Color(num, num, num);
-						Vector3 vector = base.transform.TransformPoint(vertices[i]);
-						Debug.DrawRay(vector, Vector3.up * 5f, color2);
-						Debug.DrawRay(vector, Vector3.right * 5f, color2);
-						Debug.DrawRay(vector, Vector3.forward * 5f, color2);
+						float shade = (float)i / this.meshCollider.sharedMesh.vertexCount;
+						Color vertexColor = new Color(shade, shade, shade);
+						Vector3 worldVertex = base.transform.TransformPoint(vertices[i]);
+						Debug.DrawRay(worldVertex, Vector3.up * 5f, vertexColor);
+						Debug.DrawRay(worldVertex, Vector3.right * 5f, vertexColor);
+						Debug.DrawRay(worldVertex, Vector3.forward * 5f, vertexColor);
 					}
 				}
-				List<int> list = new List<int>(this.MC.sharedMesh.triangles);
-				for (int j = list.Count - 1; j >= 0; j -= 3)
+				List<int> triangles = new List<int>(this.meshCollider.sharedMesh.triangles);
+				for (int j = triangles.Count - 1; j >= 0; j -= 3)
 				{
-					int index = list[j - 2];
-					int index2 = list[j - 1];
-					int index3 = list[j];
-					Vector3 start = base.transform.TransformPoint(vertices[index]);
-					Vector3 end = base.transform.TransformPoint(vertices[index2]);
-					Vector3 end2 = base.transform.TransformPoint(vertices[index3]);
-					Debug.DrawLine(start, end, color);
-					Debug.DrawLine(start, end2, color);
-					Debug.DrawLine(end, end2, color);
-					Vector3 start2 = RW_Utility.CalcCentroid(start, end, end2);
+					int vertexIndex0 = triangles[j - 2];
+					int vertexIndex1 = triangles[j - 1];
+					int vertexIndex2 = triangles[j];
+					Vector3 corner0 = base.transform.TransformPoint(vertices[vertexIndex0]);
+					Vector3 corner1 = base.transform.TransformPoint(vertices[vertexIndex1]);
+					Vector3 corner2 = base.transform.TransformPoint(vertices[vertexIndex2]);
+					Debug.DrawLine(corner0, corner1, color);
+					Debug.DrawLine(corner0, corner2, color);
+					Debug.DrawLine(corner1, corner2, color);
+					Vector3 centroid = RW_Utility.CalcCentroid(corner0, corner1, corner2);
 					// The same cross order as in Start, so the drawn normals match the faces that
 					// were kept.
-					Vector3 normalized = Vector3.Cross(end2 - end, start - end).normalized;
-					Debug.DrawRay(start2, normalized * 10f, color);
+					Vector3 faceNormal = Vector3.Cross(corner2 - corner1, corner0 - corner1).normalized;
+					Debug.DrawRay(centroid, faceNormal * 10f, color);
 				}
 			}
 		}
