@@ -29,19 +29,18 @@ public class RW_OrthoCameraSizeAdjuster : MonoBehaviour
 		}
 		
 		// Compute our ratio.
-		float screenWidth = (float)Screen.width / Screen.dpi;
+		float screenWidth = Screen.width / Screen.dpi;
 		
 		float screenRange = MaxiumumScreenSize - MinimumScreenSize;
 		// Example: screen sizes 3 to 6 inches and a 4.5 inch screen give 0.5. With ortho sizes 5
 		// to 10 that becomes 7.5.
-		float ortho = (screenWidth - MinimumScreenSize) / screenRange;
+		float sizeRatio = (screenWidth - MinimumScreenSize) / screenRange;
 		// Screens outside the range are pinned to the minimum or maximum ortho size rather than
 		// extrapolated.
-		ortho = Mathf.Clamp(ortho, 0f, 1f);
+		sizeRatio = Mathf.Clamp(sizeRatio, 0f, 1f);
 
 		// Now actually compute the new ortho size.
 		float orthoRange = MaximumOrthoSize - MinimumOrthoSize;
-		float orthoSize = MinimumOrthoSize + (ortho * orthoRange);
-		cameraComponent.orthographicSize = orthoSize;
+		cameraComponent.orthographicSize = MinimumOrthoSize + (sizeRatio * orthoRange);
 	}
 }

@@ -80,15 +80,15 @@ public class RW_PainVolume : MonoBehaviour
 
 	private void OnDrawGizmos()
 	{
-		Collider component = GetComponent<Collider>();
-		Gizmos.color = new Color(1f, 0f, 0f, (!component.enabled) ? 0.2f : 0.4f);
-		if (component is SphereCollider)
+		Collider volumeCollider = GetComponent<Collider>();
+		Gizmos.color = new Color(1f, 0f, 0f, (!volumeCollider.enabled) ? 0.2f : 0.4f);
+		if (volumeCollider is SphereCollider)
 		{
-			Gizmos.DrawSphere(component.bounds.center, ((SphereCollider)component).radius);
+			Gizmos.DrawSphere(volumeCollider.bounds.center, ((SphereCollider)volumeCollider).radius);
 		}
 		else
 		{
-			Gizmos.DrawCube(component.bounds.center, component.bounds.size);
+			Gizmos.DrawCube(volumeCollider.bounds.center, volumeCollider.bounds.size);
 		}
 	}
 

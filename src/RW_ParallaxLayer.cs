@@ -20,11 +20,11 @@ public class RW_ParallaxLayer : MonoBehaviour
 
 	private void OnDrawGizmos()
 	{
-		BoxCollider component = GetComponent<BoxCollider>();
-		if (component != null)
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (box != null)
 		{
 			Gizmos.color = new Color(1f, 0f, 0f, 0.1f);
-			Gizmos.DrawCube(component.bounds.center, component.size);
+			Gizmos.DrawCube(box.bounds.center, box.size);
 		}
 	}
 

@@ -20,14 +20,14 @@ public class RW_ParallaxPrefabManager : MonoBehaviour
 	public void Start()
 	{
 		this.parallaxLayer = base.GetComponent<RW_ParallaxLayer>();
-		Renderer[] componentsInChildren = this.objects[0].GetComponentsInChildren<Renderer>();
-		bool flag = true;
+		Renderer[] renderers = this.objects[0].GetComponentsInChildren<Renderer>();
+		bool isFirst = true;
 		this.totalBounds = default(Bounds);
-		foreach (Renderer renderer in componentsInChildren)
+		foreach (Renderer renderer in renderers)
 		{
-			if (flag)
+			if (isFirst)
 			{
-				flag = false;
+				isFirst = false;
 				this.totalBounds = renderer.bounds;
 			}
 			else
@@ -38,7 +38,7 @@ public class RW_ParallaxPrefabManager : MonoBehaviour
 		// This overrides any inspector value: every object is treated as 130 units wide.
 		this.sizeObj = 130f;
 		// One full cycle of all objects, e.g. 3 objects give 390.
-		this.repeatPattern = this.sizeObj * (float)this.objects.Length;
+		this.repeatPattern = this.sizeObj * this.objects.Length;
 	}
 
 	public void Update()
@@ -55,27 +55,27 @@ public class RW_ParallaxPrefabManager : MonoBehaviour
 		this.numPasses = Mathf.Floor(this.xDelta / this.repeatPattern);
 		this.totalOffset = this.numPasses * this.repeatPattern;
 		this.remainder = this.xDelta - this.totalOffset;
-		int num = 0;
-		foreach (GameObject gameObject in this.objects)
+		int index = 0;
+		foreach (GameObject patternObject in this.objects)
 		{
 			float x = 0f;
-			if (this.remainder > (float)num * this.sizeObj)
+			if (this.remainder > index * this.sizeObj)
 			{
-				x = this.totalOffset + (float)this.objects.Length * this.sizeObj + this.sizeObj * (float)num;
+				x = this.totalOffset + this.objects.Length * this.sizeObj + this.sizeObj * index;
 			}
 			else
 			{
-				x = this.totalOffset + (float)num * this.sizeObj;
+				x = this.totalOffset + index * this.sizeObj;
 			}
 			RW_Log.Log(string.Concat(new object[]
 			{
 				"Ass ",
-				num,
+				index,
 				" - x ",
 				x
 			}), null);
-			gameObject.transform.position = new Vector3(x, gameObject.transform.position.y, gameObject.transform.position.z);
-			num++;
+			patternObject.transform.position = new Vector3(x, patternObject.transform.position.y, patternObject.transform.position.z);
+			index++;
 		}
 	}
 }
