@@ -46,8 +46,8 @@ public class RW_LevelInformation
         else
         {
             int lastTierScore = index == 0 ? 0 : TierPoints[index - 1];
-            int currentTierScore = TierPoints[index] - lastTierScore;
-            lastFillPercent = (points - lastTierScore) / (float)currentTierScore;
+            int currentTierRange = TierPoints[index] - lastTierScore;
+            lastFillPercent = (points - lastTierScore) / (float)currentTierRange;
         }
     }
     

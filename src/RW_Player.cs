@@ -288,13 +288,13 @@ public class RW_Player : MonoBehaviour, IAnimationEventReceiver
         // hit within 500 units, the boost is aborted before any coins are charged.
         if (RW_AppStartup.AppStartup.Settings.EquippedBoost == Boost.GroundPound)
         {
-            int ray_groundLayerMask = (1 << LayerMask.NameToLayer("Platforms"));
+            int groundLayerMask = (1 << LayerMask.NameToLayer("Platforms"));
             RaycastHit hit;
 
-            Vector3 bottomRightScreen = Camera.main.ScreenToWorldPoint(new Vector3(0, Camera.main.pixelHeight, 0));
+            Vector3 topLeftScreen = Camera.main.ScreenToWorldPoint(new Vector3(0, Camera.main.pixelHeight, 0));
 
-            if (!Physics.Raycast(new Vector3(Camera.main.transform.position.x, bottomRightScreen.y, 0), (-transform.up),
-                out hit, 500, ray_groundLayerMask))
+            if (!Physics.Raycast(new Vector3(Camera.main.transform.position.x, topLeftScreen.y, 0), (-transform.up),
+                out hit, 500, groundLayerMask))
             {
                 RW_Log.Log("Boost Exeuction: Didn't find a place to land, aborting!");
                 return;
@@ -336,11 +336,11 @@ public class RW_Player : MonoBehaviour, IAnimationEventReceiver
 
     public void PlayBoostFailureSound()
     {
-        foreach (var iter in BoostFailureClips)
+        foreach (var boostSound in BoostFailureClips)
         {
-            if (iter.boost == RW_AppStartup.AppStartup.Settings.EquippedBoost)
+            if (boostSound.boost == RW_AppStartup.AppStartup.Settings.EquippedBoost)
             {
-                AudioSource.PlayClipAtPoint(iter.clip, transform.position);
+                AudioSource.PlayClipAtPoint(boostSound.clip, transform.position);
                 break;
             }
         }

@@ -174,8 +174,8 @@ public class RW_PlayerManager : MonoBehaviour
     {
         if (Instance == null)
         {
-            GameObject obj = new GameObject("PlayerManager");
-            obj.AddComponent<RW_PlayerManager>();
+            GameObject managerObject = new GameObject("PlayerManager");
+            managerObject.AddComponent<RW_PlayerManager>();
         }
     }
 
@@ -336,21 +336,21 @@ public class RW_PlayerManager : MonoBehaviour
         if (Instance.playerStack.Count > 0)
         {
             Instance._player = null;
-            GameObject player = Instance.playerStack.Peek() as GameObject;
-            if (player != null)
+            GameObject revealedObject = Instance.playerStack.Peek() as GameObject;
+            if (revealedObject != null)
             {
-                RW_Player rw = player.GetComponent<RW_Player>();
-                Instance._player = rw;
+                RW_Player revealedPlayer = revealedObject.GetComponent<RW_Player>();
+                Instance._player = revealedPlayer;
                 if (syncPosition)
                 {
                     // The revealed player is moved to where the popped one stood, so the switch
                     // back does not jump.
-                    player.transform.position = activePlayerObject.transform.position;
+                    revealedObject.transform.position = activePlayerObject.transform.position;
                 }
 
                 if (CurrentPlayerChanged != null)
                 {
-                    CurrentPlayerChanged(oldPlayer, rw);
+                    CurrentPlayerChanged(oldPlayer, revealedPlayer);
                 }
             }
         }
@@ -364,25 +364,25 @@ public class RW_PlayerManager : MonoBehaviour
 
     public static void ApplyGameEffect(string prefabName)
     {
-        GameObject obj = RW_ResourceLoader.Instance.InstantiateResource(prefabName,
+        GameObject effectInstance = RW_ResourceLoader.Instance.InstantiateResource(prefabName,
             Instance.transform.position, Instance.transform.rotation);
 
-        obj.transform.parent = Instance.transform;
-        Instance.activePowerups.Add(obj);
+        effectInstance.transform.parent = Instance.transform;
+        Instance.activePowerups.Add(effectInstance);
     }
 
     public static void ApplyGameEffect(GameObject effectObject)
     {
-        GameObject gameObject = Instantiate(effectObject, Instance.transform.position, Instance.transform.rotation) as GameObject;
-        gameObject.transform.parent = Instance.transform;
-        Instance.activePowerups.Add(gameObject);
+        GameObject effectInstance = Instantiate(effectObject, Instance.transform.position, Instance.transform.rotation) as GameObject;
+        effectInstance.transform.parent = Instance.transform;
+        Instance.activePowerups.Add(effectInstance);
     }
 
     public static bool HasGameEffect<T>() where T : RW_EffectBase
     {
-        foreach(var iter in Instance.activePowerups)
+        foreach(var powerup in Instance.activePowerups)
         {
-            T gameEffect = iter.GetComponent<T>();
+            T gameEffect = powerup.GetComponent<T>();
             if(gameEffect != null)
             {
                 return true;
@@ -407,10 +407,10 @@ public class RW_PlayerManager : MonoBehaviour
     {
         for (int i = 0; i < Instance.activePowerups.Count; ++i)
         {
-            GameObject obj = Instance.activePowerups[i];
+            GameObject powerup = Instance.activePowerups[i];
             // DestroyImmediate is used so effects are gone before the list is cleared in the same
             // call.
-            DestroyImmediate(obj);
+            DestroyImmediate(powerup);
         }
 
         Instance.activePowerups.Clear();
