@@ -152,9 +152,9 @@ public class PerLevelStats
 		
 		// Reading out, changing and storing the copy back is required; changing the copy alone
 		// would leave the stored count unchanged.
-		BoostUsage wat = BoostsUsed[boostName];
-		wat.AddUse(paid);
-		BoostsUsed[boostName] = wat;
+		BoostUsage usage = BoostsUsed[boostName];
+		usage.AddUse(paid);
+		BoostsUsed[boostName] = usage;
 	}
 	
 	public int TotalBoostsUsed

@@ -213,8 +213,7 @@ public class PersistentPlayerSettings
 
     private string GenerateWorldHighestLevelString(int worldIndex)
     {
-        string text = "World" + worldIndex.ToString() + "_HighestLevel";
-        return text;
+        return "World" + worldIndex.ToString() + "_HighestLevel";
     }
 
     /// <summary>
@@ -251,11 +250,11 @@ public class PersistentPlayerSettings
 	/// </summary>
 	public void UnlockLevelsUpToPoint(int worldId, int levelId)
 	{
-		string text = GenerateWorldHighestLevelString(worldId);
-		int num = P31Prefs.GetInt(text, 0);
-		if (levelId >= num)
+		string key = GenerateWorldHighestLevelString(worldId);
+		int highestLevel = P31Prefs.GetInt(key, 0);
+		if (levelId >= highestLevel)
 		{
-			P31Prefs.SetInt(text, levelId);
+			P31Prefs.SetInt(key, levelId);
 		}
 		P31Prefs.synchronize();
 	}
@@ -277,13 +276,13 @@ public class PersistentPlayerSettings
 	/// </summary>
 	public void ProvideUnlocksForLevel(RW_LevelInformation levelInfo, bool areBought)
 	{
-		foreach (RW_Unlockable current in levelInfo.UnlockItems)
+		foreach (RW_Unlockable unlockable in levelInfo.UnlockItems)
 		{
-			switch (current.ItemType)
+			switch (unlockable.ItemType)
 			{
 			case RW_Unlockable.Type.Powerup:
 				// Enum.Parse throws if the item name does not match a PowerupType member exactly.
-				PowerupType powerup = (PowerupType)System.Enum.Parse(typeof(PowerupType), current.Item);
+				PowerupType powerup = (PowerupType)System.Enum.Parse(typeof(PowerupType), unlockable.Item);
 				int powerupRank = this.GetPowerupRank(powerup);
                     // Rank -1 means locked. Granting sets rank 0 and never lowers a rank the
                     // player has already upgraded.
@@ -293,7 +292,7 @@ public class PersistentPlayerSettings
                     }
 				break;
 			case RW_Unlockable.Type.Boost:
-				Boost boost = (Boost)System.Enum.Parse(typeof(Boost), current.Item);
+				Boost boost = (Boost)System.Enum.Parse(typeof(Boost), unlockable.Item);
 				int boostRank = this.GetBoostRank(boost);
                     if (boostRank < 0)
                     {
@@ -305,14 +304,14 @@ public class PersistentPlayerSettings
 			case RW_Unlockable.Type.World:
 				// For a World unlock the item string is the world index, and int.Parse throws if
 				// it is not numeric.
-				int num = int.Parse(current.Item);
-                UnlockLevelsUpToPoint(num, 0);
+				int worldIndex = int.Parse(unlockable.Item);
+                UnlockLevelsUpToPoint(worldIndex, 0);
                 break;
                 case RW_Unlockable.Type.Achievement:
                     // if it's bought don't update the achievement
                     if (!areBought)
                     {
-                        RW_Social.Instance.MarkAchievementCompleted(current.Item);
+                        RW_Social.Instance.MarkAchievementCompleted(unlockable.Item);
                     }
                 break;
 			}
@@ -564,8 +563,7 @@ public class PersistentPlayerSettings
         if (string.IsNullOrEmpty(unlocks))
             return null;
 
-        string[] results = unlocks.Split(',');
-        return results;
+        return unlocks.Split(',');
     }
 
     public void UnlockCostume(string costume)

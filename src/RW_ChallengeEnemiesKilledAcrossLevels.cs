@@ -21,10 +21,10 @@ public class RW_ChallengeEnemiesKilledAcrossLevels : RW_ChallengeEnemiesKilled {
                 this.SavedNumEnemiesKilled = 0;
                 return;
             }
-            var strArray = value.Split(':');
+            var parts = value.Split(':');
             // A wrong prefix returns silently; only a failed number parse is logged, and a string
-            // without ':' throws on strArray[1].
-            if (!strArray[0].Equals("SavedNumEnemiesKilled") || int.TryParse(strArray[1], out this.SavedNumEnemiesKilled))
+            // without ':' throws on parts[1].
+            if (!parts[0].Equals("SavedNumEnemiesKilled") || int.TryParse(parts[1], out this.SavedNumEnemiesKilled))
                 return;
             RW_Log.Log("Couldn't get number of kills from serialized data: " + value, (GameObject) null);
         }
