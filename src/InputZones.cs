@@ -31,8 +31,8 @@ public class InputZones
             r.height /= 100.0f;
         }
 
-        r.width = (float)Screen.currentResolution.width * r.width;
-        r.height = (float)Screen.currentResolution.height * r.height;
+        r.width = Screen.currentResolution.width * r.width;
+        r.height = Screen.currentResolution.height * r.height;
 
         switch (Anchor)
         {

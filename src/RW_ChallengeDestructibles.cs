@@ -17,7 +17,7 @@ public class RW_ChallengeDestructibles : RW_ChallengeBase {
         // On a parameter count mismatch only an error is logged; challengeData stays null, so
         // RankPoints, Text and Data will then return or dereference null.
         if (data.Parameters.Length != this.RequiredParams()) {
-            RW_Log.Error(this.GetType().ToString() + (object)" requires " + (object)this.RequiredParams() + (object)" parameters, but was provided with only" + (object)data.Parameters.Length, (GameObject) null);
+            RW_Log.Error(this.GetType().ToString() + " requires " + this.RequiredParams() + " parameters, but was provided with only" + data.Parameters.Length, null);
         } else {
             this.challengeData = data;
             this.ReportAtEndOfLevel = bool.Parse(data.Parameters[0]);
@@ -49,7 +49,7 @@ public class RW_ChallengeDestructibles : RW_ChallengeBase {
         // When reporting at end of level, LevelComplete does the report instead.
         if (this.ReportAtEndOfLevel)
             return;
-        RW_ChallengeManager.Instance.ReportChallengeCompleted((RW_ChallengeBase) this);
+        RW_ChallengeManager.Instance.ReportChallengeCompleted(this);
     }
 
     public virtual int RequiredParams() {
@@ -100,7 +100,7 @@ public class RW_ChallengeDestructibles : RW_ChallengeBase {
         RW_Stats.Stats.ObjectDestroyed -= new RW_Stats.ObjectDestroyedHandler(this.ObjectDestroyed);
         if (!this.ReportAtEndOfLevel || !this.Completed)
             return;
-        RW_ChallengeManager.Instance.ReportChallengeCompleted((RW_ChallengeBase) this);
+        RW_ChallengeManager.Instance.ReportChallengeCompleted(this);
     }
 
     public virtual void LevelRestart() {

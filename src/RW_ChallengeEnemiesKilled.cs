@@ -17,7 +17,7 @@ public class RW_ChallengeEnemiesKilled : RW_ChallengeBase {
         // On a parameter count mismatch only an error is logged, leaving challengeData null and
         // the defaults in place.
         if (data.Parameters.Length != this.RequiredParams()) {
-            RW_Log.Error(this.GetType().ToString() + (object)" requires " + (object)this.RequiredParams() + (object)" parameters, but was provided with only" + (object)data.Parameters.Length, (GameObject) null);
+            RW_Log.Error(this.GetType().ToString() + " requires " + this.RequiredParams() + " parameters, but was provided with only" + data.Parameters.Length, null);
         } else {
             this.challengeData = data;
             this.ReportAtEndOfLevel = bool.Parse(data.Parameters[0]);
@@ -48,7 +48,7 @@ public class RW_ChallengeEnemiesKilled : RW_ChallengeBase {
         RW_Stats.Stats.EnemyKilled -= new RW_Stats.EnemyKilledHandler(this.EnemyKilled);
         if (this.ReportAtEndOfLevel)
             return;
-        RW_ChallengeManager.Instance.ReportChallengeCompleted((RW_ChallengeBase) this);
+        RW_ChallengeManager.Instance.ReportChallengeCompleted(this);
     }
 
     public virtual int RequiredParams() {
@@ -98,7 +98,7 @@ public class RW_ChallengeEnemiesKilled : RW_ChallengeBase {
         RW_Stats.Stats.EnemyKilled -= new RW_Stats.EnemyKilledHandler(this.EnemyKilled);
         if (!this.ReportAtEndOfLevel || !this.Completed)
             return;
-        RW_ChallengeManager.Instance.ReportChallengeCompleted((RW_ChallengeBase) this);
+        RW_ChallengeManager.Instance.ReportChallengeCompleted(this);
     }
 
     public virtual void LevelRestart() {

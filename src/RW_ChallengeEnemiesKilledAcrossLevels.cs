@@ -13,7 +13,7 @@ public class RW_ChallengeEnemiesKilledAcrossLevels : RW_ChallengeEnemiesKilled {
         get {
             // Stores the running total, e.g. 3 saved plus 4 this level gives
             // "SavedNumEnemiesKilled:7".
-            return string.Format("SavedNumEnemiesKilled:{0}", (object) (this.NumEnemiesKilled + this.SavedNumEnemiesKilled));
+            return string.Format("SavedNumEnemiesKilled:{0}", this.NumEnemiesKilled + this.SavedNumEnemiesKilled);
         }
         set {
             // Empty input, as stored after completion, starts from zero.
@@ -26,7 +26,7 @@ public class RW_ChallengeEnemiesKilledAcrossLevels : RW_ChallengeEnemiesKilled {
             // without ':' throws on parts[1].
             if (!parts[0].Equals("SavedNumEnemiesKilled") || int.TryParse(parts[1], out this.SavedNumEnemiesKilled))
                 return;
-            RW_Log.Log("Couldn't get number of kills from serialized data: " + value, (GameObject) null);
+            RW_Log.Log("Couldn't get number of kills from serialized data: " + value, null);
         }
     }
 

@@ -12,7 +12,7 @@ public class RW_ChallengeEnemiesKilledWithReason : RW_ChallengeEnemiesKilled {
     }
 
     public override void EnemyKilled(string enemyType, DeathReason reason) {
-        if (!this.RequiredReason.Equals((object) reason))
+        if (!this.RequiredReason.Equals(reason))
             return;
         base.EnemyKilled(enemyType, reason);
     }
