@@ -72,7 +72,7 @@ public class PerLevelStats
 	/// One flag per artifact, indexed by the ArtifactId value, so every ArtifactId must lie in
 	/// 0..2.
 	/// </summary>
-	private bool[] mArtifactsCollected = new bool[3];
+	private bool[] mArtifactsCollected = new bool[(int)ArtifactId.ArtifactCount];
 	
 	public bool HasCollectedArtifact(ArtifactId id)
 	{

@@ -462,8 +462,8 @@ public class PersistentPlayerSettings
     {
         string artifactsKey = levelName + "_Artifacts";
         int value = P31Prefs.GetInt(artifactsKey);
-        bool[] artifactsCollected = new bool[3];
-        for (int i = 0; i < 3; ++i)
+        bool[] artifactsCollected = new bool[(int)ArtifactId.ArtifactCount];
+        for (int i = 0; i < (int)ArtifactId.ArtifactCount; ++i)
         {
             // Bit i holds artifact i. For example, 5 (binary 101) means artifacts 0 and 2 are
             // collected.
@@ -479,7 +479,7 @@ public class PersistentPlayerSettings
 
         bool[] oldValues = GetArtifactsForLevel(levelName);
 
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)ArtifactId.ArtifactCount; ++i)
         {
             // OR with existing to ensure the player keeps artifacts
             bool status = oldValues[i] || artifactsCollected[i];
