@@ -72,7 +72,7 @@ public class PerLevelStats
 	/// One flag per artifact, indexed by the ArtifactId value, so every ArtifactId must lie in
 	/// 0..2.
 	/// </summary>
-	private bool[] mArtifactsCollected = new bool[3];
+	private bool[] mArtifactsCollected = new bool[(int)ArtifactId.ArtifactCount];
 	
 	public bool HasCollectedArtifact(ArtifactId id)
 	{
@@ -152,9 +152,9 @@ public class PerLevelStats
 		
 		// Reading out, changing and storing the copy back is required; changing the copy alone
 		// would leave the stored count unchanged.
-		BoostUsage wat = BoostsUsed[boostName];
-		wat.AddUse(paid);
-		BoostsUsed[boostName] = wat;
+		BoostUsage usage = BoostsUsed[boostName];
+		usage.AddUse(paid);
+		BoostsUsed[boostName] = usage;
 	}
 	
 	public int TotalBoostsUsed
