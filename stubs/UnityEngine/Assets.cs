@@ -310,8 +310,7 @@ namespace UnityEngine
 				{
 				}
 			}
-			Assembly[] all = AppDomain.CurrentDomain.GetAssemblies();
-			found = all.Select(a => a.GetType(name)).FirstOrDefault(t => t != null) ?? engine.GetType("UnityEngine." + name);
+			found = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null) ?? engine.GetType("UnityEngine." + name);
 			types[name] = found;
 			return found;
 		}

@@ -93,9 +93,9 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, Hashtable args, Kind kind)
 	{
-		Hashtable a = new Hashtable();
+		Hashtable lowered = new Hashtable();
 		foreach (DictionaryEntry e in args)
-			a[e.Key.ToString().ToLowerInvariant()] = e.Value;
+			lowered[e.Key.ToString().ToLowerInvariant()] = e.Value;
 
 		bool rotates = kind == Kind.RotateBy;
 		foreach (iTween other in target.GetComponents<iTween>())
@@ -104,17 +104,17 @@ public class iTween : MonoBehaviour
 
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
-		tween.args = a;
-		tween.time = Number(a, "time", 1f);
-		tween.delayLeft = Number(a, "delay", 0f);
-		tween.easeType = Parse(a["easetype"], EaseType.linear);
-		tween.loopType = Parse(a["looptype"], LoopType.none);
-		tween.orientToPath = a["orienttopath"] is bool && (bool)a["orienttopath"];
+		tween.args = lowered;
+		tween.time = Number(lowered, "time", 1f);
+		tween.delayLeft = Number(lowered, "delay", 0f);
+		tween.easeType = Parse(lowered["easetype"], EaseType.linear);
+		tween.loopType = Parse(lowered["looptype"], LoopType.none);
+		tween.orientToPath = lowered["orienttopath"] is bool && (bool)lowered["orienttopath"];
 	}
 
-	static float Number(Hashtable a, string key, float fallback)
+	static float Number(Hashtable table, string key, float fallback)
 	{
-		object v = a[key];
+		object v = table[key];
 		return v == null ? fallback : Convert.ToSingle(v);
 	}
 
