@@ -76,12 +76,12 @@ public class RW_TimedExplodingObject : MonoBehaviour, RW_Activation_Object
 		{
 			this.HintObject.SetActive(false);
 		}
-		GameObject gameObject = Object.Instantiate(this.PainObject) as GameObject;
-		gameObject.transform.position = base.transform.position;
-		gameObject.transform.rotation = Quaternion.identity;
+		GameObject spawnedPain = Object.Instantiate(this.PainObject) as GameObject;
+		spawnedPain.transform.position = base.transform.position;
+		spawnedPain.transform.rotation = Quaternion.identity;
 		// The spawned pain object only lingers for a quarter second, enough to damage anything in
 		// the blast.
-		Object.Destroy(gameObject, 0.25f);
+		Object.Destroy(spawnedPain, 0.25f);
 		Object.Destroy(base.gameObject);
 		// The transform can still be read here because Destroy is deferred to the end of the
 		// frame.

@@ -33,12 +33,12 @@ public class RW_TutorialDialog : MonoBehaviour
             return null;
         }
 
-        UICamera camera = FindObjectOfType(typeof(UICamera)) as UICamera;
+        UICamera uiCamera = FindObjectOfType(typeof(UICamera)) as UICamera;
         GameObject dialogObject = RW_ResourceLoader.Instance.InstantiateResource("TutorialDialog");
         RW_TutorialDialog dialog = dialogObject.GetComponent<RW_TutorialDialog>();
 
         dialog.TutorialLabel.text = text;
-        dialog.transform.parent = camera.transform;
+        dialog.transform.parent = uiCamera.transform;
 
         dialog.pauseType = pauseType;
 
@@ -49,7 +49,7 @@ public class RW_TutorialDialog : MonoBehaviour
         dialog.DialogCreated();
 
         UIAnchor anchor = dialog.GetComponent<UIAnchor>();
-        anchor.uiCamera = camera.camera;
+        anchor.uiCamera = uiCamera.camera;
 
         return dialog;
     }

@@ -34,8 +34,8 @@ public class RW_UILevelCompleteMessages : MonoBehaviour
 
     public void FacebookShare(GameObject sender)
     {
-        string fluffByte = Localization.Localize("FacebookBody");
-        string shareString = string.Format(fluffByte, Localization.Localize(RW_AppStartup.AppStartup.CurrentLevel.VisibleName));
+        string facebookBody = Localization.Localize("FacebookBody");
+        string shareString = string.Format(facebookBody, Localization.Localize(RW_AppStartup.AppStartup.CurrentLevel.VisibleName));
         RW_Sharing.ShareScreenshotOnFacebook(shareString);
     }
 

@@ -45,9 +45,9 @@ public class RW_UIPointFill : MonoBehaviour
 
             int currentTierPoints = LevelInformation.GetPointsForTier(filledIndex);
             int previousTierPoints = filledIndex > 0 ? LevelInformation.GetPointsForTier(filledIndex - 1) : 0;
-            float points = currentTierPoints - previousTierPoints;
+            float pointsInTier = currentTierPoints - previousTierPoints;
 
-            int fillPoints = Mathf.CeilToInt(points * filled);
+            int fillPoints = Mathf.CeilToInt(pointsInTier * filled);
             return previousTierPoints + fillPoints;
         }
     }
@@ -85,8 +85,8 @@ public class RW_UIPointFill : MonoBehaviour
             }
             else
             {
-                int coins = appStartup.Settings.GetPointsForLevel(LevelInformation.InternalName);
-                LevelInformation.GetLastFillInfo(coins, out lastFillIndex, out lastFillAmount);
+                int savedPoints = appStartup.Settings.GetPointsForLevel(LevelInformation.InternalName);
+                LevelInformation.GetLastFillInfo(savedPoints, out lastFillIndex, out lastFillAmount);
             }
                 
         }

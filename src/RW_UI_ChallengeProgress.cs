@@ -15,10 +15,10 @@ public class RW_UI_ChallengeProgress : MonoBehaviour {
 	
 	void Update()
 	{
-		var text  = Localization.Localize ("Completed {0}/{1} Missions");
+		var format  = Localization.Localize ("Completed {0}/{1} Missions");
 		// ChallengeStatus keeps the number of missions completed for each group, and it is indexed
 		// with the same group number as ChallengeGroupings.
-		ProgressLabel.text = string.Format(text,RW_AppStartup.AppStartup.Settings.ChallengeStatus[ChallengeGrouping],grouping.Challenges.Count);
+		ProgressLabel.text = string.Format(format,RW_AppStartup.AppStartup.Settings.ChallengeStatus[ChallengeGrouping],grouping.Challenges.Count);
 	}
 		
 }

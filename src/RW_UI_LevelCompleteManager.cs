@@ -67,11 +67,11 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
                 if (c.Completed == true)
                 {
                     //This challenge was completed.  Log it!
-                    var params2 = new Dictionary<string, string>();
-                    params2.Add("challenge", c.Text);
-                    if (currentLevelInfo != null) params2.Add("level", currentLevelInfo.InternalName);
+                    var eventParams = new Dictionary<string, string>();
+                    eventParams.Add("challenge", c.Text);
+                    if (currentLevelInfo != null) eventParams.Add("level", currentLevelInfo.InternalName);
 
-                    RW_FlurryWrapper.LogEventWithParams("ChallengeRewarded", params2);
+                    RW_FlurryWrapper.LogEventWithParams("ChallengeRewarded", eventParams);
                 }
             }
         }
@@ -116,19 +116,19 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
         // Each level adds up to 30/n when it reaches tier 2 points and 10/n for each artifact
         // found, where n is the level count. With 3 artifacts everywhere both totals top out at
         // 30; for example 5 levels with 3 starred give allStar 18, which is 60 percent.
-        foreach (var l in worldLevelInfos)
+        foreach (var levelInfo in worldLevelInfos)
         {
-            var foundPoints = appStartupInstance.Settings.GetPointsForLevel(l.InternalName);
-            var neededPoints = l.GetPointsForTier(2);
+            var foundPoints = appStartupInstance.Settings.GetPointsForLevel(levelInfo.InternalName);
+            var neededPoints = levelInfo.GetPointsForTier(2);
 
             allStar += (foundPoints >= neededPoints) ? 30.0f/worldLevelInfos.Length : 0.0f;
 
             bool[] artifacts = 
-                RW_AppStartup.AppStartup.Settings.GetArtifactsForLevel(l.InternalName);
+                RW_AppStartup.AppStartup.Settings.GetArtifactsForLevel(levelInfo.InternalName);
                 
-            foreach (var a in artifacts)
+            foreach (var hasArtifact in artifacts)
             {
-                allArtifacts += (a == true) ? 10.0f/worldLevelInfos.Length : 0.0f;          
+                allArtifacts += (hasArtifact == true) ? 10.0f/worldLevelInfos.Length : 0.0f;          
             }
         }
 
@@ -302,14 +302,13 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
             }
         }
 
-        var newRank = RW_GameData.GameData.RankInformation[FinalRankLevel];
-        var neededRank = newRank.RankPoints;
+        var neededPoints = RW_GameData.GameData.RankInformation[FinalRankLevel].RankPoints;
         var maxRank = RW_GameData.GameData.RankInformation.Count - 1;
         // The last entry in RankInformation is the cap; points keep accumulating at the top rank.
-        if ((FinalRankPoints >= neededRank) && (FinalRankLevel+1 <= maxRank))
+        if ((FinalRankPoints >= neededPoints) && (FinalRankLevel+1 <= maxRank))
         {
             FinalRankLevel++;
-            FinalRankPoints -= neededRank;
+            FinalRankPoints -= neededPoints;
         }
     }
 
