@@ -25,8 +25,7 @@ public class RW_SpikeTrap : MonoBehaviour
 		if (!this.wasTriggered)
 		{
 			// Objects carrying RW_SpikeTrapIgnore never spring the trap.
-			RW_SpikeTrapIgnore rw_SpikeTrapIgnore = other.gameObject.GetComponent<RW_SpikeTrapIgnore>();
-			if (rw_SpikeTrapIgnore != null)
+			if (other.gameObject.GetComponent<RW_SpikeTrapIgnore>() != null)
 			{
 				return;
 			}

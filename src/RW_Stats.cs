@@ -91,9 +91,7 @@ public class RW_Stats
 	
 	public void RewardLevelCoins()
 	{
-		RW_AppStartup startup = RW_AppStartup.AppStartup;
-		PersistentPlayerSettings settings = startup.Settings;
-		settings.AvailableCoins += LevelStats.Coins;//the coins are given per level, all the time.
+		RW_AppStartup.AppStartup.Settings.AvailableCoins += LevelStats.Coins;//the coins are given per level, all the time.
 	}
 	
 	/// <summary>

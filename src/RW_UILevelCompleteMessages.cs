@@ -13,8 +13,7 @@ public class RW_UILevelCompleteMessages : MonoBehaviour
 
     public void MainMenu(GameObject sender)
     {
-        RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-        appStartup.SwitchToMainMenu();
+        RW_AppStartup.AppStartup.SwitchToMainMenu();
     }
     
     public void Restart(GameObject sender)

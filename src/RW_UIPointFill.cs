@@ -80,8 +80,7 @@ public class RW_UIPointFill : MonoBehaviour
         {
             if (appStartup.CurrentLevel != null)
             {
-                PerLevelStats stats = RW_Stats.Stats.LevelStats;
-                LevelInformation.GetLastFillInfo(stats.Points, out lastFillIndex, out lastFillAmount);
+                LevelInformation.GetLastFillInfo(RW_Stats.Stats.LevelStats.Points, out lastFillIndex, out lastFillAmount);
             }
             else
             {

@@ -126,9 +126,7 @@ public class RW_UI_BoostUpgradeGizmo : MonoBehaviour, IUnlockItemInterface , IUp
 	{
 		get
 		{
-			RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-			PersistentPlayerSettings settings = appStartup.Settings;
-			return settings.GetBoostRank(BoostItem);
+			return RW_AppStartup.AppStartup.Settings.GetBoostRank(BoostItem);
 		}
 	}
 	

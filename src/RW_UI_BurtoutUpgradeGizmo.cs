@@ -103,9 +103,7 @@ public class RW_UI_BurtoutUpgradeGizmo : MonoBehaviour , IUpgradeDialogInterface
 	{
 		get
 		{
-			RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-			PersistentPlayerSettings settings = appStartup.Settings;
-			return settings.GetBurtoutRank();
+			return RW_AppStartup.AppStartup.Settings.GetBurtoutRank();
 		}
 	}
 	

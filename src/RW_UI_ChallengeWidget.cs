@@ -92,8 +92,7 @@ public class RW_UI_ChallengeWidget : MonoBehaviour {
 	private void TransitionOn()
 	{
 		transform.localPosition = new Vector3(initialPosition.x + Screen.width, transform.localPosition.y, transform.localPosition.z);
-		Vector3 targetPosition = initialPosition;
-		positionTweener = TweenPosition.Begin(gameObject, TransitionLength, targetPosition);
+		positionTweener = TweenPosition.Begin(gameObject, TransitionLength, initialPosition);
         positionTweener.onFinished += OnFinishedTransitioningOn;
 	}
 	
@@ -122,7 +121,7 @@ public class RW_UI_ChallengeWidget : MonoBehaviour {
 			if(challenge.Data.ReportsProgress)
 			{
 				ProgressUI.SetActive(true);
-				ProgressBar.fillAmount = (float)challenge.CurrentProgress / (float)challenge.MaxProgress;
+				ProgressBar.fillAmount = (float)challenge.CurrentProgress / challenge.MaxProgress;
 			}
 			else
 			{
@@ -155,8 +154,7 @@ public class RW_UI_ChallengeWidget : MonoBehaviour {
 			// zero.
 			if(rank < RankObjectWidgets.Length)
 			{
-				var rankObject = RankObjectWidgets[rank];
-				rankObject.SendMessage("OnNextGrenade");
+				RankObjectWidgets[rank].SendMessage("OnNextGrenade");
 			}
 			else
 			{
@@ -175,7 +173,7 @@ public class RW_UI_ChallengeWidget : MonoBehaviour {
 		if(challenge != null && ProgressUI != null && challenge.Data.ReportsProgress)
 		{
 			ProgressUI.SetActive(true);
-			ProgressBar.fillAmount = (float)challenge.CurrentProgress / (float)challenge.MaxProgress;
+			ProgressBar.fillAmount = (float)challenge.CurrentProgress / challenge.MaxProgress;
 		}
 	}
 

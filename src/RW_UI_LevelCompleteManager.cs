@@ -110,8 +110,7 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
             return;
         }
 
-        var worldId = currentLevelInfo.WorldId;
-        var worldLevelInfos = RW_GameData.GameData.GetLevelsForWorld(worldId);
+        var worldLevelInfos = RW_GameData.GameData.GetLevelsForWorld(currentLevelInfo.WorldId);
 
         // Each level adds up to 30/n when it reaches tier 2 points and 10/n for each artifact
         // found, where n is the level count. With 3 artifacts everywhere both totals top out at
@@ -216,8 +215,7 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
     {
         State = LevelCompleteState.ShowChallenges;
         //Get the challenge widget only (not the complete challenges), and trigger it
-        var csm = ChallengeWidget.GetComponentInChildren<RW_UI_ChallengeWidgetManager>();
-        csm.Trigger();
+        ChallengeWidget.GetComponentInChildren<RW_UI_ChallengeWidgetManager>().Trigger();
     }
 
     /// <summary>
