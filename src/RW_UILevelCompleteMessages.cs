@@ -13,8 +13,7 @@ public class RW_UILevelCompleteMessages : MonoBehaviour
 
     public void MainMenu(GameObject sender)
     {
-        RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-        appStartup.SwitchToMainMenu();
+        RW_AppStartup.AppStartup.SwitchToMainMenu();
     }
     
     public void Restart(GameObject sender)
@@ -34,8 +33,8 @@ public class RW_UILevelCompleteMessages : MonoBehaviour
 
     public void FacebookShare(GameObject sender)
     {
-        string fluffByte = Localization.Localize("FacebookBody");
-        string shareString = string.Format(fluffByte, Localization.Localize(RW_AppStartup.AppStartup.CurrentLevel.VisibleName));
+        string facebookBody = Localization.Localize("FacebookBody");
+        string shareString = string.Format(facebookBody, Localization.Localize(RW_AppStartup.AppStartup.CurrentLevel.VisibleName));
         RW_Sharing.ShareScreenshotOnFacebook(shareString);
     }
 

@@ -45,9 +45,9 @@ public class RW_UIPointFill : MonoBehaviour
 
             int currentTierPoints = LevelInformation.GetPointsForTier(filledIndex);
             int previousTierPoints = filledIndex > 0 ? LevelInformation.GetPointsForTier(filledIndex - 1) : 0;
-            float points = currentTierPoints - previousTierPoints;
+            float pointsInTier = currentTierPoints - previousTierPoints;
 
-            int fillPoints = Mathf.CeilToInt(points * filled);
+            int fillPoints = Mathf.CeilToInt(pointsInTier * filled);
             return previousTierPoints + fillPoints;
         }
     }
@@ -80,13 +80,12 @@ public class RW_UIPointFill : MonoBehaviour
         {
             if (appStartup.CurrentLevel != null)
             {
-                PerLevelStats stats = RW_Stats.Stats.LevelStats;
-                LevelInformation.GetLastFillInfo(stats.Points, out lastFillIndex, out lastFillAmount);
+                LevelInformation.GetLastFillInfo(RW_Stats.Stats.LevelStats.Points, out lastFillIndex, out lastFillAmount);
             }
             else
             {
-                int coins = appStartup.Settings.GetPointsForLevel(LevelInformation.InternalName);
-                LevelInformation.GetLastFillInfo(coins, out lastFillIndex, out lastFillAmount);
+                int savedPoints = appStartup.Settings.GetPointsForLevel(LevelInformation.InternalName);
+                LevelInformation.GetLastFillInfo(savedPoints, out lastFillIndex, out lastFillAmount);
             }
                 
         }

@@ -67,11 +67,11 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
                 if (c.Completed == true)
                 {
                     //This challenge was completed.  Log it!
-                    var params2 = new Dictionary<string, string>();
-                    params2.Add("challenge", c.Text);
-                    if (currentLevelInfo != null) params2.Add("level", currentLevelInfo.InternalName);
+                    var eventParams = new Dictionary<string, string>();
+                    eventParams.Add("challenge", c.Text);
+                    if (currentLevelInfo != null) eventParams.Add("level", currentLevelInfo.InternalName);
 
-                    RW_FlurryWrapper.LogEventWithParams("ChallengeRewarded", params2);
+                    RW_FlurryWrapper.LogEventWithParams("ChallengeRewarded", eventParams);
                 }
             }
         }
@@ -110,25 +110,24 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
             return;
         }
 
-        var worldId = currentLevelInfo.WorldId;
-        var worldLevelInfos = RW_GameData.GameData.GetLevelsForWorld(worldId);
+        var worldLevelInfos = RW_GameData.GameData.GetLevelsForWorld(currentLevelInfo.WorldId);
 
         // Each level adds up to 30/n when it reaches tier 2 points and 10/n for each artifact
         // found, where n is the level count. With 3 artifacts everywhere both totals top out at
         // 30; for example 5 levels with 3 starred give allStar 18, which is 60 percent.
-        foreach (var l in worldLevelInfos)
+        foreach (var levelInfo in worldLevelInfos)
         {
-            var foundPoints = appStartupInstance.Settings.GetPointsForLevel(l.InternalName);
-            var neededPoints = l.GetPointsForTier(2);
+            var foundPoints = appStartupInstance.Settings.GetPointsForLevel(levelInfo.InternalName);
+            var neededPoints = levelInfo.GetPointsForTier(2);
 
             allStar += (foundPoints >= neededPoints) ? 30.0f/worldLevelInfos.Length : 0.0f;
 
             bool[] artifacts = 
-                RW_AppStartup.AppStartup.Settings.GetArtifactsForLevel(l.InternalName);
+                RW_AppStartup.AppStartup.Settings.GetArtifactsForLevel(levelInfo.InternalName);
                 
-            foreach (var a in artifacts)
+            foreach (var hasArtifact in artifacts)
             {
-                allArtifacts += (a == true) ? 10.0f/worldLevelInfos.Length : 0.0f;          
+                allArtifacts += (hasArtifact == true) ? 10.0f/worldLevelInfos.Length : 0.0f;          
             }
         }
 
@@ -216,8 +215,7 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
     {
         State = LevelCompleteState.ShowChallenges;
         //Get the challenge widget only (not the complete challenges), and trigger it
-        var csm = ChallengeWidget.GetComponentInChildren<RW_UI_ChallengeWidgetManager>();
-        csm.Trigger();
+        ChallengeWidget.GetComponentInChildren<RW_UI_ChallengeWidgetManager>().Trigger();
     }
 
     /// <summary>
@@ -302,14 +300,13 @@ public class RW_UI_LevelCompleteManager : MonoBehaviour {
             }
         }
 
-        var newRank = RW_GameData.GameData.RankInformation[FinalRankLevel];
-        var neededRank = newRank.RankPoints;
+        var neededPoints = RW_GameData.GameData.RankInformation[FinalRankLevel].RankPoints;
         var maxRank = RW_GameData.GameData.RankInformation.Count - 1;
         // The last entry in RankInformation is the cap; points keep accumulating at the top rank.
-        if ((FinalRankPoints >= neededRank) && (FinalRankLevel+1 <= maxRank))
+        if ((FinalRankPoints >= neededPoints) && (FinalRankLevel+1 <= maxRank))
         {
             FinalRankLevel++;
-            FinalRankPoints -= neededRank;
+            FinalRankPoints -= neededPoints;
         }
     }
 
