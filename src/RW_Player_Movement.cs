@@ -175,7 +175,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         // Desktop uses mouse and buttons; iPhone reads only the first touch.
         if (Application.platform != RuntimePlatform.IPhonePlayer) {
             if (Input.GetMouseButton(0)) {
-                Vector2 vector = new Vector2(Input.mousePosition.x, (float)Screen.currentResolution.height - Input.mousePosition.y);
+                Vector2 vector = new Vector2(Input.mousePosition.x, Screen.currentResolution.height - Input.mousePosition.y);
                 InputZones[] touchExclusionZones = this.player.TouchExclusionZones.ToArray();
                 for (int i = 0; i < touchExclusionZones.Length; i++) {
                     InputZones inputZones = touchExclusionZones[i];
@@ -199,7 +199,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             Vector2 vector2 = touch.position;
             // Touch y is flipped to top-origin before the exclusion zone test, as on the mouse
             // path.
-            vector2.y = (float)Screen.currentResolution.height - vector2.y;
+            vector2.y = Screen.currentResolution.height - vector2.y;
             InputZones[] touchExclusionZones2 = this.player.TouchExclusionZones.ToArray();
             for (int j = 0; j < touchExclusionZones2.Length; j++) {
                 InputZones inputZones2 = touchExclusionZones2[j];
