@@ -312,8 +312,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             this.player.currentFallToDeathTime = 0f;
             this.lastTimeGrounded = Time.time;
         } else {
-            float timeInAir = Time.time - this.lastTimeGrounded;
-            this.player.animationManager.TimeInAir = timeInAir;
+            this.player.animationManager.TimeInAir = Time.time - this.lastTimeGrounded;
             // Time.timeScale is never negative, so this check always passes.
             if (Time.timeScale >= 0f) {
                 this.CheckForSlam(vector);

@@ -22,9 +22,8 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
         this.Reset();
         this.player.animationManager.ToGroundSlamPose();
         RW_PlayerManager.EnableEffect(EffectFlag.DeathTouch);
-        BurtoutInformation burtoutInfo = RW_GameData.GameData.BurtoutInfo;
         // Slam radius comes from the current rank's data, replacing the default of 20.
-        BurtoutInformation.RankData rankData = burtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
+        BurtoutInformation.RankData rankData = RW_GameData.GameData.BurtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
         this.findObjectRange = rankData.ModifierFloatValue("SlamDamageRadius");
         // The landing point, found on the platforms below as RW_Player_Movement_BigBurt.CanSlam finds it.
         Physics.Raycast(this.player.transform.position + new Vector3(0f, 5f, 0f), -this.player.transform.up, out this.hitInfo, 500f, 1 << LayerMask.NameToLayer("Platforms"));
@@ -110,8 +109,7 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
     public override void OnAnimationEvent(string eventName) {
         if (eventName != null) {
             if (eventName == "GroundSlam") {
-                BurtoutInformation burtoutInfo = RW_GameData.GameData.BurtoutInfo;
-                BurtoutInformation.RankData rankData = burtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
+                BurtoutInformation.RankData rankData = RW_GameData.GameData.BurtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
                 RW_FXPool.Instance.ActivateFX(rankData.SlamFXName, this.player.transform.position, Quaternion.identity, this.player.transform);
                 this.CheckHits();
                 return;

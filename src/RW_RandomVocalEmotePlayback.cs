@@ -44,9 +44,7 @@ public class RW_RandomVocalEmotePlayback : MonoBehaviour
         if (RW_PlayerManager.IsOkToPlayVocalEmote())
         {
             // An empty name array makes Range return 0 and the index throws.
-            int i = UnityEngine.Random.Range(0, clips.Length);
-
-            string clipName = clips[i];
+            string clipName = clips[UnityEngine.Random.Range(0, clips.Length)];
             AudioClip clip = Resources.Load(clipName) as AudioClip;
             if (clip == null)
             {
@@ -70,8 +68,7 @@ public class RW_RandomVocalEmotePlayback : MonoBehaviour
     /// </summary>
     public static AudioClip PlayForced(string[] clips, Vector3 inPosition)
     {
-        int i = UnityEngine.Random.Range(0, clips.Length);
-        string clipName = clips[i];
+        string clipName = clips[UnityEngine.Random.Range(0, clips.Length)];
 
         AudioClip clip = Resources.Load(clipName) as AudioClip;
         if (clip == null)

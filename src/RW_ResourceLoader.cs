@@ -85,8 +85,7 @@ public class RW_ResourceLoader : MonoBehaviour
                 // with the same name.
                 if (i.name == resourceName)
                 {
-                    GameObject target = GameObject.Instantiate(i.gameObject) as GameObject;
-                    return target;
+                    return GameObject.Instantiate(i.gameObject) as GameObject;
                 }
             }
         }
@@ -98,8 +97,7 @@ public class RW_ResourceLoader : MonoBehaviour
             return null;
         }
 
-        GameObject go = GameObject.Instantiate(templateGO) as GameObject;
-        return go;
+        return GameObject.Instantiate(templateGO) as GameObject;
     }
 
     public void OnDestroy()

@@ -6,8 +6,7 @@ public class RW_Spawner : MonoBehaviour
 
     void Awake()
     {
-		RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-        PersistentPlayerSettings settings = appStartup.Settings;
+        PersistentPlayerSettings settings = RW_AppStartup.AppStartup.Settings;
 
         if (DefaultPlayerPrefab == null)
         {
