@@ -35,14 +35,14 @@ public class RW_Player_GroundPound : RW_Player_Movement_Base {
 
         //bigfoot induction
         //first find the layermask from the camera height downards
-        int screen_mask = 1 << LayerMask.NameToLayer("Platforms");
+        int platformMask = 1 << LayerMask.NameToLayer("Platforms");
         // World point at the top-left of the screen; only its y is used, so the ray starts at the
         // top edge of the view.
         Vector3 ScreenPosition = Camera.main.ScreenToWorldPoint(new Vector3(0, Camera.main.pixelHeight, 0));
         Vector3 CameraRayPosition = new Vector3(Camera.main.transform.position.x, ScreenPosition.y, 0);
         // Casts 400 units down through platforms only, collecting every platform under the camera
         // centre.
-        RaycastHit[] hits = Physics.RaycastAll(CameraRayPosition, Vector3.down, 400f, screen_mask);        
+        RaycastHit[] hits = Physics.RaycastAll(CameraRayPosition, Vector3.down, 400f, platformMask);        
         bool GroundFound = false;
         float GroundYPosition = player.transform.position.y;
         // Starting at 100 means a platform more than 100 units above or below the player is never

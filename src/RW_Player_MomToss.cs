@@ -275,25 +275,25 @@ public class RW_Player_MomToss : RW_Player_Movement_Base {
     /// </summary>
     public void MovePlayer() {
         //gotta calc the initial velocity
-        float vo;
+        float launchSpeed;
 
-        float a = currentRange * Gravity;
-        float b = Mathf.Sin(2f * launchAngle);
+        float rangeTimesGravity = currentRange * Gravity;
+        float sinTwiceAngle = Mathf.Sin(2f * launchAngle);
 
         if (launchAngle > 0) {
-            vo = Mathf.Sqrt(a / b);
+            launchSpeed = Mathf.Sqrt(rangeTimesGravity / sinTwiceAngle);
         } else {
-            float c = a * currentRange;
-            vo = Mathf.Sqrt(c / (currentRange * b + 2 * player.transform.position.y * Mathf.Cos(launchAngle) * Mathf.Cos(launchAngle)));
+            float rangeSquaredTimesGravity = rangeTimesGravity * currentRange;
+            launchSpeed = Mathf.Sqrt(rangeSquaredTimesGravity / (currentRange * sinTwiceAngle + 2 * player.transform.position.y * Mathf.Cos(launchAngle) * Mathf.Cos(launchAngle)));
         }
 
-        Vector3 fp = Vector3.zero;
+        Vector3 velocity = Vector3.zero;
 
-        fp.x = vo * Mathf.Cos(launchAngle);
+        velocity.x = launchSpeed * Mathf.Cos(launchAngle);
         // Vertical speed falls by Gravity each second of flight, giving the arc.
-        fp.y = (vo * Mathf.Sin(launchAngle)) - (Gravity * currentTime);
+        velocity.y = (launchSpeed * Mathf.Sin(launchAngle)) - (Gravity * currentTime);
 
-        movement.lastCollisionFlags = player.characterController.Move(fp * Time.deltaTime);
+        movement.lastCollisionFlags = player.characterController.Move(velocity * Time.deltaTime);
 
         // Touching the ground or hitting a ceiling ends the flight.
         if (player.characterController.isGrounded == true || (movement.lastCollisionFlags & CollisionFlags.Above) != 0) {

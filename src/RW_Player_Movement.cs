@@ -53,16 +53,16 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
     }
 
     public override void OnAIKilled(GameObject gameObject, DeathReason reason) {
-        RW_AI_Base component = gameObject.GetComponent<RW_AI_Base>();
-        if (component.playerBounces && this.ValidateBounceReason(reason)) {
+        RW_AI_Base ai = gameObject.GetComponent<RW_AI_Base>();
+        if (ai.playerBounces && this.ValidateBounceReason(reason)) {
             // Bounce when the enemy is at or below the player, or up to 3.5 units above; e.g.
             // enemy y 12, player y 10 gives 2, still a bounce.
-            bool flag = component.transform.position.y <= this.player.transform.position.y;
-            float num = component.transform.position.y - this.player.transform.position.y;
-            bool flag2 = num >= 0f && num < 3.5f;
+            bool enemyAtOrBelow = ai.transform.position.y <= this.player.transform.position.y;
+            float heightAbove = ai.transform.position.y - this.player.transform.position.y;
+            bool enemySlightlyAbove = heightAbove >= 0f && heightAbove < 3.5f;
             // Only airborne kills bounce; a kill while standing leaves vertical speed alone.
-            if (!this.player.characterController.isGrounded && (flag || flag2)) {
-                this.PerformBounce(component);
+            if (!this.player.characterController.isGrounded && (enemyAtOrBelow || enemySlightlyAbove)) {
+                this.PerformBounce(ai);
             }
         }
     }
@@ -78,10 +78,10 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         if (hit.collider.isTrigger) {
             return;
         }
-        float num = Vector3.Dot(hit.moveDirection, Vector3.right);
+        float alongX = Vector3.Dot(hit.moveDirection, Vector3.right);
         // Only a grounded hit straight along +x (dot product of 1) plays the bounce-back
         // animation.
-        if (Mathf.Approximately(num, 1f)) {
+        if (Mathf.Approximately(alongX, 1f)) {
             this.player.animationManager.TriggerBounce();
         }
     }
@@ -99,13 +99,13 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         // The target is chosen in UpdateAttack; damage lands only when the animation reaches its
         // "Attack" event, and the target is cleared so it is hit once.
         if (eventName != null && eventName == "Attack" && this.attackTarget != null) {
-            RW_AI_CollisionHandling componentInChildren = this.attackTarget.GetComponentInChildren<RW_AI_CollisionHandling>();
-            if (componentInChildren != null) {
-                componentInChildren.HandlePlayerCausedDeath(DeathReason.DeathTouch);
+            RW_AI_CollisionHandling collisionHandling = this.attackTarget.GetComponentInChildren<RW_AI_CollisionHandling>();
+            if (collisionHandling != null) {
+                collisionHandling.HandlePlayerCausedDeath(DeathReason.DeathTouch);
             } else {
-                RW_DestructionForwardMarker component = this.attackTarget.gameObject.GetComponent<RW_DestructionForwardMarker>();
-                if (component) {
-                    component.forwardObject.BroadcastMessage("OnRadialDestruction", DeathReason.DeathTouch, SendMessageOptions.DontRequireReceiver);
+                RW_DestructionForwardMarker forwardMarker = this.attackTarget.gameObject.GetComponent<RW_DestructionForwardMarker>();
+                if (forwardMarker) {
+                    forwardMarker.forwardObject.BroadcastMessage("OnRadialDestruction", DeathReason.DeathTouch, SendMessageOptions.DontRequireReceiver);
                 } else {
                     this.attackTarget.BroadcastMessage("OnRadialDestruction", DeathReason.DeathTouch, SendMessageOptions.DontRequireReceiver);
                 }
@@ -175,11 +175,11 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         // Desktop uses mouse and buttons; iPhone reads only the first touch.
         if (Application.platform != RuntimePlatform.IPhonePlayer) {
             if (Input.GetMouseButton(0)) {
-                Vector2 vector = new Vector2(Input.mousePosition.x, Screen.currentResolution.height - Input.mousePosition.y);
+                Vector2 mousePoint = new Vector2(Input.mousePosition.x, Screen.currentResolution.height - Input.mousePosition.y);
                 InputZones[] touchExclusionZones = this.player.TouchExclusionZones.ToArray();
                 for (int i = 0; i < touchExclusionZones.Length; i++) {
-                    InputZones inputZones = touchExclusionZones[i];
-                    if (inputZones.Contains(vector)) {
+                    InputZones zone = touchExclusionZones[i];
+                    if (zone.Contains(mousePoint)) {
                         return;
                     }
                 }
@@ -196,14 +196,14 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             }
         } else if (Input.touchCount > 0) {
             Touch touch = Input.GetTouch(0);
-            Vector2 vector2 = touch.position;
+            Vector2 touchPoint = touch.position;
             // Touch y is flipped to top-origin before the exclusion zone test, as on the mouse
             // path.
-            vector2.y = Screen.currentResolution.height - vector2.y;
-            InputZones[] touchExclusionZones2 = this.player.TouchExclusionZones.ToArray();
-            for (int j = 0; j < touchExclusionZones2.Length; j++) {
-                InputZones inputZones2 = touchExclusionZones2[j];
-                if (inputZones2.Contains(vector2)) {
+            touchPoint.y = Screen.currentResolution.height - touchPoint.y;
+            InputZones[] touchExclusionZones = this.player.TouchExclusionZones.ToArray();
+            for (int j = 0; j < touchExclusionZones.Length; j++) {
+                InputZones zone = touchExclusionZones[j];
+                if (zone.Contains(touchPoint)) {
                     return;
                 }
             }
@@ -211,8 +211,8 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
                 this.jump.jumpStartTime = Time.time;
                 this.Jump();
             } else if (this.player.jumpSettings.PressureSensitiveJumpEnabled && touch.phase == TouchPhase.Ended) {
-                float jumpDuration2 = Time.time - this.jump.jumpStartTime;
-                this.movement.verticalVelocity *= this.CalculateVerticalSpeedDropoff(jumpDuration2);
+                float jumpDuration = Time.time - this.jump.jumpStartTime;
+                this.movement.verticalVelocity *= this.CalculateVerticalSpeedDropoff(jumpDuration);
             }
         }
     }
@@ -232,12 +232,12 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
 
     private void UpdateBounce() {
         this.player.animationManager.ResetBounce();
-        Vector3 position = this.player.transform.position;
+        Vector3 startPosition = this.player.transform.position;
         // Pushes back two units against the run direction and slightly down, then restores z so
         // the player stays on its lane.
         this.player.characterController.Move(this.movement.direction * -2f + new Vector3(0f, -0.5f, 0f));
-        Vector3 position2 = this.player.transform.position;
-        this.player.transform.position = new Vector3(position2.x, position2.y, position.z);
+        Vector3 movedPosition = this.player.transform.position;
+        this.player.transform.position = new Vector3(movedPosition.x, movedPosition.y, startPosition.z);
     }
 
     private void CheckForSlam(Vector3 moveVector) {
@@ -247,16 +247,16 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         }
         if (RW_PlayerManager.Instance.EnableSlam && !this.player.animationManager.IsSlaming && !this.player.animationManager.DoubleJump) {
             int mask = 1 << LayerMask.NameToLayer("PlayerTriggers");
-            RaycastHit[] array = Physics.RaycastAll(this.player.transform.position, moveVector.normalized, 10f, mask);
-            foreach (RaycastHit raycastHit in array) {
-                if (raycastHit.collider != null && raycastHit.collider.isTrigger) {
-                    RW_AI_CollisionHandling component = raycastHit.collider.gameObject.GetComponent<RW_AI_CollisionHandling>();
-                    if (component != null) {
-                        RW_AI_Base component2 = component.RootObject.GetComponent<RW_AI_Base>();
-                        if (component2 != null) {
+            RaycastHit[] hits = Physics.RaycastAll(this.player.transform.position, moveVector.normalized, 10f, mask);
+            foreach (RaycastHit hit in hits) {
+                if (hit.collider != null && hit.collider.isTrigger) {
+                    RW_AI_CollisionHandling collisionHandling = hit.collider.gameObject.GetComponent<RW_AI_CollisionHandling>();
+                    if (collisionHandling != null) {
+                        RW_AI_Base ai = collisionHandling.RootObject.GetComponent<RW_AI_Base>();
+                        if (ai != null) {
                             // Only enemies the player cannot bounce on trigger a slam; the first
                             // match ends the search.
-                            if (!component2.playerBounces) {
+                            if (!ai.playerBounces) {
                                 this.player.animationManager.PerformSlam(-1);
                                 break;
                             }
@@ -289,11 +289,11 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
     }
 
     private void ProcessMovement() {
-        Vector3 vector = this.movement.direction * this.player.movementSettings.MoveSpeed + new Vector3(0f, this.movement.verticalVelocity, 0f);
+        Vector3 moveVector = this.movement.direction * this.player.movementSettings.MoveSpeed + new Vector3(0f, this.movement.verticalVelocity, 0f);
         // Move speed and vertical speed are per second; scaled to this frame's distance here.
-        vector *= Time.deltaTime;
-        this.player.lastMoveVector = vector;
-        this.movement.lastCollisionFlags = this.player.characterController.Move(vector);
+        moveVector *= Time.deltaTime;
+        this.player.lastMoveVector = moveVector;
+        this.movement.lastCollisionFlags = this.player.characterController.Move(moveVector);
         // Hitting a ceiling applies the same early-release cut as letting go of Jump.
         if ((this.movement.lastCollisionFlags & CollisionFlags.Above) != 0) {
             float jumpDuration = Time.time - this.jump.jumpStartTime;
@@ -301,10 +301,10 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         }
         this.player.animationManager.UpdateMovement(this.player.characterController.isGrounded, this.movement.verticalVelocity);
         if (this.player.characterController.isGrounded) {
-            float num = Time.time - this.lastTimeGrounded;
+            float timeInAir = Time.time - this.lastTimeGrounded;
             // Landing effects play only after more than 0.3 s in the air, so small hops stay
             // quiet.
-            if (!this.wasGrounded && num > 0.3f) {
+            if (!this.wasGrounded && timeInAir > 0.3f) {
                 RW_FXPool.Instance.ActivateFX(this.player.LandPoofFXName, this.player.transform.position, Quaternion.identity, this.player.transform);
                 RW_WorldLoad.PlayerSoundHandler.PlayLandSound();
             }
@@ -315,7 +315,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             this.player.animationManager.TimeInAir = Time.time - this.lastTimeGrounded;
             // Time.timeScale is never negative, so this check always passes.
             if (Time.timeScale >= 0f) {
-                this.CheckForSlam(vector);
+                this.CheckForSlam(moveVector);
             }
             this.CheckForDeathFall();
         }
@@ -334,38 +334,38 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
             // Candidates come from both the activation manager and a physics sphere; the first one
             // passing all filters is attacked.
             List<RW_Activation_Object> objectsInRange = RW_Activation_Manager.GetObjectsInRange(this.player.transform.position.x, this.player.transform.position.x + this.HorizontalAttackDistance * 2f);
-            List<GameObject> list = new List<GameObject>();
-            Collider[] array = Physics.OverlapSphere(this.player.transform.position, this.HorizontalAttackDistance * 2f, this.LayersToAttack.value);
-            foreach (Collider collider in array) {
-                RW_DestructionForwardMarker component = collider.gameObject.GetComponent<RW_DestructionForwardMarker>();
-                if (component != null) {
-                    list.Add(component.gameObject);
+            List<GameObject> candidates = new List<GameObject>();
+            Collider[] colliders = Physics.OverlapSphere(this.player.transform.position, this.HorizontalAttackDistance * 2f, this.LayersToAttack.value);
+            foreach (Collider collider in colliders) {
+                RW_DestructionForwardMarker forwardMarker = collider.gameObject.GetComponent<RW_DestructionForwardMarker>();
+                if (forwardMarker != null) {
+                    candidates.Add(forwardMarker.gameObject);
                 } else {
-                    list.Add(collider.gameObject);
+                    candidates.Add(collider.gameObject);
                 }
             }
-            foreach (RW_Activation_Object rw_Activation_Object in objectsInRange) {
-                if (!(rw_Activation_Object == null)) {
-                    list.Add(rw_Activation_Object.ActivationObject);
+            foreach (RW_Activation_Object activationObject in objectsInRange) {
+                if (!(activationObject == null)) {
+                    candidates.Add(activationObject.ActivationObject);
                 }
             }
-            foreach (GameObject gameObject in list) {
-                if (!(gameObject == null)) {
-                    if (gameObject.gameObject.activeInHierarchy) {
+            foreach (GameObject candidate in candidates) {
+                if (!(candidate == null)) {
+                    if (candidate.gameObject.activeInHierarchy) {
                         // Hazard volumes and traps are excluded from targets.
-                        if (gameObject.GetComponent<RW_CloseCallVolume>() == null) {
-                            if (gameObject.GetComponent<RW_PainVolume>() == null) {
-                                if (gameObject.GetComponent<RW_SpikeTrap>() == null) {
-                                    float f = gameObject.transform.position.z - this.player.transform.position.z;
+                        if (candidate.GetComponent<RW_CloseCallVolume>() == null) {
+                            if (candidate.GetComponent<RW_PainVolume>() == null) {
+                                if (candidate.GetComponent<RW_SpikeTrap>() == null) {
+                                    float depthOffset = candidate.transform.position.z - this.player.transform.position.z;
                                     // Targets must be within one unit in z, strictly ahead in x,
                                     // within HorizontalAttackDistance in x and
                                     // VerticalAttackDistance in y.
-                                    if (Mathf.Abs(f) <= 1f) {
-                                        float num = gameObject.transform.position.x - this.player.transform.position.x;
-                                        if (num > 0f) {
-                                            float num2 = Mathf.Abs(gameObject.transform.position.y - this.player.transform.position.y);
-                                            if (num2 <= this.VerticalAttackDistance && num <= this.HorizontalAttackDistance) {
-                                                this.attackTarget = gameObject;
+                                    if (Mathf.Abs(depthOffset) <= 1f) {
+                                        float distanceAhead = candidate.transform.position.x - this.player.transform.position.x;
+                                        if (distanceAhead > 0f) {
+                                            float heightOffset = Mathf.Abs(candidate.transform.position.y - this.player.transform.position.y);
+                                            if (heightOffset <= this.VerticalAttackDistance && distanceAhead <= this.HorizontalAttackDistance) {
+                                                this.attackTarget = candidate;
                                                 this.player.animationManager.PerformAttack(-1);
                                                 break;
                                             }

@@ -13,18 +13,18 @@ public class RW_Player_Movement_BigBurt : RW_Player_Movement {
     }
 
     public override void HandleInput() {
-        bool flag = false;
+        bool slamPressed = false;
         // A slam can start only during a double jump; otherwise input goes to the normal handler.
         if (this.player.animationManager.DoubleJump) {
             if (Input.touchCount > 0) {
                 if (Input.GetTouch(0).phase == TouchPhase.Began) {
-                    flag = true;
+                    slamPressed = true;
                 }
             } else if (Input.GetButtonDown("GroundSlam") || Input.GetButtonDown("Jump")) {
-                flag = true;
+                slamPressed = true;
             }
         }
-        if (flag && this.CanSlam()) {
+        if (slamPressed && this.CanSlam()) {
             (this.player as RW_Player_BigBurt).PlaySlamSound();
             this.player.nextMovement = new RW_Player_Movement_BigBurtGroundSlam();
         } else {

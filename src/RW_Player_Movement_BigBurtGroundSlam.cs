@@ -35,8 +35,8 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
 
     public override void Update() {
         // The slam animation starts within 4 units of the landing point.
-        float num = Vector3.Distance(this.hitInfo.point, this.player.transform.position);
-        if (num <= 4f && !this.player.animationManager.IsInGroundSlam) {
+        float distanceToLanding = Vector3.Distance(this.hitInfo.point, this.player.transform.position);
+        if (distanceToLanding <= 4f && !this.player.animationManager.IsInGroundSlam) {
             this.player.animationManager.ToGroundSlam();
             RW_AI_Base.MovementFrozen = true;
         }
@@ -67,20 +67,20 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
     }
 
     private void OnHitSomething(GameObject go) {
-        RW_AI_CollisionHandling componentInChildren = go.GetComponentInChildren<RW_AI_CollisionHandling>();
-        RW_DestructionForwardMarker component = go.GetComponent<RW_DestructionForwardMarker>();
-        if (componentInChildren != null) {
-            componentInChildren.HandlePlayerCausedDeath(DeathReason.BigBurtSlam);
-        } else if (component != null) {
-            component.forwardObject.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
+        RW_AI_CollisionHandling collisionHandling = go.GetComponentInChildren<RW_AI_CollisionHandling>();
+        RW_DestructionForwardMarker forwardMarker = go.GetComponent<RW_DestructionForwardMarker>();
+        if (collisionHandling != null) {
+            collisionHandling.HandlePlayerCausedDeath(DeathReason.BigBurtSlam);
+        } else if (forwardMarker != null) {
+            forwardMarker.forwardObject.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
         } else {
             go.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
         }
     }
 
     private void CheckOverlapHits(ref List<GameObject> alreadyHit) {
-        Collider[] array = Physics.OverlapSphere(this.player.transform.position, this.findObjectRange);
-        foreach (Collider collider in array) {
+        Collider[] colliders = Physics.OverlapSphere(this.player.transform.position, this.findObjectRange);
+        foreach (Collider collider in colliders) {
 
             // alreadyHit keeps objects already damaged via the activation manager from being hit
             // twice by the sphere pass.
@@ -93,17 +93,17 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
     }
 
     private void CheckHits() {
-        List<GameObject> list = new List<GameObject>();
+        List<GameObject> hitObjects = new List<GameObject>();
         // The x range is a coarse filter; the distance check below gives a true circle.
-        List<RW_Activation_Object> aiinRange = RW_Activation_Manager.GetAIInRange(this.player.transform.position.x - this.findObjectRange, this.player.transform.position.x + this.findObjectRange);
-        foreach (RW_Activation_Object rw_Activation_Object in aiinRange) {
-            Vector3 vector = this.player.transform.position - rw_Activation_Object.ActivationPosition;
-            if (vector.magnitude <= this.findObjectRange) {
-                this.OnHitSomething(rw_Activation_Object.ActivationObject);
-                list.Add(rw_Activation_Object.ActivationObject);
+        List<RW_Activation_Object> aiInRange = RW_Activation_Manager.GetAIInRange(this.player.transform.position.x - this.findObjectRange, this.player.transform.position.x + this.findObjectRange);
+        foreach (RW_Activation_Object activationObject in aiInRange) {
+            Vector3 offset = this.player.transform.position - activationObject.ActivationPosition;
+            if (offset.magnitude <= this.findObjectRange) {
+                this.OnHitSomething(activationObject.ActivationObject);
+                hitObjects.Add(activationObject.ActivationObject);
             }
         }
-        this.CheckOverlapHits(ref list);
+        this.CheckOverlapHits(ref hitObjects);
     }
 
     public override void OnAnimationEvent(string eventName) {

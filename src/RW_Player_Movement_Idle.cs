@@ -23,9 +23,9 @@ public class RW_Player_Movement_Idle : RW_Player_Movement_Base {
         this.player = RW_PlayerManager.Player;
         if (this.IsEndGame) {
             // At level end the companion, if present, is dismissed before the end animation.
-            RW_DrDodo_Compass rw_DrDodo_Compass = UnityEngine.Object.FindObjectOfType(typeof(RW_DrDodo_Compass)) as RW_DrDodo_Compass;
-            if (rw_DrDodo_Compass != null) {
-                rw_DrDodo_Compass.DismissAlly(null);
+            RW_DrDodo_Compass compass = UnityEngine.Object.FindObjectOfType(typeof(RW_DrDodo_Compass)) as RW_DrDodo_Compass;
+            if (compass != null) {
+                compass.DismissAlly(null);
             }
             this.player.animationManager.PerformLevelEnd();
             if (this.player is RW_Player_LittleBurt) {

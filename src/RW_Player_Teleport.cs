@@ -98,12 +98,12 @@ public class RW_Player_Teleport : RW_Player_Movement_Base {
 	
 	private void MoveToTarget()
 	{
-		Transform playransform = RW_PlayerManager.Player.transform;
+		Transform playerTransform = RW_PlayerManager.Player.transform;
 		
 		// MoveTowards never overshoots, which lets the exact equality check below end the move.
-		playransform.position = Vector3.MoveTowards(playransform.position, targetTransform.position, travelSpeed * Time.deltaTime);
+		playerTransform.position = Vector3.MoveTowards(playerTransform.position, targetTransform.position, travelSpeed * Time.deltaTime);
 		
-		if(playransform.position == targetTransform.position)
+		if(playerTransform.position == targetTransform.position)
 		{
 			mState = State.Finished;	
 		}
