@@ -9,7 +9,7 @@ public class RW_PowerupSpawner : MonoBehaviour
 
 	private GameObject spawnerPrefab;
 
-	private RW_Powerup powerupPrefab;
+	private RW_Powerup powerup;
 
 	public RW_PowerupSpawner()
 	{
@@ -52,21 +52,21 @@ public class RW_PowerupSpawner : MonoBehaviour
 		}
 		collider.enabled = true;
 		int powerupRank = RW_AppStartup.AppStartup.Settings.GetPowerupRank(this.PowerupType);
-		this.powerupPrefab = RW_GameData.GameData.GetPowerup(this.PowerupType);
+		this.powerup = RW_GameData.GameData.GetPowerup(this.PowerupType);
 		// Clamps the saved rank into the Ranks array, e.g. rank 5 with 3 ranks uses index 2.
 		if (powerupRank < 0)
 		{
 			powerupRank = 0;
 		}
-		if (powerupRank >= this.powerupPrefab.Ranks.Length)
+		if (powerupRank >= this.powerup.Ranks.Length)
 		{
-			powerupRank = this.powerupPrefab.Ranks.Length - 1;
+			powerupRank = this.powerup.Ranks.Length - 1;
 		}
 		// The visual prefab is optional. Without it there is no pickup sound either, because
 		// audioSource comes from the prefab.
-		if (!string.IsNullOrEmpty(this.powerupPrefab.Ranks[powerupRank].SpawnerPrefabName))
+		if (!string.IsNullOrEmpty(this.powerup.Ranks[powerupRank].SpawnerPrefabName))
 		{
-			this.spawnerPrefab = RW_ResourceLoader.Instance.InstantiateResource(this.powerupPrefab.Ranks[powerupRank].SpawnerPrefabName, base.transform.position, Quaternion.identity);
+			this.spawnerPrefab = RW_ResourceLoader.Instance.InstantiateResource(this.powerup.Ranks[powerupRank].SpawnerPrefabName, base.transform.position, Quaternion.identity);
 			this.spawnerPrefab.transform.parent = base.gameObject.transform;
 			this.audioSource = (this.spawnerPrefab.GetComponent(typeof(AudioSource)) as AudioSource);
 		}
@@ -82,8 +82,8 @@ public class RW_PowerupSpawner : MonoBehaviour
 		{
 			return;
 		}
-		RW_Player rw_Player = hitCollider.GetComponent(typeof(RW_Player)) as RW_Player;
-		if (rw_Player == null)
+		RW_Player player = hitCollider.GetComponent(typeof(RW_Player)) as RW_Player;
+		if (player == null)
 		{
 			RW_Log.Error("No player object exists", null);
 			return;
@@ -103,11 +103,11 @@ public class RW_PowerupSpawner : MonoBehaviour
 		{
 			powerupRank = 0;
 		}
-		if (powerupRank >= this.powerupPrefab.Ranks.Length)
+		if (powerupRank >= this.powerup.Ranks.Length)
 		{
-			powerupRank = this.powerupPrefab.Ranks.Length - 1;
+			powerupRank = this.powerup.Ranks.Length - 1;
 		}
-		RW_PlayerManager.ApplyGameEffect(this.powerupPrefab.Ranks[powerupRank].PlayerPrefabName);
+		RW_PlayerManager.ApplyGameEffect(this.powerup.Ranks[powerupRank].PlayerPrefabName);
 		Object.Destroy(this.spawnerPrefab);
 		Object.Destroy(base.gameObject);
 	}

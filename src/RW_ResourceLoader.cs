@@ -79,13 +79,13 @@ public class RW_ResourceLoader : MonoBehaviour
     {
         if (Prefabs != null)
         {
-            foreach (GameObject i in Prefabs)
+            foreach (GameObject prefab in Prefabs)
             {
                 // The first inspector prefab whose name matches wins, ahead of any Resources asset
                 // with the same name.
-                if (i.name == resourceName)
+                if (prefab.name == resourceName)
                 {
-                    return GameObject.Instantiate(i.gameObject) as GameObject;
+                    return GameObject.Instantiate(prefab.gameObject) as GameObject;
                 }
             }
         }

@@ -148,20 +148,20 @@ public class RW_RootMotion : MonoBehaviour
 	public void GetAnimationPositionInfo(string animName, out Vector3 start, out Vector3 end)
 	{
 		// Throws KeyNotFoundException for an unknown animation name.
-		AnimInfo anim = this.AnimInfoStates[animName];
+		AnimInfo info = this.AnimInfoStates[animName];
 
-		start = anim.startPosition;
-		end = anim.endPosition;
+		start = info.startPosition;
+		end = info.endPosition;
 	}
 	
 	public void GetAnimationDirectionStartEnd(string animName, out Vector3 direction, out float distance)
 	{
-		AnimInfo anim = this.AnimInfoStates[animName];
-		Vector3 dir = anim.endPosition - anim.startPosition;
+		AnimInfo info = this.AnimInfoStates[animName];
+		Vector3 dir = info.endPosition - info.startPosition;
 		
 		// If the start and end positions are the same, this gives a zero vector and a distance of
 		// 0.
 		direction = Vector3.Normalize(dir);
-		distance = Vector3.Distance(anim.endPosition, anim.startPosition);
+		distance = Vector3.Distance(info.endPosition, info.startPosition);
 	}
 }
