@@ -34,7 +34,7 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
         if (this.DebugPlayerPositions && this.previousPositions == null) {
             // Capacity 300; UpdateDebug clears the list when it fills, so the trail holds at most
             // 300 frames.
-            this.previousPositions = new List<KeyValuePair<Vector3, bool>>(0x12c);
+            this.previousPositions = new List<KeyValuePair<Vector3, bool>>(300);
         }
     }
 
