@@ -22,9 +22,8 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
         this.Reset();
         this.player.animationManager.ToGroundSlamPose();
         RW_PlayerManager.EnableEffect(EffectFlag.DeathTouch);
-        BurtoutInformation burtoutInfo = RW_GameData.GameData.BurtoutInfo;
         // Slam radius comes from the current rank's data, replacing the default of 20.
-        BurtoutInformation.RankData rankData = burtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
+        BurtoutInformation.RankData rankData = RW_GameData.GameData.BurtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
         this.findObjectRange = rankData.ModifierFloatValue("SlamDamageRadius");
         // The landing point, found on the platforms below as RW_Player_Movement_BigBurt.CanSlam finds it.
         Physics.Raycast(this.player.transform.position + new Vector3(0f, 5f, 0f), -this.player.transform.up, out this.hitInfo, 500f, 1 << LayerMask.NameToLayer("Platforms"));
@@ -36,8 +35,8 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
 
     public override void Update() {
         // The slam animation starts within 4 units of the landing point.
-        float num = Vector3.Distance(this.hitInfo.point, this.player.transform.position);
-        if (num <= 4f && !this.player.animationManager.IsInGroundSlam) {
+        float distanceToLanding = Vector3.Distance(this.hitInfo.point, this.player.transform.position);
+        if (distanceToLanding <= 4f && !this.player.animationManager.IsInGroundSlam) {
             this.player.animationManager.ToGroundSlam();
             RW_AI_Base.MovementFrozen = true;
         }
@@ -68,20 +67,20 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
     }
 
     private void OnHitSomething(GameObject go) {
-        RW_AI_CollisionHandling componentInChildren = go.GetComponentInChildren<RW_AI_CollisionHandling>();
-        RW_DestructionForwardMarker component = go.GetComponent<RW_DestructionForwardMarker>();
-        if (componentInChildren != null) {
-            componentInChildren.HandlePlayerCausedDeath(DeathReason.BigBurtSlam);
-        } else if (component != null) {
-            component.forwardObject.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
+        RW_AI_CollisionHandling collisionHandling = go.GetComponentInChildren<RW_AI_CollisionHandling>();
+        RW_DestructionForwardMarker forwardMarker = go.GetComponent<RW_DestructionForwardMarker>();
+        if (collisionHandling != null) {
+            collisionHandling.HandlePlayerCausedDeath(DeathReason.BigBurtSlam);
+        } else if (forwardMarker != null) {
+            forwardMarker.forwardObject.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
         } else {
             go.BroadcastMessage("OnRadialDestruction", DeathReason.BigBurtSlam, SendMessageOptions.DontRequireReceiver);
         }
     }
 
     private void CheckOverlapHits(ref List<GameObject> alreadyHit) {
-        Collider[] array = Physics.OverlapSphere(this.player.transform.position, this.findObjectRange);
-        foreach (Collider collider in array) {
+        Collider[] colliders = Physics.OverlapSphere(this.player.transform.position, this.findObjectRange);
+        foreach (Collider collider in colliders) {
 
             // alreadyHit keeps objects already damaged via the activation manager from being hit
             // twice by the sphere pass.
@@ -94,24 +93,23 @@ public class RW_Player_Movement_BigBurtGroundSlam : RW_Player_Movement_Base {
     }
 
     private void CheckHits() {
-        List<GameObject> list = new List<GameObject>();
+        List<GameObject> hitObjects = new List<GameObject>();
         // The x range is a coarse filter; the distance check below gives a true circle.
-        List<RW_Activation_Object> aiinRange = RW_Activation_Manager.GetAIInRange(this.player.transform.position.x - this.findObjectRange, this.player.transform.position.x + this.findObjectRange);
-        foreach (RW_Activation_Object rw_Activation_Object in aiinRange) {
-            Vector3 vector = this.player.transform.position - rw_Activation_Object.ActivationPosition;
-            if (vector.magnitude <= this.findObjectRange) {
-                this.OnHitSomething(rw_Activation_Object.ActivationObject);
-                list.Add(rw_Activation_Object.ActivationObject);
+        List<RW_Activation_Object> aiInRange = RW_Activation_Manager.GetAIInRange(this.player.transform.position.x - this.findObjectRange, this.player.transform.position.x + this.findObjectRange);
+        foreach (RW_Activation_Object activationObject in aiInRange) {
+            Vector3 offset = this.player.transform.position - activationObject.ActivationPosition;
+            if (offset.magnitude <= this.findObjectRange) {
+                this.OnHitSomething(activationObject.ActivationObject);
+                hitObjects.Add(activationObject.ActivationObject);
             }
         }
-        this.CheckOverlapHits(ref list);
+        this.CheckOverlapHits(ref hitObjects);
     }
 
     public override void OnAnimationEvent(string eventName) {
         if (eventName != null) {
             if (eventName == "GroundSlam") {
-                BurtoutInformation burtoutInfo = RW_GameData.GameData.BurtoutInfo;
-                BurtoutInformation.RankData rankData = burtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
+                BurtoutInformation.RankData rankData = RW_GameData.GameData.BurtoutInfo.rankData[RW_AppStartup.AppStartup.Settings.GetBurtoutRank()];
                 RW_FXPool.Instance.ActivateFX(rankData.SlamFXName, this.player.transform.position, Quaternion.identity, this.player.transform);
                 this.CheckHits();
                 return;

@@ -79,14 +79,13 @@ public class RW_ResourceLoader : MonoBehaviour
     {
         if (Prefabs != null)
         {
-            foreach (GameObject i in Prefabs)
+            foreach (GameObject prefab in Prefabs)
             {
                 // The first inspector prefab whose name matches wins, ahead of any Resources asset
                 // with the same name.
-                if (i.name == resourceName)
+                if (prefab.name == resourceName)
                 {
-                    GameObject target = GameObject.Instantiate(i.gameObject) as GameObject;
-                    return target;
+                    return GameObject.Instantiate(prefab.gameObject) as GameObject;
                 }
             }
         }
@@ -98,8 +97,7 @@ public class RW_ResourceLoader : MonoBehaviour
             return null;
         }
 
-        GameObject go = GameObject.Instantiate(templateGO) as GameObject;
-        return go;
+        return GameObject.Instantiate(templateGO) as GameObject;
     }
 
     public void OnDestroy()
