@@ -144,16 +144,16 @@ public class RW_UI_LevelItem : MonoBehaviour
     
     void ShowLockedDialog(GameObject sender)
     {
-        GameObject newGameObject = RW_ResourceLoader.Instance.InstantiateResource("LevelLockedDialog");
+        GameObject dialogObject = RW_ResourceLoader.Instance.InstantiateResource("LevelLockedDialog");
         var uiCamera = FindObjectOfType(typeof(UICamera)) as UICamera;
-        newGameObject.transform.parent = uiCamera.transform;
-        newGameObject.transform.localScale = Vector3.one;
+        dialogObject.transform.parent = uiCamera.transform;
+        dialogObject.transform.localScale = Vector3.one;
 
-        var scriptComponent = newGameObject.GetComponent<RW_UI_LevelLocked>();
-        scriptComponent.WorldId = WorldId;
-        scriptComponent.LevelId = LevelId;
-        scriptComponent.NotificationObject = this.gameObject;
-        scriptComponent.NotificationMessage = "UnlockChanged";
+        var lockedDialog = dialogObject.GetComponent<RW_UI_LevelLocked>();
+        lockedDialog.WorldId = WorldId;
+        lockedDialog.LevelId = LevelId;
+        lockedDialog.NotificationObject = this.gameObject;
+        lockedDialog.NotificationMessage = "UnlockChanged";
     }
 
     //Updates the lock state of all item in this panel
@@ -181,8 +181,8 @@ public class RW_UI_LevelItem : MonoBehaviour
     {
         get
         {
-            var levelIndices = RW_GameData.GameData.GetLevelsForWorld(WorldId);
-            var myLevelInfo = levelIndices[LevelId];
+            var worldLevels = RW_GameData.GameData.GetLevelsForWorld(WorldId);
+            var myLevelInfo = worldLevels[LevelId];
 
             return myLevelInfo;
         }
@@ -202,13 +202,13 @@ public class RW_UI_LevelItem : MonoBehaviour
             RW_UIStateManager.UIManager.SelectedLevel = myLevel;
         }
 
-        GameObject newGameObject = RW_ResourceLoader.Instance.InstantiateResource("LevelDescriptionDialog");
+        GameObject dialogObject = RW_ResourceLoader.Instance.InstantiateResource("LevelDescriptionDialog");
         var uiCamera = FindObjectOfType(typeof(UICamera)) as UICamera;
-        newGameObject.transform.parent = uiCamera.transform;
-        newGameObject.transform.localScale = Vector3.one;
+        dialogObject.transform.parent = uiCamera.transform;
+        dialogObject.transform.localScale = Vector3.one;
 
         //Tell it to load the level information
-        var scriptComponent = newGameObject.GetComponent<RW_UI_LevelInfoSetup>();
-        scriptComponent.LevelInfo = myLevel;
+        var levelInfoSetup = dialogObject.GetComponent<RW_UI_LevelInfoSetup>();
+        levelInfoSetup.LevelInfo = myLevel;
     }
 }

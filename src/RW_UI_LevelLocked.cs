@@ -87,11 +87,11 @@ public class RW_UI_LevelLocked : MonoBehaviour
             RW_AppStartup.AppStartup.Settings.UnlockLevelsUpToPoint(WorldId, LevelId);
             RW_AppStartup.AppStartup.Settings.ProvideUnlocksUpToPoint(WorldId, LevelId);
 
-			var params2 = new System.Collections.Generic.Dictionary<string, string>();
-			params2.Add("World", WorldId.ToString());			
-			params2.Add("LevelId", LevelId.ToString());			
+			var eventParams = new System.Collections.Generic.Dictionary<string, string>();
+			eventParams.Add("World", WorldId.ToString());			
+			eventParams.Add("LevelId", LevelId.ToString());			
 			
-            RW_FlurryWrapper.LogEventWithParams(WorldUnlock ? "UnlockWorld" : "UnlockLevel", params2);
+            RW_FlurryWrapper.LogEventWithParams(WorldUnlock ? "UnlockWorld" : "UnlockLevel", eventParams);
 
             if (NotificationObject != null && !string.IsNullOrEmpty(NotificationMessage))
             {

@@ -77,13 +77,13 @@ public class RW_UI_LevelSelect : MonoBehaviour
 
     void RequestLevel(GameObject sender)
     {
-        var lItem = sender.GetComponent<RW_UI_LevelItem>();
+        var levelItem = sender.GetComponent<RW_UI_LevelItem>();
 
-        RW_Log.Log("requested " + lItem.LevelId+ " from " + sender.name);
+        RW_Log.Log("requested " + levelItem.LevelId+ " from " + sender.name);
 
         //Notify the UIStateManager 
-        var levelIndices = RW_GameData.GameData.GetLevelsForWorld(lItem.WorldId);
-        RW_LevelInformation selectedLevelInfo = levelIndices[lItem.LevelId];
+        var worldLevels = RW_GameData.GameData.GetLevelsForWorld(levelItem.WorldId);
+        RW_LevelInformation selectedLevelInfo = worldLevels[levelItem.LevelId];
         RW_UIStateManager.UIManager.SelectedLevel = selectedLevelInfo;
 
         //Tell the root object to change to the next transition

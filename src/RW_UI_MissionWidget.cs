@@ -27,8 +27,8 @@ public class RW_UI_MissionWidget : MonoBehaviour {
                 object[] parameters = {challengeData};
                 // The challenge is built by reflection from its class name so it can parse the
                 // saved progress string; the class needs a constructor taking a ChallengeData.
-                Type t = Type.GetType(challengeData.ChallengeClass);
-                RW_ChallengeBase theChallenge = Activator.CreateInstance(t, parameters) as RW_ChallengeBase;
+                Type challengeType = Type.GetType(challengeData.ChallengeClass);
+                RW_ChallengeBase theChallenge = Activator.CreateInstance(challengeType, parameters) as RW_ChallengeBase;
                 theChallenge.SerializedString = progress;
                 
                 ProgressUI.SetActive(true);

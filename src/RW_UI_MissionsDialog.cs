@@ -45,8 +45,8 @@ public class RW_UI_MissionsDialog : MonoBehaviour {
 		GameObject go = NGUITools.AddChild(GridObject.gameObject, HeaderPrefab);
 		go.name = name;
 		
-		UILabel l = go.GetComponentInChildren<UILabel>();
-		l.text = description;
+		UILabel titleLabel = go.GetComponentInChildren<UILabel>();
+		titleLabel.text = description;
 		
 		go.transform.localPosition = new Vector3(0.0f, currentOffset, 0.0f);
 		currentOffset -= 67;

@@ -77,9 +77,9 @@ public class RW_UI_ScreenManager : MonoBehaviour {
 
         // These overlays only stay visible during the slide if they were already showing;
         // OnDoneTransitioning shows them fully once the new screen has arrived.
-        bool bbActive = ButtonBar.activeInHierarchy;
-        bool bActive = BackButton.activeInHierarchy;
-        bool piActive = PlayerInfoDisplay.activeInHierarchy;
+        bool buttonBarWasActive = ButtonBar.activeInHierarchy;
+        bool backButtonWasActive = BackButton.activeInHierarchy;
+        bool playerInfoWasActive = PlayerInfoDisplay.activeInHierarchy;
         
         InputBlocker.SetActive(true);
         
@@ -112,9 +112,9 @@ public class RW_UI_ScreenManager : MonoBehaviour {
         
         currentScreen = null;
 
-        ButtonBar.SetActive(newScreen.WantsButtonBar && bbActive);
-        BackButton.SetActive(newScreen.WantsBackButton && bActive);
-        PlayerInfoDisplay.SetActive(newScreen.WantsPlayerInfoDisplay && piActive);
+        ButtonBar.SetActive(newScreen.WantsButtonBar && buttonBarWasActive);
+        BackButton.SetActive(newScreen.WantsBackButton && backButtonWasActive);
+        PlayerInfoDisplay.SetActive(newScreen.WantsPlayerInfoDisplay && playerInfoWasActive);
     }
     
     public void OnDoneTransitioning(RW_UI_Screen screen) {

@@ -149,15 +149,15 @@ public class RW_UI_ScreenRequester : MonoBehaviour
 		else
 		{
 			//OPEN THE NEWS!
-			GameObject prefabDialog = RW_ResourceLoader.Instance.InstantiateResource("NewsDialog");
+			GameObject dialog = RW_ResourceLoader.Instance.InstantiateResource("NewsDialog");
 			// Dialogs are parented under the first UICamera found; with none in the scene, cam is
 			// null and the next line throws.
 			UICamera cam = FindObjectOfType(typeof(UICamera)) as UICamera;
 			
-			prefabDialog.transform.parent = cam.transform;
+			dialog.transform.parent = cam.transform;
 			// Resets the scale after reparenting so the dialog keeps its prefab size under the
 			// camera.
-			prefabDialog.transform.localScale = Vector3.one;
+			dialog.transform.localScale = Vector3.one;
 			RW_FlurryWrapper.OnScreenVisited("News - Custom");
 		}
 	}
@@ -169,11 +169,11 @@ public class RW_UI_ScreenRequester : MonoBehaviour
 		
 		UpdateRequestTime();
 		
-		GameObject prefabDialog = RW_ResourceLoader.Instance.InstantiateResource("StatsDialog");
+		GameObject dialog = RW_ResourceLoader.Instance.InstantiateResource("StatsDialog");
 		UICamera cam = FindObjectOfType(typeof(UICamera)) as UICamera;
 		
-		prefabDialog.transform.parent = cam.transform;
-		prefabDialog.transform.localScale = Vector3.one;
+		dialog.transform.parent = cam.transform;
+		dialog.transform.localScale = Vector3.one;
 		RW_FlurryWrapper.OnScreenVisited("Stats");
 	}
 	
@@ -184,11 +184,11 @@ public class RW_UI_ScreenRequester : MonoBehaviour
 		
 		UpdateRequestTime();
 		
-		GameObject prefabDialog = RW_ResourceLoader.Instance.InstantiateResource("OptionCreditsDialog");
+		GameObject dialog = RW_ResourceLoader.Instance.InstantiateResource("OptionCreditsDialog");
 		UICamera cam = FindObjectOfType(typeof(UICamera)) as UICamera;
 		
-		prefabDialog.transform.parent = cam.transform;
-		prefabDialog.transform.localScale = Vector3.one;
+		dialog.transform.parent = cam.transform;
+		dialog.transform.localScale = Vector3.one;
 		RW_FlurryWrapper.OnScreenVisited("Info");
 	}
 	
@@ -199,11 +199,11 @@ public class RW_UI_ScreenRequester : MonoBehaviour
 		
 		UpdateRequestTime();
 		
-		GameObject prefabDialog = RW_ResourceLoader.Instance.InstantiateResource("Mission UI");
+		GameObject dialog = RW_ResourceLoader.Instance.InstantiateResource("Mission UI");
 		UICamera cam = FindObjectOfType(typeof(UICamera)) as UICamera;
 		
-		prefabDialog.transform.parent = cam.transform;
-		prefabDialog.transform.localScale = Vector3.one;
+		dialog.transform.parent = cam.transform;
+		dialog.transform.localScale = Vector3.one;
 		RW_FlurryWrapper.OnScreenVisited("Missions");
 	}
 	
@@ -214,11 +214,11 @@ public class RW_UI_ScreenRequester : MonoBehaviour
 		
 		UpdateRequestTime();
 		
-		GameObject prefabDialog = RW_ResourceLoader.Instance.InstantiateResource("Movie Dialog");
+		GameObject dialog = RW_ResourceLoader.Instance.InstantiateResource("Movie Dialog");
 		UICamera cam = FindObjectOfType(typeof(UICamera)) as UICamera;
 		
-		prefabDialog.transform.parent = cam.transform;
-		prefabDialog.transform.localScale = Vector3.one;
+		dialog.transform.parent = cam.transform;
+		dialog.transform.localScale = Vector3.one;
 		RW_FlurryWrapper.OnScreenVisited("Movies");
 	}
 	

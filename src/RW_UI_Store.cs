@@ -15,17 +15,17 @@ public class RW_UI_Store : MonoBehaviour
 		{
 			RW_Log.Log("store transition with data: " + RW_UI_ScreenManager.ScreenStartData);
 			
-			RW_TabController tc = TabControllerObject.GetComponent<RW_TabController>();
-			tc.SwitchTabsByName(RW_UI_ScreenManager.ScreenStartData);
+			RW_TabController tabController = TabControllerObject.GetComponent<RW_TabController>();
+			tabController.SwitchTabsByName(RW_UI_ScreenManager.ScreenStartData);
 		}
 	}
 	
 	private void TransitionInCompleted()
 	{
-		RW_TabController tc = TabControllerObject.GetComponent<RW_TabController>();
+		RW_TabController tabController = TabControllerObject.GetComponent<RW_TabController>();
 		// A tab named "Coins" must exist, or productPanel is null and the next line throws.
-		GameObject productPanel = tc.GetTabByName("Coins");
-		RW_UI_ProductsPanel up = productPanel.GetComponent<RW_UI_ProductsPanel>();
-		up.CheckStoreStatus();
+		GameObject productPanel = tabController.GetTabByName("Coins");
+		RW_UI_ProductsPanel panel = productPanel.GetComponent<RW_UI_ProductsPanel>();
+		panel.CheckStoreStatus();
 	}
 }

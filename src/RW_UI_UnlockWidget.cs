@@ -34,8 +34,8 @@ public class RW_UI_UnlockWidget : MonoBehaviour
 			return null;
 		}
 		
-		GameObject prefab = RW_ResourceLoader.Instance.InstantiateResource("Unlock UI");
-		RW_UI_UnlockWidget dialog = prefab.GetComponent<RW_UI_UnlockWidget>();
+		GameObject dialogObject = RW_ResourceLoader.Instance.InstantiateResource("Unlock UI");
+		RW_UI_UnlockWidget dialog = dialogObject.GetComponent<RW_UI_UnlockWidget>();
 		dialog.transform.parent = parent.transform;
 		// Records when the dialog appeared, in seconds of game time.
 		dialog.TimeCreated = Time.time;
@@ -82,25 +82,25 @@ public class RW_UI_UnlockWidget : MonoBehaviour
 	private void RefreshWidgetFromBoost()
 	{
 		// Item must match a Boost name, ignoring case; any other string makes Enum.Parse throw.
-		Boost type = (Boost)Enum.Parse(typeof(Boost), Unlockable.Item, true);
-		BoostInformation.BoostData powerup = RW_GameData.GameData.GetBoostData(type);
+		Boost boostType = (Boost)Enum.Parse(typeof(Boost), Unlockable.Item, true);
+		BoostInformation.BoostData boost = RW_GameData.GameData.GetBoostData(boostType);
 		
 		// Keeps the sprite's layout size and aspect: it is made pixel perfect for the new sprite,
 		// then scaled back to fit the original box.
 		Vector3 originalScale = ImageSprite.transform.localScale;
-		ImageSprite.spriteName = powerup.SpriteName;
+		ImageSprite.spriteName = boost.SpriteName;
 		ImageSprite.MakePixelPerfect();
 		ImageSprite.transform.localScale = RW_Utility.ResizeAndKeepAspect(originalScale, ImageSprite.transform.localScale);
 		
 		string unlockedString = "{0} Unlocked";
-		HeaderLabel.text = string.Format(unlockedString, Localization.Localize(powerup.Name));
-		DescriptionLabel.text = Localization.Localize(powerup.Description);
+		HeaderLabel.text = string.Format(unlockedString, Localization.Localize(boost.Name));
+		DescriptionLabel.text = Localization.Localize(boost.Description);
 	}
 	
 	private void RefreshWidgetFromPowerup()
 	{
-		PowerupType type = (PowerupType)Enum.Parse(typeof(PowerupType), Unlockable.Item, true);
-		RW_Powerup powerup = RW_GameData.GameData.GetPowerup(type);
+		PowerupType powerupType = (PowerupType)Enum.Parse(typeof(PowerupType), Unlockable.Item, true);
+		RW_Powerup powerup = RW_GameData.GameData.GetPowerup(powerupType);
 		
 		Vector3 originalScale = ImageSprite.transform.localScale;
 		ImageSprite.spriteName = powerup.SpriteName;

@@ -21,13 +21,13 @@ public class RW_UI_UpgradeDialog : MonoBehaviour
 	
 	public static RW_UI_UpgradeDialog InstantiateDialog(Transform parentIn, IUpgradeDialogInterface theInterface)
 	{
-		GameObject prefab = RW_ResourceLoader.Instance.InstantiateResource("UpgradeDialog");
+		GameObject dialogObject = RW_ResourceLoader.Instance.InstantiateResource("UpgradeDialog");
 		UICamera cam = (FindObjectOfType(typeof(UICamera)) as UICamera);
 		
-		prefab.transform.parent = cam.transform;
-		prefab.transform.localScale = Vector3.one;
+		dialogObject.transform.parent = cam.transform;
+		dialogObject.transform.localScale = Vector3.one;
 
-		RW_UI_UpgradeDialog dialog = prefab.GetComponent<RW_UI_UpgradeDialog>();
+		RW_UI_UpgradeDialog dialog = dialogObject.GetComponent<RW_UI_UpgradeDialog>();
 		
 		dialog.Data = theInterface;
 		dialog.SetupDialog();

@@ -20,11 +20,11 @@ public class RW_UI_WorldEnabler : MonoBehaviour
 		RW_AppStartup appStartup = RW_AppStartup.AppStartup;
 		PersistentPlayerSettings settings = appStartup.Settings;
 
-		int world, level;
-		settings.GetHighestUnlockedLevel(out world, out level);
+		int highestWorld, highestLevel;
+		settings.GetHighestUnlockedLevel(out highestWorld, out highestLevel);
 		// Locked only while the highest unlocked world is below this one, so reaching WorldId
 		// unlocks it.
-		if(world < WorldId)
+		if(highestWorld < WorldId)
 		{
 			if(LockSprite != null)
 				LockSprite.enabled = true;
