@@ -182,9 +182,7 @@ public class RW_UI_LevelItem : MonoBehaviour
         get
         {
             var worldLevels = RW_GameData.GameData.GetLevelsForWorld(WorldId);
-            var myLevelInfo = worldLevels[LevelId];
-
-            return myLevelInfo;
+            return worldLevels[LevelId];
         }
     }
 

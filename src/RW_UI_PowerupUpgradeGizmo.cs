@@ -70,8 +70,7 @@ public class RW_UI_PowerupUpgradeGizmo : MonoBehaviour, IUnlockItemInterface, IU
     /// must be set.
     /// </summary>
     public int UpgradeSkill() {
-		RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-		PersistentPlayerSettings settings = appStartup.Settings;
+		PersistentPlayerSettings settings = RW_AppStartup.AppStartup.Settings;
         int newRank = Rank;
         
 		// This check must run before CurrentUpgradeCost is read, because PowerupCosts[Rank + 1]
@@ -123,9 +122,7 @@ public class RW_UI_PowerupUpgradeGizmo : MonoBehaviour, IUnlockItemInterface, IU
 	#region IUnlockItemInterace
 	public int Rank {
 		get {
-			RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-			PersistentPlayerSettings settings = appStartup.Settings;
-			return settings.GetPowerupRank(Powerup);
+			return RW_AppStartup.AppStartup.Settings.GetPowerupRank(Powerup);
 		}
 	}
 	

@@ -92,8 +92,7 @@ public class RW_UI_UnlockWidget : MonoBehaviour
 		ImageSprite.MakePixelPerfect();
 		ImageSprite.transform.localScale = RW_Utility.ResizeAndKeepAspect(originalScale, ImageSprite.transform.localScale);
 		
-		string unlockedString = "{0} Unlocked";
-		HeaderLabel.text = string.Format(unlockedString, Localization.Localize(boost.Name));
+		HeaderLabel.text = string.Format("{0} Unlocked", Localization.Localize(boost.Name));
 		DescriptionLabel.text = Localization.Localize(boost.Description);
 	}
 	
@@ -107,8 +106,7 @@ public class RW_UI_UnlockWidget : MonoBehaviour
 		ImageSprite.MakePixelPerfect();
 		ImageSprite.transform.localScale = RW_Utility.ResizeAndKeepAspect(originalScale, ImageSprite.transform.localScale);
 		
-		string unlockedString = "{0} Unlocked";
-		HeaderLabel.text = string.Format(unlockedString, Localization.Localize(powerup.Name));
+		HeaderLabel.text = string.Format("{0} Unlocked", Localization.Localize(powerup.Name));
 		DescriptionLabel.text = Localization.Localize(powerup.Description);
 	}
 	

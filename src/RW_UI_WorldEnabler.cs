@@ -17,11 +17,8 @@ public class RW_UI_WorldEnabler : MonoBehaviour
 	
 	private void UpdateLockedState()
 	{
-		RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-		PersistentPlayerSettings settings = appStartup.Settings;
-
 		int highestWorld, highestLevel;
-		settings.GetHighestUnlockedLevel(out highestWorld, out highestLevel);
+		RW_AppStartup.AppStartup.Settings.GetHighestUnlockedLevel(out highestWorld, out highestLevel);
 		// Locked only while the highest unlocked world is below this one, so reaching WorldId
 		// unlocks it.
 		if(highestWorld < WorldId)

@@ -13,17 +13,13 @@ public class RW_UI_WorldSelect : MonoBehaviour
 
     public void OnWorld1Selected ( GameObject sender )
     {
-		RW_WorldInformation world = RW_GameData.GameData.GetWorldInformation(0);
-		SetSelectedWorld(world);
+		SetSelectedWorld(RW_GameData.GameData.GetWorldInformation(0));
     }
 
     public void OnWorld2Selected(GameObject sender)
     {
-        RW_AppStartup appStartup = RW_AppStartup.AppStartup;
-        PersistentPlayerSettings settings = appStartup.Settings;
-
         int highestUnlockedWorld, highestUnlockedLevel;
-        settings.GetHighestUnlockedLevel(out highestUnlockedWorld, out highestUnlockedLevel);
+        RW_AppStartup.AppStartup.Settings.GetHighestUnlockedLevel(out highestUnlockedWorld, out highestUnlockedLevel);
 
         // World 0 is always open; world 1 needs a highest unlocked world of at least 1, otherwise
         // the locked dialog opens instead.
@@ -46,8 +42,7 @@ public class RW_UI_WorldSelect : MonoBehaviour
         }
         else
         {
-			RW_WorldInformation world = RW_GameData.GameData.GetWorldInformation(1);
-			SetSelectedWorld(world);
+			SetSelectedWorld(RW_GameData.GameData.GetWorldInformation(1));
         }
     }
 
