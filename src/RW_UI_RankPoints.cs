@@ -21,7 +21,7 @@ public class RW_UI_RankPoints : MonoBehaviour {
         rankNameLabel.text = Localization.Localize(rankData.Name);
         // The bar is clamped full, e.g. 120 points against a 100-point rank shows "100 / 100".
         int availablePts = Mathf.Min(RankPoints, rankData.RankPoints);
-        filledSprite.fillAmount = (float)availablePts / (float)rankData.RankPoints;
+        filledSprite.fillAmount = (float)availablePts / rankData.RankPoints;
         fillLocator.transform.localPosition = new Vector3(filledSprite.fillAmount, 0.0f, 0.0f);
         rankLabel.text = string.Format("{0} / {1}", availablePts, rankData.RankPoints);
         if (RankSprite != null) {
