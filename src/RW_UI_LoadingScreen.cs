@@ -59,7 +59,7 @@ public class RW_UI_LoadingScreen : MonoBehaviour {
 				RW_AppStartup.AppStartup.Settings.OnMoviePlayed(MovieToPlay);
 				// -1 keeps the screen from dimming while the movie plays; the screen manager sets
 				// it back to -2 (system setting).
-				Screen.sleepTimeout = -1;
+				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 				RW_Utility.PlayFullScreenMovie(MovieToPlay);	
 				yield return new WaitForSeconds(1f);
 			}

@@ -101,7 +101,7 @@ public class RW_UI_MovieWidget : MonoBehaviour
                 // Recorded as played before playback, as in world selection.
                 RW_AppStartup.AppStartup.Settings.OnMoviePlayed(MovieFile);
 
-                Screen.sleepTimeout = -1; // NeverSleep
+                Screen.sleepTimeout = SleepTimeout.NeverSleep;
                 RW_Utility.PlayFullScreenMovie(MovieFile);
             }
         }

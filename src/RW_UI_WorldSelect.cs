@@ -69,7 +69,7 @@ public class RW_UI_WorldSelect : MonoBehaviour
 				// Marked as played before playback, so it will not play again on the next
 				// selection.
 				RW_AppStartup.AppStartup.Settings.OnMoviePlayed(introMovie);
-				Screen.sleepTimeout = -1; // NeverSleep
+				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 				RW_Utility.PlayFullScreenMovie(introMovie);
 			}
 		}
