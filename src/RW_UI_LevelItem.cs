@@ -163,11 +163,11 @@ public class RW_UI_LevelItem : MonoBehaviour
         RW_AppStartup.AppStartup.Settings.GetHighestUnlockedLevel(out highestWorld, out highestLevel);
 
         var parent = transform.parent.gameObject;
-        var ourObjects = parent.GetComponentsInChildren<RW_UI_LevelItem>();
+        var siblingItems = parent.GetComponentsInChildren<RW_UI_LevelItem>();
 
-        foreach(var o in ourObjects)
+        foreach(var item in siblingItems)
         {
-            o.UpdateLockState(highestWorld, highestLevel);
+            item.UpdateLockState(highestWorld, highestLevel);
         }
 
         ShowLevelInfoDialog(gameObject);
