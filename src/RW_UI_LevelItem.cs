@@ -144,16 +144,16 @@ public class RW_UI_LevelItem : MonoBehaviour
     
     void ShowLockedDialog(GameObject sender)
     {
-        GameObject newGameObject = RW_ResourceLoader.Instance.InstantiateResource("LevelLockedDialog");
+        GameObject dialogObject = RW_ResourceLoader.Instance.InstantiateResource("LevelLockedDialog");
         var uiCamera = FindObjectOfType(typeof(UICamera)) as UICamera;
-        newGameObject.transform.parent = uiCamera.transform;
-        newGameObject.transform.localScale = Vector3.one;
+        dialogObject.transform.parent = uiCamera.transform;
+        dialogObject.transform.localScale = Vector3.one;
 
-        var scriptComponent = newGameObject.GetComponent<RW_UI_LevelLocked>();
-        scriptComponent.WorldId = WorldId;
-        scriptComponent.LevelId = LevelId;
-        scriptComponent.NotificationObject = this.gameObject;
-        scriptComponent.NotificationMessage = "UnlockChanged";
+        var lockedDialog = dialogObject.GetComponent<RW_UI_LevelLocked>();
+        lockedDialog.WorldId = WorldId;
+        lockedDialog.LevelId = LevelId;
+        lockedDialog.NotificationObject = this.gameObject;
+        lockedDialog.NotificationMessage = "UnlockChanged";
     }
 
     //Updates the lock state of all item in this panel
@@ -163,11 +163,11 @@ public class RW_UI_LevelItem : MonoBehaviour
         RW_AppStartup.AppStartup.Settings.GetHighestUnlockedLevel(out highestWorld, out highestLevel);
 
         var parent = transform.parent.gameObject;
-        var ourObjects = parent.GetComponentsInChildren<RW_UI_LevelItem>();
+        var siblingItems = parent.GetComponentsInChildren<RW_UI_LevelItem>();
 
-        foreach(var o in ourObjects)
+        foreach(var item in siblingItems)
         {
-            o.UpdateLockState(highestWorld, highestLevel);
+            item.UpdateLockState(highestWorld, highestLevel);
         }
 
         ShowLevelInfoDialog(gameObject);
@@ -181,10 +181,8 @@ public class RW_UI_LevelItem : MonoBehaviour
     {
         get
         {
-            var levelIndices = RW_GameData.GameData.GetLevelsForWorld(WorldId);
-            var myLevelInfo = levelIndices[LevelId];
-
-            return myLevelInfo;
+            var worldLevels = RW_GameData.GameData.GetLevelsForWorld(WorldId);
+            return worldLevels[LevelId];
         }
     }
 
@@ -202,13 +200,13 @@ public class RW_UI_LevelItem : MonoBehaviour
             RW_UIStateManager.UIManager.SelectedLevel = myLevel;
         }
 
-        GameObject newGameObject = RW_ResourceLoader.Instance.InstantiateResource("LevelDescriptionDialog");
+        GameObject dialogObject = RW_ResourceLoader.Instance.InstantiateResource("LevelDescriptionDialog");
         var uiCamera = FindObjectOfType(typeof(UICamera)) as UICamera;
-        newGameObject.transform.parent = uiCamera.transform;
-        newGameObject.transform.localScale = Vector3.one;
+        dialogObject.transform.parent = uiCamera.transform;
+        dialogObject.transform.localScale = Vector3.one;
 
         //Tell it to load the level information
-        var scriptComponent = newGameObject.GetComponent<RW_UI_LevelInfoSetup>();
-        scriptComponent.LevelInfo = myLevel;
+        var levelInfoSetup = dialogObject.GetComponent<RW_UI_LevelInfoSetup>();
+        levelInfoSetup.LevelInfo = myLevel;
     }
 }
