@@ -57,7 +57,7 @@ public class RW_UI_LoadingScreen : MonoBehaviour {
 			if (!string.IsNullOrEmpty(MovieToPlay) && RW_AppStartup.AppStartup.Settings.ShouldPlayMovie(MovieToPlay)) {
 				RW_Log.Log("Playing movie");
 				RW_AppStartup.AppStartup.Settings.OnMoviePlayed(MovieToPlay);
-				// -1 keeps the screen from dimming while the movie plays; the screen manager sets
+				// NeverSleep keeps the screen from dimming while the movie plays; the screen manager sets
 				// it back to -2 (system setting).
 				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 				RW_Utility.PlayFullScreenMovie(MovieToPlay);	
