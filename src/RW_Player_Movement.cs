@@ -345,12 +345,12 @@ public class RW_Player_Movement : RW_Player_Movement_Base {
                 }
             }
             foreach (RW_Activation_Object activationObject in objectsInRange) {
-                if (!(activationObject == null)) {
+                if (activationObject != null) {
                     candidates.Add(activationObject.ActivationObject);
                 }
             }
             foreach (GameObject candidate in candidates) {
-                if (!(candidate == null)) {
+                if (candidate != null) {
                     if (candidate.gameObject.activeInHierarchy) {
                         // Hazard volumes and traps are excluded from targets.
                         if (candidate.GetComponent<RW_CloseCallVolume>() == null) {
